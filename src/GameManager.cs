@@ -1286,7 +1286,7 @@ public class GameManager : Singleton<GameManager>
         alcoSize = 2+GetScienceLevel("alcoSizeBonus");
     }
 
-    public void UseItem(string id,int count,ItemUseSource itemUseSource)
+    public void UseItem(string id,int count,ItemUseSource itemUseSource = ItemUseSource.BagAndBox)
     {
         // Both indexes are looked up before anything is changed. Each branch changes a count but
         // never removes an entry before the clean-up below, so the indexes stay valid.
@@ -1342,7 +1342,7 @@ public class GameManager : Singleton<GameManager>
         EventManager.Instance.PushEvent("Event_UpdateBag", null);
     }
 
-    public bool CheckItem(string id,int count,bool bagOnly)
+    public bool CheckItem(string id,int count = 1,bool bagOnly = true)
     {
         int indexA = Singleton<GlobalFunction>.Instance.HKeyValueListIndex(id, PlayerData.bagItemCountList);
         int indexB = Singleton<GlobalFunction>.Instance.HKeyValueListIndex(id, PlayerData.bigBoxItemCountList);
@@ -1382,7 +1382,7 @@ public class GameManager : Singleton<GameManager>
     /// <param name="count">物品数量</param>
     /// <param name="isBag">添加到哪里</param>
     /// <returns></returns>
-    public bool AddItem(string id,int count, bool isBag)
+    public bool AddItem(string id,int count, bool isBag = true)
     {
 
         if (isBag)
@@ -1433,7 +1433,7 @@ public class GameManager : Singleton<GameManager>
         return true;   
     }
 
-    public int GetItemCount(string id,bool bagOnly)
+    public int GetItemCount(string id,bool bagOnly = true)
     {
         int bagCount = 0;
         int index = Singleton<GlobalFunction>.Instance.HKeyValueListIndex(id, PlayerData.bagItemCountList);
@@ -1640,7 +1640,7 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
-    public void PlayerStateUse(List<HKeyValue<string, int>> kvpList,bool isNegative)
+    public void PlayerStateUse(List<HKeyValue<string, int>> kvpList,bool isNegative = true)
     {
         PlayerStateChange(kvpList, isNegative);
         DurableChange(kvpList, isNegative);
@@ -1804,7 +1804,7 @@ public class GameManager : Singleton<GameManager>
         return ret;
     }
 
-    public void UseTime(float timeNeed,System.Action callBack, string actionDesc = "")
+    public void UseTime(float timeNeed,System.Action callBack = null, string actionDesc = "")
     {
         // Zero time still runs the callback, but does not advance the clock or run AddTime.
         if (timeNeed == 0)

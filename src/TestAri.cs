@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
-using Hkey;
 using UnityEngine;
 using UnityEngine.UI;
 public class TestAri : MonoBehaviour {

@@ -1,4 +1,3 @@
-using Hkey;
 using UnityEngine;
 public class TestTemp : MonoBehaviour {
 

@@ -55,8 +55,8 @@ public class UIBattle : MonoBehaviour
     {
         //self
         self.nameText.text = "YOU";
-        int nowhp = Singleton<GameManager>.Instance.GetPlayerStateAmount(StateStrKey.hp);
-        int maxHP = Singleton<GameManager>.Instance.GetMaxState(StateStrKey.hp);
+        int nowhp = Singleton<GameManager>.Instance.GetPlayerStateAmount(UConst.PlayerStateType_Hp);
+        int maxHP = Singleton<GameManager>.Instance.GetMaxState(UConst.PlayerStateType_Hp);
         self.hpText.text = string.Format("{0}/{1}", nowhp, maxHP);
         // The float multiply avoids integer division; a max of 0 would give a non-finite fill
         // amount.

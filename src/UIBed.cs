@@ -82,9 +82,9 @@ public class UIBed : MonoBehaviour
     /// </summary>
     private void UpdateBedUI()
     {
-        bedLevel = Singleton<GameManager>.Instance.GetBuindingLevel(BuildingKey.sleepPlace);
+        bedLevel = Singleton<GameManager>.Instance.GetBuindingLevel(UConst.BuildingType_SleepPlace);
         inWinter = Singleton<GameManager>.Instance.curSeason.Equals("winter");
-        heatedBed = Singleton<GameManager>.Instance.PlayerData.scienceList.Contains(ScienceKey.heatedBed);
+        heatedBed = Singleton<GameManager>.Instance.PlayerData.scienceList.Contains(UConst.ScienceId_heatedBed);
         levelText.text = string.Format(Singleton<Localization>.Instance.GetString("bed_level"), Singleton<GlobalFunction>.Instance.GetSleepPlaceLevelName(bedLevel));
         timeSlider.value = 1f;
         timeText.text = sleepTime.ToString() + Singleton<Localization>.Instance.GetString("hour");
@@ -103,7 +103,7 @@ public class UIBed : MonoBehaviour
             else
             {
                 sleepRoot.SetActive(false);
-                ScienceTableData scienceData = Singleton<DBManager>.Instance.GetScienceTableData(ScienceKey.heatedBed);
+                ScienceTableData scienceData = Singleton<DBManager>.Instance.GetScienceTableData(UConst.ScienceId_heatedBed);
                 winterTipText.text = string.Format(Singleton<Localization>.Instance.GetString("bed_winter_tip"), scienceData.Name);
                 return;
             }
@@ -123,9 +123,9 @@ public class UIBed : MonoBehaviour
         sleepGetList.Clear();
         // Gains scale with bed level and hours: at level 2 (x2) for 3 hours, stamina 10*2*3 = 60,
         // hp and san floor(0.5*2*3) = 3.
-        sleepGetList.Add(new HKeyValue<string, int>(StateStrKey.ps, Mathf.FloorToInt(10f * mul * sleepTime)));
-        sleepGetList.Add(new HKeyValue<string, int>(StateStrKey.hp, Mathf.FloorToInt(0.5f * mul * sleepTime)));
-        sleepGetList.Add(new HKeyValue<string, int>(StateStrKey.san, Mathf.FloorToInt(0.5f * mul * sleepTime)));
+        sleepGetList.Add(new HKeyValue<string, int>(UConst.PlayerStateType_Ps, Mathf.FloorToInt(10f * mul * sleepTime)));
+        sleepGetList.Add(new HKeyValue<string, int>(UConst.PlayerStateType_Hp, Mathf.FloorToInt(0.5f * mul * sleepTime)));
+        sleepGetList.Add(new HKeyValue<string, int>(UConst.PlayerStateType_San, Mathf.FloorToInt(0.5f * mul * sleepTime)));
         string getStr = Singleton<Localization>.Instance.GetString("get");
         string costStr = string.Empty;
         int i, count = sleepGetList.Count;
@@ -149,7 +149,7 @@ public class UIBed : MonoBehaviour
     }
     private void UpdateUpgrade()
     {
-        buildingUpdateData = Singleton<DBManager>.Instance.GetBuildingUpdateData(BuildingKey.sleepPlace, bedLevel + 1);
+        buildingUpdateData = Singleton<DBManager>.Instance.GetBuildingUpdateData(UConst.BuildingType_SleepPlace, bedLevel + 1);
         if (buildingUpdateData == null)
         {
             upgradeRoot.SetActive(false);
@@ -217,7 +217,7 @@ public class UIBed : MonoBehaviour
             {
                 Singleton<GameManager>.Instance.UseItem(kvList[i].Key, kvList[i].Value, ItemUseSource.BagAndBox);
             }
-            Singleton<GameManager>.Instance.AddBuildingLevel(BuildingKey.sleepPlace);
+            Singleton<GameManager>.Instance.AddBuildingLevel(UConst.BuildingType_SleepPlace);
             // The build sound plays only for upgrades over 2 hours; the panel refreshes in the
             // UseTime callback, after the time is spent.
             if (buildingUpdateData.Timeneed > 2f)
@@ -266,8 +266,8 @@ public class UIBed : MonoBehaviour
 
     private int GetMaxSleepTime()
     {
-        int fullTime = Mathf.FloorToInt(Singleton<GameManager>.Instance.GetPlayerStateAmount(StateStrKey.full));
-        int moistTime = Mathf.FloorToInt(Singleton<GameManager>.Instance.GetPlayerStateAmount(StateStrKey.moist));
+        int fullTime = Mathf.FloorToInt(Singleton<GameManager>.Instance.GetPlayerStateAmount(UConst.PlayerStateType_Full));
+        int moistTime = Mathf.FloorToInt(Singleton<GameManager>.Instance.GetPlayerStateAmount(UConst.PlayerStateType_Moist));
         if (fullTime > moistTime)
         {
             maxSleepTime = moistTime;

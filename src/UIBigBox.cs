@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Storage chest screen: a fixed grid of slots mirroring bigBoxItemCountList, plus sorting, moving

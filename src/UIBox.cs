@@ -86,7 +86,7 @@ public class UIBox : MonoBehaviour
         Show();
     }
 
-    public void ShowMessageTwoBtn(string content, string ok, string cancel, Action _okCallBack, Action _cancelCallBack)
+    public void ShowMessageTwoBtn(string content, string ok, string cancel, Action _okCallBack, Action _cancelCallBack = null)
     {
         OKCallBack = _okCallBack;
         CancelCallBack = _cancelCallBack;

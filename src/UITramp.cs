@@ -1,4 +1,3 @@
-using Base;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

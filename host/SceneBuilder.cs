@@ -1,0 +1,192 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	/// <summary>
+	/// Builds the scene the code implies, as the editor would have saved it: one root object per scene component
+	/// (data/Scene.json), every inspector field filled by one routine. A Component or GameObject field gets a child
+	/// object named after the field (a panel's widgets go under its root object, which starts hidden); a field whose
+	/// type is a scene root points at that root; prefab fields are templates under an inactive holder; a
+	/// ScriptableObject field, or a component with a data/TYPE.json, takes its values from that file.
+	/// </summary>
+	public static class SceneBuilder
+	{
+		static string dataDir;
+		static JObject scene;
+		static readonly Dictionary<Type, Component> roots = new Dictionary<Type, Component>();
+		static readonly Dictionary<string, JObject> dataCache = new Dictionary<string, JObject>();
+		static readonly List<Component> filling = new List<Component>();
+		static GameObject prefabHolder;
+
+		/// <summary>The data folder: the nearest folder named data above the working directory or the program.</summary>
+		public static string FindDataDir()
+		{
+			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			{
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				{
+					string candidate = Path.Combine(d.FullName, "data");
+					if (File.Exists(Path.Combine(candidate, "Scene.json"))) { return candidate; }
+				}
+			}
+			throw new DirectoryNotFoundException("data/Scene.json not found above " + Directory.GetCurrentDirectory());
+		}
+
+		/// <summary>Clears the engine, builds the scene and loads it: Awake and OnEnable run, Start waits for the first frame.</summary>
+		public static void Build(string data)
+		{
+			Scene.Reset();
+			roots.Clear();
+			dataCache.Clear();
+			dataDir = data;
+			Application.dataPath = data;
+			scene = JObject.Parse(File.ReadAllText(Path.Combine(data, "Scene.json")));
+			Assembly game = typeof(GameManager).Assembly;
+			var rootObjects = new List<GameObject>();
+			foreach (string typeName in scene["roots"].Values<string>())
+			{
+				var go = new GameObject(typeName);
+				go.SetActive(false);
+				roots[game.GetType(typeName, true)] = go.AddComponent(game.GetType(typeName, true));
+				rootObjects.Add(go);
+			}
+			prefabHolder = new GameObject("Prefabs");
+			prefabHolder.SetActive(false);
+			foreach (Component root in roots.Values.ToList())
+			{
+				Fill(root, root.gameObject, Data(root.GetType().Name));
+				if (scene["children"]?[root.GetType().Name] is JObject children)
+				{
+					foreach (JProperty child in children.Properties())
+					{
+						var go = new GameObject(child.Name);
+						go.transform.SetParent(root.transform, false);
+						go.SetActive(false);
+						Component c = go.AddComponent(game.GetType((string)child.Value, true));
+						Fill(c, go, Data(c.GetType().Name));
+					}
+				}
+			}
+			Scene.Activate(rootObjects);
+		}
+
+		static JObject Data(string typeName)
+		{
+			if (!dataCache.TryGetValue(typeName, out JObject json))
+			{
+				string file = Path.Combine(dataDir, typeName + ".json");
+				json = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : null;
+				dataCache[typeName] = json;
+			}
+			return json;
+		}
+
+		static bool IsSceneObject(Type t) { return typeof(GameObject).IsAssignableFrom(t) || typeof(Component).IsAssignableFrom(t); }
+
+		/// <summary>A GameObject field named ...Root, or a field uiRoot: a part the code shows itself.</summary>
+		static bool IsRoot(FieldInfo f) { return f.Name == "uiRoot" || (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Root")); }
+
+		static void Fill(object target, GameObject owner, JObject json)
+		{
+			if (target is Component c) { filling.Add(c); }
+			List<FieldInfo> fields = SerializedFields.Of(target.GetType()).ToList();
+			List<FieldInfo> rootFields = fields.Where(IsRoot).ToList();
+			FieldInfo main = rootFields.FirstOrDefault(f => f.Name.StartsWith("ui")) ?? rootFields.LastOrDefault();
+			GameObject holder = owner;
+			if (main != null)
+			{
+				Object made = Make(main.FieldType, main.Name, owner, json?[main.Name] as JObject, target.GetType().Name);
+				main.SetValue(target, made);
+				holder = made is Component mc ? mc.gameObject : (GameObject)made;
+			}
+			foreach (FieldInfo f in fields.Where(f => f != main))
+			{
+				JToken value = json?[f.Name];
+				Type t = f.FieldType;
+				Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+				if (f.IsDefined(typeof(HideInInspector), true)) { continue; }
+				if (IsSceneObject(t) || typeof(ScriptableObject).IsAssignableFrom(t))
+				{
+					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, holder, value as JObject, target.GetType().Name)); }
+				}
+				else if (element != null && IsSceneObject(element))
+				{
+					var items = (value as JArray ?? new JArray()).Select(v => Make(element, f.Name, holder, v as JObject, target.GetType().Name)).ToList();
+					IList list = t.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(t);
+					for (int i = 0; i < items.Count; i++) { if (t.IsArray) { list[i] = items[i]; } else { list.Add(items[i]); } }
+					f.SetValue(target, list);
+				}
+				else if (value == null && element != null && f.GetValue(target) == null)
+				{
+					f.SetValue(target, t.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(t));
+				}
+				else if (value != null)
+				{
+					object v = JsonUtility.FromJson(value.ToString(), t);
+					f.SetValue(target, v);
+					FillNested(v, holder, value);
+				}
+			}
+			if (target is Component done) { filling.Remove(done); }
+		}
+
+		/// <summary>Scene objects inside plain serialized values (say a list of adapter settings) are filled too.</summary>
+		static void FillNested(object value, GameObject holder, JToken json)
+		{
+			if (value is IList list && json is JArray array)
+			{
+				for (int i = 0; i < list.Count && i < array.Count; i++) { FillNested(list[i], holder, array[i]); }
+			}
+			else if (value != null && json is JObject obj && !value.GetType().IsPrimitive && !(value is string) && value.GetType().IsClass)
+			{
+				foreach (FieldInfo f in SerializedFields.Of(value.GetType()).Where(f => IsSceneObject(f.FieldType) && !f.IsDefined(typeof(HideInInspector), true)))
+				{
+					if (f.GetValue(value) as Object == null) { f.SetValue(value, Make(f.FieldType, f.Name, holder, obj[f.Name] as JObject, value.GetType().Name)); }
+				}
+			}
+		}
+
+		static Object Make(Type t, string name, GameObject parent, JObject json, string ownerType)
+		{
+			Component root = roots.Values.FirstOrDefault(t.IsInstanceOfType);
+			if (root != null) { return root; }
+			Component enclosing = filling.LastOrDefault(t.IsInstanceOfType);
+			if (enclosing != null) { return enclosing; }
+			if (typeof(ScriptableObject).IsAssignableFrom(t))
+			{
+				ScriptableObject asset = ScriptableObject.CreateInstance(t);
+				JObject values = Data(t.Name);
+				if (values != null) { JsonUtility.FromJsonOverwrite(values.ToString(), asset); }
+				return asset;
+			}
+			if (!IsSceneObject(t)) { return null; }
+			JToken prefabSpec = scene["prefabs"]?[ownerType + "." + name];
+			var go = new GameObject(name);
+			go.transform.SetParent(prefabSpec != null ? prefabHolder.transform : parent.transform, false);
+			Type componentType = t == typeof(GameObject) ? (string.IsNullOrEmpty((string)prefabSpec) ? null : typeof(GameManager).Assembly.GetType((string)prefabSpec, true)) : t;
+			if (prefabSpec == null && (name == "uiRoot" || (t == typeof(GameObject) && name.EndsWith("Root")))) { go.SetActive(false); }
+			if (componentType == null) { return go; }
+			if (typeof(Transform).IsAssignableFrom(componentType)) { return go.transform; }
+			Component made = go.GetComponent(componentType) ?? go.AddComponent(componentType);
+			JObject data = Data(componentType.Name);
+			if (json != null) { data = data == null ? json : Merge(data, json); }
+			Fill(made, go, data);
+			return t == typeof(GameObject) ? (Object)go : made;
+		}
+
+		static JObject Merge(JObject a, JObject b)
+		{
+			var merged = (JObject)a.DeepClone();
+			merged.Merge(b);
+			return merged;
+		}
+	}
+}
