@@ -18,10 +18,15 @@ namespace Host
 		public const int MaxFrames = 20000;
 		static int logShown;
 
-		/// <summary>Runs frames until no Invoke or Destroy is waiting: at least one second, at most MaxFrames.</summary>
+		/// <summary>Runs frames until no Invoke, Destroy or one-way tween is waiting: at least one second, at most MaxFrames.</summary>
 		public static void Settle()
 		{
-			for (int i = 0; i < MaxFrames && (i < 20 || Scene.HasPendingWork); i++) { Scene.Frame(); }
+			for (int i = 0; i < MaxFrames && (i < 20 || Scene.HasPendingWork || Tweening()); i++) { Scene.Frame(); }
+		}
+
+		static bool Tweening()
+		{
+			return Scene.All().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<uTools.uTweener>()).Any(t => t.enabled && t.IsPlaying && t.loopStyle == uTools.LoopStyle.Once);
 		}
 
 		public static void Wait(float seconds)
