@@ -4,37 +4,27 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Strings table filled from the scene (data/Localization.json). Lookups go through a dictionary
-/// built from strings on first use, and rebuilt if the array is replaced.
+/// Strings table filled from the scene (data/Localization.json).
 /// </summary>
 public class Localization : Singleton<Localization>
 {
 	public Entry[] strings;
 
 	Dictionary<string, string> stringDic;
-	Entry[] builtFrom;
-	HashSet<string> loggedMissing = new HashSet<string>();
 
 	/// <summary>
-	/// A missing key is returned as it is, so the screen shows the key instead of nothing; it is
-	/// logged the first time.
+	/// A missing key gives an empty string, which callers such as GlobalFunction.GetGetDesc take
+	/// as "not a state" and skip; it is logged.
 	/// </summary>
 	public string GetString(string key)
 	{
-		if (key == null)
-		{
-			return string.Empty;
-		}
 		string value;
-		if (GetDic().TryGetValue(key, out value))
+		if (key != null && GetDic().TryGetValue(key, out value))
 		{
 			return value;
 		}
-		if (loggedMissing.Add(key))
-		{
-			Debug.Log("Localization: missing key " + key);
-		}
-		return key;
+		Debug.Log("Localization: missing key " + key);
+		return string.Empty;
 	}
 
 	/// <summary>
@@ -46,23 +36,16 @@ public class Localization : Singleton<Localization>
 	}
 
 	/// <summary>
-	/// Later entries with a repeated key win.
+	/// Built from strings on first use; later entries with a repeated key win.
 	/// </summary>
 	Dictionary<string, string> GetDic()
 	{
-		if (stringDic == null || builtFrom != strings)
+		if (stringDic == null)
 		{
 			stringDic = new Dictionary<string, string>();
-			builtFrom = strings;
-			if (strings != null)
+			for (int i = 0; i < strings.Length; i++)
 			{
-				for (int i = 0; i < strings.Length; i++)
-				{
-					if (strings[i] != null && strings[i].key != null)
-					{
-						stringDic[strings[i].key] = strings[i].value ?? string.Empty;
-					}
-				}
+				stringDic[strings[i].key] = strings[i].value;
 			}
 		}
 		return stringDic;
