@@ -130,7 +130,7 @@ namespace Host
 				}
 				else if (value != null)
 				{
-					object v = JsonUtility.FromJson(value.ToString(), t);
+					object v = JsonUtility.FromJson(value.ToString(Newtonsoft.Json.Formatting.None), t);
 					f.SetValue(target, v);
 					FillNested(v, holder, value);
 				}

@@ -109,8 +109,8 @@ namespace UnityEngine
 		/// <summary>Clears the scene, the time and the input, as loading an empty scene would.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject root in roots.ToArray()) { DestroyNow(root); }
-			roots.Clear();
+			// Also what teardown makes (a singleton looked up again from an OnDisable), so nothing outlives the scene.
+			while (roots.Count > 0) { foreach (GameObject root in roots.ToArray()) { DestroyNow(root); roots.Remove(root); } }
 			pendingDestroy.Clear();
 			invocations.Clear();
 			Time.Reset();

@@ -172,11 +172,21 @@ namespace UnityEngine.UI
 		public int constraintCount;
 	}
 
+	/// <summary>Sizes its screen-space canvas as uGUI does: the screen's size over the scale factor, kept up each frame.</summary>
 	public class CanvasScaler : MonoBehaviour
 	{
 		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
 		public ScaleMode uiScaleMode = ScaleMode.ScaleWithScreenSize;
 		public Vector2 referenceResolution = new Vector2(720f, 1280f);
 		public float matchWidthOrHeight;
+
+		void OnEnable() { Handle(); }
+		void Update() { Handle(); }
+
+		void Handle()
+		{
+			float scale = uiScaleMode != ScaleMode.ScaleWithScreenSize ? 1f : Mathf.Pow(2f, Mathf.Lerp(Mathf.Log(Screen.width / referenceResolution.x, 2f), Mathf.Log(Screen.height / referenceResolution.y, 2f), matchWidthOrHeight));
+			((RectTransform)transform).sizeDelta = new Vector2(Screen.width / scale, Screen.height / scale);
+		}
 	}
 }
