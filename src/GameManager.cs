@@ -75,6 +75,7 @@ public class GameManager : Singleton<GameManager>
         // The whole load runs from Start, which replaces playerData with a new object and reloads
         // every part.
         RestoeGameData();
+        UIManager.Instance.GetPanel<AdsPanel>(UConst.AdsPanel_PrefabName).ShowAds();
     }
 
     public void RestoeGameData()
