@@ -13,6 +13,7 @@ public class TestTemp : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         if (Input.GetKeyDown(KeyCode.D)) {
+            ShowInsAds();
         }
     }
 
