@@ -15,7 +15,8 @@ namespace Host
 	/// (data/Scene.json), every inspector field filled by one routine. A Component or GameObject field gets a child
 	/// object named after the field (a panel's widgets go under its root object, which starts hidden); a field whose
 	/// type is a scene root points at that root; prefab fields are templates under an inactive holder; a
-	/// ScriptableObject field, or a component with a data/TYPE.json, takes its values from that file.
+	/// ScriptableObject field, or a component with a data/TYPE.json, takes its values from that file. Scene.json may put a
+	/// field's object under another field's ("parents"), start it hidden ("hidden") or give it a ToggleGroup ("toggleGroups").
 	/// </summary>
 	public static class SceneBuilder
 	{
@@ -107,15 +108,21 @@ namespace Host
 				main.SetValue(target, made);
 				holder = made is Component mc ? mc.gameObject : (GameObject)made;
 			}
-			foreach (FieldInfo f in fields.Where(f => f != main))
+			// A field named in Scene.json "parents" goes under the object of another field of the same owner; those are made first.
+			JObject parents = scene["parents"]?[target.GetType().Name] as JObject;
+			var under = new HashSet<string>(parents?.Properties().Select(p => (string)p.Value) ?? Enumerable.Empty<string>());
+			foreach (FieldInfo f in fields.Where(f => f != main).OrderBy(f => under.Contains(f.Name) ? 0 : 1))
 			{
 				JToken value = json?[f.Name];
 				Type t = f.FieldType;
 				Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 				if (f.IsDefined(typeof(HideInInspector), true)) { continue; }
+				// A toggle joins the ToggleGroup its parent holds (Scene.json "toggleGroups"), else it has none, as in Unity.
+				if (t == typeof(UnityEngine.UI.ToggleGroup)) { ((UnityEngine.UI.Toggle)target).group = owner.transform.parent.GetComponent<UnityEngine.UI.ToggleGroup>(); continue; }
 				if (IsSceneObject(t) || typeof(ScriptableObject).IsAssignableFrom(t))
 				{
-					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, holder, value as JObject, target.GetType().Name)); }
+					object at = parents?[f.Name] == null ? holder : fields.First(p => p.Name == (string)parents[f.Name]).GetValue(target);
+					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, at as GameObject ?? ((Component)at).gameObject, value as JObject, target.GetType().Name)); }
 				}
 				else if (element != null && IsSceneObject(element))
 				{
@@ -130,7 +137,7 @@ namespace Host
 				}
 				else if (value != null)
 				{
-					object v = JsonUtility.FromJson(value.ToString(), t);
+					object v = JsonUtility.FromJson(value.ToString(Newtonsoft.Json.Formatting.None), t);
 					f.SetValue(target, v);
 					FillNested(v, holder, value);
 				}
@@ -172,7 +179,8 @@ namespace Host
 			var go = new GameObject(name);
 			go.transform.SetParent(prefabSpec != null ? prefabHolder.transform : parent.transform, false);
 			Type componentType = t == typeof(GameObject) ? (string.IsNullOrEmpty((string)prefabSpec) ? null : typeof(GameManager).Assembly.GetType((string)prefabSpec, true)) : t;
-			if (prefabSpec == null && (name == "uiRoot" || (t == typeof(GameObject) && name.EndsWith("Root")))) { go.SetActive(false); }
+			if (prefabSpec == null && (name == "uiRoot" || (t == typeof(GameObject) && name.EndsWith("Root")) || Listed("hidden", ownerType + "." + name))) { go.SetActive(false); }
+			if (Listed("toggleGroups", ownerType + "." + name)) { go.AddComponent<UnityEngine.UI.ToggleGroup>(); }
 			if (componentType == null) { return go; }
 			if (typeof(Transform).IsAssignableFrom(componentType)) { return go.transform; }
 			Component made = go.GetComponent(componentType) ?? go.AddComponent(componentType);
@@ -181,6 +189,9 @@ namespace Host
 			Fill(made, go, data);
 			return t == typeof(GameObject) ? (Object)go : made;
 		}
+
+		/// <summary>Scene.json "hidden": objects that start hidden; "toggleGroups": objects holding the ToggleGroup of the toggles under them.</summary>
+		static bool Listed(string key, string ownerField) { return scene[key]?.Values<string>().Contains(ownerField) == true; }
 
 		static JObject Merge(JObject a, JObject b)
 		{
