@@ -283,7 +283,7 @@ public class UIBuilding : MonoBehaviour
         {
             if (itemList[i].BuildingId.Equals("well"))
             {
-                if (GameManager.Instance.PlayerData.wellWaterAmount > 0 && !GameManager.Instance.curSeason.Equals(UConst.SeasonColor_Winter))
+                if (GameManager.Instance.PlayerData.wellWaterAmount > 0 && !GameManager.Instance.curSeason.Equals(UConst.Season_Winter))
                 {
                     itemList[i].tipText.text = GameManager.Instance.PlayerData.wellWaterAmount.ToString();
                 }
