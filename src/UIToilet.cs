@@ -391,7 +391,7 @@ public class UIToilet : MonoBehaviour
             }
             else
             {
-                Singleton<GameManager>.Instance.PlayerStateChange(showerCanGetHKv, false);//更新损失
+                Singleton<GameManager>.Instance.PlayerStateChange(showerCanGetHKv[i].hKey, showerCanGetHKv[i].hValue, false);//更新损失
             }
         }
         //消耗
@@ -402,6 +402,10 @@ public class UIToilet : MonoBehaviour
         else
         {
             showerCanGetHKv = Singleton<GlobalFunction>.Instance.SplitStringHKeyValue(showerRequire);
+        }
+        for (int i = 0; i < showerCanGetHKv.Count; i++)
+        {
+            Singleton<GameManager>.Instance.UseItem(showerCanGetHKv[i].hKey, showerCanGetHKv[i].hValue, ItemUseSource.BagAndBox);
         }
 
         // Uses shitNeedTime; both durations are 1.
