@@ -90,7 +90,7 @@ public class GameManager : Singleton<GameManager>
 
     /// <summary>
     /// Each Save writes its own PlayerPrefs key. This method does not call PlayerPrefs.Save, so
-    /// writing to disk is left to Unity. Robber data is not saved here.
+    /// writing to disk is left to Unity.
     /// </summary>
     public void SavePlayerData()
     {
@@ -118,6 +118,7 @@ public class GameManager : Singleton<GameManager>
         SaveDungeonDeepset();
         SaveCamp();
         SaveThiefBoolList();
+        SaveRobberData();
         SaveTrampValue();
 
         UIManager.Instance.GetPanel<MessageTipUI>("MessageTipUI").ShowTip(Localization.Instance.GetString("game_save_tip"), 0.8f);
