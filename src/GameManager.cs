@@ -1530,6 +1530,7 @@ public class GameManager : Singleton<GameManager>
                     {
                         playerData.durableDic.Remove(removeList[i]);
                     }
+                    EventManager.Instance.PushEvent("Event_UpdateBag", null);
 
                     if (!data.Sound.Equals("0"))
                     {
