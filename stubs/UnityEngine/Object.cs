@@ -106,10 +106,11 @@ namespace UnityEngine
 		/// <summary>Whether an Invoke or a delayed Destroy is still to run.</summary>
 		public static bool HasPendingWork { get { return invocations.Count > 0 || pendingDestroy.Count > 0; } }
 
-		/// <summary>Clears the scene, the time and the input, as loading an empty scene would.</summary>
+		/// <summary>Clears the scene, the time and the input, as loading an empty scene would; objects made while the old
+		/// scene is torn down (a singleton asked for in OnDisable) are cleaned up too.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject root in roots.ToArray()) { DestroyNow(root); }
+			while (roots.Count > 0) { foreach (GameObject root in roots.ToArray()) { DestroyNow(root); } }
 			roots.Clear();
 			pendingDestroy.Clear();
 			invocations.Clear();
