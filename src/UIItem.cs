@@ -62,6 +62,7 @@ public class UIItem : MonoBehaviour
 								}
 								else
 								{
+									Singleton<GlobalFunction>.Instance.ShowTip(Singleton<Localization>.Instance.GetString("tip_box_full"), 1f);
 								}
 							}
 						}
@@ -222,6 +223,7 @@ public class UIItem : MonoBehaviour
 							}
 							else
 							{
+								Singleton<GlobalFunction>.Instance.ShowTip(Singleton<Localization>.Instance.GetString("tip_bag_full"), 1f);
 							}
 						}
 					}

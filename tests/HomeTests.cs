@@ -257,6 +257,19 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void MovingIntoAFullBoxOrBagLeavesTheStackAndTellsWhy()
+	{
+		var play = Saved("building", "build:0,bigBox:0,", "bag", "axe:1,water:1,bread:1,wood:1,stone:1,leather:1,gem:1,gold:1,shit:1,fertilizer:1,meat:1,beer:1,",
+			"bigbox", "spear:1,bow:1,arrow:1,woodStaff:1,leatherHat:1,amulet:1,furCoat:1,gloves:1,boots:1,iron:1,part:1,wheat:1,healPotion:1,psPotion:1,scroll:1,energyBall:1,");
+		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Bag + "uiItem#4/itemBtn");
+		Assert.Contains("tip: The big box is full.", play.Log);
+		play.Do("click " + Box + "gridTsf/uiItem#1/itemBtn");
+		Assert.Contains("tip: Your bag is full.", play.Log);
+		Assert.Equal(12, GameManager.Instance.PlayerData.bagItemCountList.Count);
+		Assert.Equal(16, GameManager.Instance.PlayerData.bigBoxItemCountList.Count);
+	}
+
+	[Fact]
 	public void RobberTheftIsSavedWithTheGame()
 	{
 		var play = new Play();
