@@ -91,7 +91,7 @@ public class GameManager : Singleton<GameManager>
 
     /// <summary>
     /// Each Save writes its own PlayerPrefs key. This method does not call PlayerPrefs.Save, so
-    /// writing to disk is left to Unity. Robber data is not saved here.
+    /// writing to disk is left to Unity.
     /// </summary>
     public void SavePlayerData()
     {
@@ -119,6 +119,7 @@ public class GameManager : Singleton<GameManager>
         SaveDungeonDeepset();
         SaveCamp();
         SaveThiefBoolList();
+        SaveRobberData();
         SaveTrampValue();
 
         UIManager.Instance.GetPanel<MessageTipUI>("MessageTipUI").ShowTip(Localization.Instance.GetString("game_save_tip"), 0.8f);
@@ -1530,6 +1531,7 @@ public class GameManager : Singleton<GameManager>
                     {
                         playerData.durableDic.Remove(removeList[i]);
                     }
+                    EventManager.Instance.PushEvent("Event_UpdateBag", null);
 
                     if (!data.Sound.Equals("0"))
                     {
