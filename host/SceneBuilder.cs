@@ -128,6 +128,15 @@ namespace Host
 				{
 					f.SetValue(target, t.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(t));
 				}
+				else if (value == null && f.GetValue(target) == null && t.IsClass && t.IsSerializable && !t.IsGenericType && t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t))
+				{
+					// Unity creates a serializable class field itself; its scene objects go under an object named after the field.
+					object v = Activator.CreateInstance(t, true);
+					f.SetValue(target, v);
+					var part = new GameObject(f.Name);
+					part.transform.SetParent(holder.transform, false);
+					FillNested(v, part, new JObject());
+				}
 				else if (value != null)
 				{
 					object v = JsonUtility.FromJson(value.ToString(), t);
