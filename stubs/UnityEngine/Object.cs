@@ -110,6 +110,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject root in roots.ToArray()) { DestroyNow(root); }
+			// Objects made while the old ones went (a singleton looked up in OnDisable) go as well.
+			foreach (GameObject root in roots.ToArray()) { DestroyNow(root); }
 			roots.Clear();
 			pendingDestroy.Clear();
 			invocations.Clear();
