@@ -199,9 +199,9 @@ public class BattleManager : Singleton<BattleManager>
         len = monsterData.prefixList.Count;
         if (len > 0) {
             for (int i = 0;i<len;i++) {
-                // A "magic" prefix only weakens Type "magic" weapons, and "def" only weakens Type
-                // "melee". Each match subtracts its Buff from the multiplier.
-                if (((monsterData.prefixList[i].Equals("magic")&&weaponData.Type.Equals("magic"))||(monsterData.prefixList[i].Equals("def")&&weaponData.Type.Equals("melee")))) {
+                // A "magic" prefix only weakens Weapontype "magic" weapons, and "def" only weakens
+                // Weapontype "melee". Each match subtracts its Buff from the multiplier.
+                if (((monsterData.prefixList[i].Equals("magic")&&weaponData.Weapontype.Equals("magic"))||(monsterData.prefixList[i].Equals("def")&&weaponData.Weapontype.Equals("melee")))) {
                     PrefixData prefix = DBManager.Instance.GetPrefixData(monsterData.prefixList[i]);
                     mstPrefixBuff -= prefix.Buff;
                 }
