@@ -192,11 +192,11 @@ public class BattleChoice
         {
             actConform = true;
             requireText.text = string.Empty;
+            requireList.Clear();
         }
         else
         {
             requireList = Singleton<BattleManager>.Instance.GetRequire(weaponId);
-            // When the weapon has no cost, requireList keeps its previous contents.
             requireText.text = Singleton<GlobalFunction>.Instance.GetRequireItemDesc(requireList, true, false, out actConform, out notConformStr, false);
         }
         actionBtnText.text = Singleton<GlobalFunction>.Instance.GetWeaponAttackDesc(itemData.Weapontype);
