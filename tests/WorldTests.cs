@@ -1,0 +1,214 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Out in the world: going out, places, gathering, picking up, hunting and battle, place missions.</summary>
+public class WorldTests
+{
+	const string PlaceList = "UICtrl/uiRoot/placeList/uiPlaceRoot/gridTsf/";
+	const string Res = "UICtrl/uiRoot/placeResource/uiPlaceResourceRoot/";
+	const string Quest = "UICtrl/uiRoot/quest/uiQuestRoot/";
+	const string Battle = "UICtrl/uiRoot/battle/uiBattleRoot/";
+	const string GoHome = "click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn";
+
+	/// <summary>Clicks the button of the row (or list entry) that shows the text, then runs the commands.</summary>
+	static string Tap(Play play, string text, string button = "actBtn", params string[] then)
+	{
+		string line = play.Screen.Split('\n').First(l => l.Contains(text));
+		play.Do("click " + line.Substring(0, line.LastIndexOf('/', line.IndexOf(' '))) + "/" + button);
+		return play.Do(then);
+	}
+
+	/// <summary>From a new game to the place of that name.</summary>
+	static Play At(string place)
+	{
+		var play = new Play();
+		play.Home();
+		play.Do("click UICtrl/uiRoot/building/goBtn");
+		Tap(play, place, "goBtn");
+		return play;
+	}
+
+	static string Fight(Play play, string weapon = "weapon1")
+	{
+		for (int i = 0; i < 30 && play.Screen.Contains(Battle + "self"); i++) { play.Do("click " + Battle + weapon + "/actionBtn"); }
+		return play.Screen;
+	}
+
+	[Fact]
+	public void GoOutListsOpenPlacesMarksNewOnesAndSpendsTravelTime()
+	{
+		var play = new Play();
+		play.Home();
+		string list = play.Do("click UICtrl/uiRoot/building/goBtn");
+		Assert.Contains(PlaceList + "placeListItem/nameText \"Camp<color=#00ff00>new</color>\"", list);
+		Assert.Contains(PlaceList + "placeListItem/timeText \"1\"", list);
+		Assert.DoesNotContain("Forest", list);
+
+		string camp = play.Do("click " + PlaceList + "placeListItem/goBtn");
+		Assert.Contains("season/placeText \"Camp\"", camp);
+		Assert.DoesNotContain("placeList/uiPlaceRoot", camp);
+		Assert.Contains("添加时间： 1", play.Log);
+
+		play.Do(GoHome);
+		list = play.Do("click UICtrl/uiRoot/building/goBtn");
+		Assert.Contains(PlaceList + "placeListItem/nameText \"Camp\"", list);
+	}
+
+	[Fact]
+	public void PlaceShowsMissionResourcePickHuntAndDungeonRowsAndGoesHome()
+	{
+		var play = At("Camp");
+		string camp = play.Screen;
+		Assert.Contains("nameText \"<color=#9694D8>Merchant road</color>\"", camp);
+		Assert.Contains("nameText \"Trees\"", camp);
+		Assert.Contains("totalCountText \"20\"", camp);
+		Assert.Contains("requireText \"Axe<color=#00FF00>1</color>Stamina<color=#00FF00>5</color>\"", camp);
+		Assert.Contains("nameText \"Pick up\"", camp);
+		Assert.Contains("previewText \"Rabbit (very few)\\nWolf (very few)\"", camp);
+		Assert.DoesNotContain("dungeonBtn", camp);
+		Assert.Contains("season/placeText \"Home\"", play.Do(GoHome));
+
+		// The cave mission (Forest, five wood) opens the dungeon; played by hand, shortened here.
+		GameManager.Instance.AddNewPlace("dunguen");
+		play.Do("click UICtrl/uiRoot/building/goBtn");
+		string dungeon = Tap(play, "Dungeon", "goBtn");
+		Assert.Contains("season/placeText \"Dungeon\"", dungeon);
+		Assert.Contains("dungeonBtnText \"Sky Dungeon(1/50)\"", dungeon);
+		Assert.Contains("dungeonBtnText \"Soul Dungeon(1/50)\"", dungeon);
+		Assert.Contains("nameText \"<color=#9694D8>Stone tablet</color>\"", dungeon);
+		Assert.DoesNotContain("Trees", dungeon);
+	}
+
+	[Fact]
+	public void GatherSpendsToolAndStaminaRepeatsAndTakesAll()
+	{
+		var play = At("Camp");
+		string res = Tap(play, "Trees", "actBtn", "click " + Res + "actionBtn", "click " + Res + "actionBtn");
+		Assert.Contains(Res + "itemGridTsf/uiItem#1/amountText \"6\"", res);
+		Assert.Contains("psItem/amountText \"85\"", res);
+		Assert.Contains("totalCountText \"17\"", res);
+		Assert.Contains("bag/gridTsf/uiItem#1/barImage [fill 0.94]", res);
+
+		string bag = play.Do("click " + Res + "getAllBtn");
+		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#ADAD73>Wood</color>\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#4/amountText \"6\"", bag);
+
+		// Too tired to chop again: the tip names the missing stamina and nothing is spent.
+		GameManager.Instance.PlayerStateChange("ps", 77, true);
+		play.Do("click " + Res + "actionBtn");
+		Assert.DoesNotContain("tip: Not enough", play.Log);
+		res = play.Do("click " + Res + "actionBtn");
+		Assert.Contains("tip: Not enough Stamina.", play.Log);
+		Assert.Contains("psItem/amountText \"3\"", res);
+		Assert.Contains("totalCountText \"16\"", res);
+	}
+
+	[Fact]
+	public void PickingUpDrawsLooseItemsForThreeStamina()
+	{
+		var play = At("Camp");
+		string things = Tap(play, "Pick up");
+		Assert.Contains("psItem/amountText \"97\"", things);
+		Assert.DoesNotContain(Res + "actionBtn", things);
+		Assert.Contains(Res + "itemGridTsf/uiItem#2/nameText", things);
+
+		string bag = play.Do("click " + Res + "getAllBtn");
+		Assert.Contains("bag/gridTsf/uiItem#5/amountText", bag);
+	}
+
+	[Fact]
+	public void HuntStartsABattleWonByAttacksWithLootToTake()
+	{
+		var play = At("Camp");
+		string battle = Tap(play, "Hunting ground");
+		Assert.Contains(Battle + "monster/nameText \"Rabbit\"", battle);
+		Assert.Contains(Battle + "weapon1/selectWeaponDropDown [dropdown 0: Fists]", battle);
+		Assert.Contains(Battle + "weapon2/damageVSText \"3vs1\"", battle);
+		Assert.Contains(Battle + "run/rangeChanceText \"Escape chance: 90%\"", battle);
+
+		play.Do("click " + Battle + "weapon2/actionBtn");
+		Assert.Contains("monster/hpText \"7/10\"", play.Screen);
+		string won = Fight(play);
+		Assert.DoesNotContain(Battle, won);
+		Assert.Contains(Res + "itemGridTsf/uiItem#1/nameText \"<color=#74AB6A>Raw meat</color>\"", won);
+
+		string bag = play.Do("click " + Res + "getAllBtn");
+		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#74AB6A>Raw meat</color>\"", bag);
+		Assert.Equal(4, GameManager.Instance.PlayerData.placeDataDic["camp"].mstList[0].hValue);
+	}
+
+	[Fact]
+	public void PlaceMissionsGiveOpenAndLinkOut()
+	{
+		var play = At("Camp");
+		string man = Tap(play, "Thirsty old man");
+		Assert.Contains(Quest + "actBtnText \"Give Water<color=#00FF00>1</color>\"", man);
+		man = play.Do("click " + Quest + "actBtn");
+		Assert.Contains(Quest + "dialogText \"Thank you. Beware of the thieves in the forest.\"", man);
+		Assert.Contains("bag/gridTsf/uiItem#2/amountText \"1\"", man);
+		Assert.DoesNotContain("Thirsty old man", play.Do("click " + Quest + "backBtn"));
+
+		Tap(play, "Tracks");
+		Assert.Contains(Quest + "dialogText \"You follow the tracks and find a forest.\"", play.Screen);
+		play.Do("click " + Quest + "backBtn");
+		Assert.Contains("forest", GameManager.Instance.PlayerData.placeList);
+
+		Tap(play, "Developer", "actBtn", "click " + Quest + "actBtn", "click " + Quest + "act2Btn");
+		Assert.Contains("OpenURL: http://qq.example/join-group", play.Log);
+		Assert.Contains("OpenURL: market://", play.Log);
+	}
+
+	[Fact]
+	public void PrefixesWeakenOnlyTheirWeapontypeAndRunDependsOnTheChase()
+	{
+		var play = new Play();
+		play.Home();
+		GameManager.Instance.AddItem("woodStaff", 1, true);
+		var wolf = new MonsterData(DBManager.Instance.GetMstData("wolf"));
+		wolf.prefixList.Add("def");
+		wolf.prefixList.Add("atk");
+		BattleManager.Instance.StartBattle(wolf);
+		string battle = play.Do();
+		Assert.Contains(Battle + "weapon1/damageVSText \"2vs9\"", battle);
+		Assert.Contains(Battle + "weapon2/damageVSText \"10vs9\"", play.Do("set " + Battle + "weapon2/selectWeaponDropDown Wooden staff"));
+
+		wolf.prefixList[0] = "magic";
+		Assert.Contains(Battle + "weapon2/damageVSText \"3vs9\"", play.Do("set " + Battle + "weapon2/selectWeaponDropDown Fists"));
+		Assert.Contains(Battle + "weapon2/damageVSText \"5vs9\"", play.Do("set " + Battle + "weapon2/selectWeaponDropDown Wooden staff"));
+
+		// No way out from a monster that always gives chase: each try costs a hit.
+		wolf.chasechance = 1;
+		string stuck = play.Do("click " + Battle + "run/actionBtn", "click " + Battle + "run/actionBtn");
+		Assert.Contains(Battle + "self/hpText \"82/100\"", stuck);
+		Assert.Contains("battleLog \"You fail to escape. You take 9 damage. \\nYou fail to escape.", stuck);
+
+		// A ninja jacket halves the chase; a monster that never chases lets you go.
+		wolf.chasechance = 0.6f;
+		GameManager.Instance.PlayerData.equipDic.Add("body", new HKeyValue<string, int>("ninjaJacket", 1));
+		Assert.Contains(Battle + "run/rangeChanceText \"Escape chance: 70%\"", play.Do("click " + Battle + "weapon1/actionBtn"));
+		wolf.chasechance = 0;
+		Assert.DoesNotContain(Battle, play.Do("click " + Battle + "run/actionBtn"));
+	}
+
+	[Fact]
+	public void AWeaponCostIsPaidOnlyByThatWeaponAndAMissingOneShowsItsTip()
+	{
+		var play = new Play();
+		play.Home();
+		GameManager.Instance.AddItem("spear", 1, true);
+		GameManager.Instance.AddItem("bow", 1, true);
+		BattleManager.Instance.StartBattle(DBManager.Instance.GetMstData("bear"));
+		string battle = play.Do("set " + Battle + "weapon1/selectWeaponDropDown Spear");
+		Assert.Contains(Battle + "weapon1/requireText \"Stamina<color=#00FF00>2</color>\"", battle);
+
+		play.Do("set " + Battle + "weapon1/selectWeaponDropDown Fists", "click " + Battle + "weapon1/actionBtn");
+		Assert.Contains("psItem/amountText \"100\"", play.Screen);
+		play.Do("set " + Battle + "weapon1/selectWeaponDropDown Spear", "click " + Battle + "weapon1/actionBtn");
+		Assert.Contains("psItem/amountText \"98\"", play.Screen);
+
+		string hp = play.Screen.Split('\n').Single(l => l.StartsWith(Battle + "monster/hpText"));
+		play.Do("set " + Battle + "weapon2/selectWeaponDropDown Bow", "click " + Battle + "weapon2/actionBtn");
+		Assert.Contains("tip: Not enough Arrow.", play.Log);
+		Assert.Contains(hp, play.Screen);
+	}
+}
