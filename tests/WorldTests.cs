@@ -28,9 +28,10 @@ public class WorldTests
 		return play;
 	}
 
-	static string Fight(Play play, string weapon = "weapon1")
+	/// <summary>Strikes with the first weapon until the battle is over.</summary>
+	static string Fight(Play play)
 	{
-		for (int i = 0; i < 30 && play.Screen.Contains(Battle + "self"); i++) { play.Do("click " + Battle + weapon + "/actionBtn"); }
+		for (int i = 0; i < 30 && play.Screen.Contains(Battle + "self"); i++) { play.Do("click " + Battle + "weapon1/actionBtn"); }
 		return play.Screen;
 	}
 
@@ -135,6 +136,12 @@ public class WorldTests
 		string bag = play.Do("click " + Res + "getAllBtn");
 		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#74AB6A>Raw meat</color>\"", bag);
 		Assert.Equal(4, GameManager.Instance.PlayerData.placeDataDic["camp"].mstList[0].hValue);
+
+		// Once every monster is gone the row says so, and hunting only shows that tip.
+		GameManager.Instance.PlayerData.placeDataDic["camp"].mstList.Clear();
+		Assert.Contains("previewText \"There is nothing left to hunt here.\"", play.Do("click " + Res + "backBtn"));
+		Assert.DoesNotContain(Battle, Tap(play, "Hunting ground"));
+		Assert.Contains("tip: There is nothing left to hunt here.", play.Log);
 	}
 
 	[Fact]
@@ -210,5 +217,65 @@ public class WorldTests
 		play.Do("set " + Battle + "weapon2/selectWeaponDropDown Bow", "click " + Battle + "weapon2/actionBtn");
 		Assert.Contains("tip: Not enough Arrow.", play.Log);
 		Assert.Contains(hp, play.Screen);
+	}
+
+	[Fact]
+	public void MissionsThatGiveRecordOpenPlacesAndKeepTheirRewardsToTake()
+	{
+		var play = new Play();
+		play.Home();
+		UICtrl.Instance.quest.Show("thief_1");
+		Assert.Contains(Quest + "dialogText \"Thieves hide in the forest.\\nTheir chief carries something precious.\"", play.Do());
+		Assert.Contains("thief_1", GameManager.Instance.PlayerData.eventList);
+
+		UICtrl.Instance.quest.Show("oldChest");
+		string chest = play.Do();
+		Assert.Contains(Quest + "itemGridTsf/uiItem#1/nameText \"<color=#ADAD73>Gold</color>\"", chest);
+		Assert.Contains(Quest + "itemGridTsf/uiItem#2/nameText \"<color=#9694D8>Bread</color>\"", chest);
+		Assert.Contains("oldChest", GameManager.Instance.PlayerData.eventList);
+		string bag = play.Do("click " + Quest + "getAllBtn", "click " + Quest + "backBtn");
+		Assert.Contains("bag/gridTsf/uiItem#3/amountText \"3\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#ADAD73>Gold</color>\"", bag);
+
+		UICtrl.Instance.quest.Show("warMap");
+		string map = play.Do();
+		Assert.Contains(Quest + "getAllBtn [button]", map);
+		Assert.Contains("fire", GameManager.Instance.PlayerData.placeList);
+		Assert.Contains("ice", GameManager.Instance.PlayerData.placeList);
+		Assert.Contains("uiBoxRoot/contentText \"Leave the remaining items behind?\"", play.Do("click " + Quest + "backBtn"));
+		play.Do("click UICtrl/uiRoot/box/uiBoxRoot/okBtn");
+		Assert.DoesNotContain("uiQuestRoot", play.Screen);
+		Assert.Equal(3, GameManager.Instance.GetItemCount("bread"));
+	}
+
+	[Fact]
+	public void MissionsThatWantTakeTheItemsTeachRepeatOrRaiseAMonster()
+	{
+		var play = new Play();
+		play.Home();
+		UICtrl.Instance.quest.Show("learnSmith");
+		play.Do("click " + Quest + "actBtn");
+		Assert.Contains("tip: Not enough Gold.", play.Log);
+		GameManager.Instance.AddItem("gold", 6, true);
+		UICtrl.Instance.quest.Show("learnSmith");
+		string learnt = play.Do("click " + Quest + "actBtn");
+		Assert.Contains(Quest + "dialogText \"You learned the basics. You can now learn: Smithing\"", learnt);
+		Assert.Equal(4, GameManager.Instance.GetItemCount("gold"));
+
+		// The money changer trades as often as you pay; each trade adds to the rewards on the table.
+		play.Do("click " + Quest + "backBtn");
+		UICtrl.Instance.quest.Show("exchange");
+		string changed = play.Do("click " + Quest + "actBtn", "click " + Quest + "actBtn");
+		Assert.Contains(Quest + "itemGridTsf/uiItem#1/amountText \"2\"", changed);
+		Assert.Contains(Quest + "actBtnText \"Give Gold<color=#FF0000>2</color>\"", changed);
+
+		GameManager.Instance.AddItem("meat", 2, true);
+		UICtrl.Instance.quest.Show("graveEvent");
+		string grave = play.Do("click " + Quest + "actBtn");
+		Assert.Contains(Quest + "dialogText \"The ground shakes. Something climbs out of the grave!\"", grave);
+		Assert.Contains(Quest + "itemGridTsf/uiItem#1/nameText \"<color=#222222>Return scroll</color>\"", grave);
+		string ghost = play.Do("click " + Quest + "getAllBtn", "click " + Quest + "backBtn");
+		Assert.Contains(Battle + "monster/nameText \"Ghost\"", ghost);
+		Assert.Equal(0, GameManager.Instance.GetItemCount("meat"));
 	}
 }
