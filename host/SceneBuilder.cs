@@ -15,7 +15,8 @@ namespace Host
 	/// (data/Scene.json), every inspector field filled by one routine. A Component or GameObject field gets a child
 	/// object named after the field (a panel's widgets go under its root object, which starts hidden); a field whose
 	/// type is a scene root points at that root; prefab fields are templates under an inactive holder; a
-	/// ScriptableObject field, or a component with a data/TYPE.json, takes its values from that file.
+	/// ScriptableObject field, or a component with a data/TYPE.json, takes its values from that file; a plain serializable
+	/// class field is always made, as Unity's serializer does, its widgets under a child named after the field.
 	/// </summary>
 	public static class SceneBuilder
 	{
@@ -115,7 +116,9 @@ namespace Host
 				if (f.IsDefined(typeof(HideInInspector), true)) { continue; }
 				if (IsSceneObject(t) || typeof(ScriptableObject).IsAssignableFrom(t))
 				{
-					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, holder, value as JObject, target.GetType().Name)); }
+					// The engine's own private references (a toggle's group) stay unset, as on a new Unity component.
+					bool engineOwn = f.IsPrivate && f.DeclaringType.Assembly == typeof(Object).Assembly;
+					if (f.GetValue(target) as Object == null && !engineOwn) { f.SetValue(target, Make(t, f.Name, holder, value as JObject, target.GetType().Name)); }
 				}
 				else if (element != null && IsSceneObject(element))
 				{
@@ -128,11 +131,13 @@ namespace Host
 				{
 					f.SetValue(target, t.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(t));
 				}
-				else if (value != null)
+				else if (value != null || (t.IsClass && t.IsSerializable && t != typeof(string) && !t.IsGenericType && f.GetValue(target) == null))
 				{
+					GameObject at = holder;
+					if (value == null) { value = new JObject(); at = new GameObject(f.Name); at.transform.SetParent(holder.transform, false); }
 					object v = JsonUtility.FromJson(value.ToString(), t);
 					f.SetValue(target, v);
-					FillNested(v, holder, value);
+					FillNested(v, at, value);
 				}
 			}
 			if (target is Component done) { filling.Remove(done); }
