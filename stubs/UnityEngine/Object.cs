@@ -109,8 +109,8 @@ namespace UnityEngine
 		/// <summary>Clears the scene, the time and the input, as loading an empty scene would.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject root in roots.ToArray()) { DestroyNow(root); }
-			roots.Clear();
+			// Objects made while the old scene goes (a part asking for a singleton as it is disabled) go too.
+			while (roots.Count > 0) { foreach (GameObject root in roots.ToArray()) { DestroyNow(root); } }
 			pendingDestroy.Clear();
 			invocations.Clear();
 			Time.Reset();
