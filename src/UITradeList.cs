@@ -88,11 +88,10 @@ public class UITradeList : MonoBehaviour
             curIndex++;
         }
 
-        // Rows are hidden from tradeCount on, not from curIndex, so rows left over when entries
-        // are skipped stay visible.
+        // Rows from curIndex on, left over from a longer list or from skipped entries, are hidden.
         for (int i = 0, max = itemList.Count; i < max; i++)
         {
-            if (i >= tradeCount)
+            if (i >= curIndex)
             {
                 itemList[i].gameObject.SetActive(false);
             }
