@@ -108,9 +108,15 @@ namespace Host
 				main.SetValue(target, made);
 				holder = made is Component mc ? mc.gameObject : (GameObject)made;
 			}
-			// A field named in Scene.json "parents" goes under the object of another field of the same owner; those are made first.
-			JObject parents = scene["parents"]?[target.GetType().Name] as JObject;
-			var under = new HashSet<string>(parents?.Properties().Select(p => (string)p.Value) ?? Enumerable.Empty<string>());
+			// A field named in Scene.json "parents" goes under the object of another field of the same owner, and a label
+			// (xBtnText) under its button or toggle (xBtn), as uGUI's hold their text; those are made first.
+			var parents = (scene["parents"]?[target.GetType().Name] as JObject ?? new JObject()).Properties().ToDictionary(p => p.Name, p => (string)p.Value);
+			foreach (FieldInfo label in fields.Where(f => f.Name.EndsWith("Text") && !parents.ContainsKey(f.Name)))
+			{
+				FieldInfo button = fields.FirstOrDefault(b => b.Name + "Text" == label.Name && typeof(UnityEngine.UI.Selectable).IsAssignableFrom(b.FieldType));
+				if (button != null) { parents[label.Name] = button.Name; }
+			}
+			var under = new HashSet<string>(parents.Values);
 			foreach (FieldInfo f in fields.Where(f => f != main).OrderBy(f => under.Contains(f.Name) ? 0 : 1))
 			{
 				JToken value = json?[f.Name];
@@ -121,7 +127,7 @@ namespace Host
 				if (t == typeof(UnityEngine.UI.ToggleGroup)) { ((UnityEngine.UI.Toggle)target).group = owner.transform.parent.GetComponent<UnityEngine.UI.ToggleGroup>(); continue; }
 				if (IsSceneObject(t) || typeof(ScriptableObject).IsAssignableFrom(t))
 				{
-					object at = parents?[f.Name] == null ? holder : fields.First(p => p.Name == (string)parents[f.Name]).GetValue(target);
+					object at = !parents.ContainsKey(f.Name) ? holder : fields.First(p => p.Name == parents[f.Name]).GetValue(target);
 					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, at as GameObject ?? ((Component)at).gameObject, value as JObject, target.GetType().Name)); }
 				}
 				else if (element != null && IsSceneObject(element))

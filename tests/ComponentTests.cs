@@ -96,7 +96,7 @@ public class ComponentTests
 		var play = new Play();
 		play.Home();
 		EditorGM gm = Object.FindObjectOfType<EditorGM>();
-		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#ADAD73>Wood</color>\"\nUICtrl/uiRoot/bag/gridTsf/uiItem#4/amountText \"3\"", play.Do("key G"));
+		Assert.Contains("bag/gridTsf/uiItem#4/rootObj/nameText \"<color=#ADAD73>Wood</color>\"\nUICtrl/uiRoot/bag/gridTsf/uiItem#4/rootObj/amountText \"3\"", play.Do("key G"));
 		gm.isBag = false;
 		play.Do("key G");
 		Assert.Equal(6, GameManager.Instance.GetItemCount("wood", false));

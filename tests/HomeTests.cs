@@ -15,7 +15,7 @@ public class HomeTests
 		var lines = screen.Split('\n').Where(l => l.StartsWith(prefix) && l.Contains("/nameText ")).ToList();
 		string line = lines.FirstOrDefault(l => l.EndsWith("\"" + name + "\""))
 			?? lines.First(l => l.Contains(">" + name + "</color>") || l.Contains("\"" + name + "<color"));
-		return line.Substring(0, line.LastIndexOf("/nameText"));
+		return line.Substring(0, line.LastIndexOf("/nameText")).Replace("/rootObj", "");
 	}
 
 	/// <summary>The screen lines under the given parts of the home screen.</summary>
@@ -66,7 +66,7 @@ public class HomeTests
 		Assert.Equal(home, Part(play.Screen, "playerState/", "season/", "building/gridTsf/"));
 		Assert.Contains("gridTsf/bigBox/nameText \"Big box\"", home);
 		Assert.Contains("timeText \"Day 1, Evening\"", home);
-		Assert.Contains(Box + "gridTsf/uiItem#1/nameText \"<color=#ADAD73>Wood</color>\"", play.Do("click " + Menu + "gridTsf/bigBox/itemBtn"));
+		Assert.Contains(Box + "gridTsf/uiItem#1/rootObj/nameText \"<color=#ADAD73>Wood</color>\"", play.Do("click " + Menu + "gridTsf/bigBox/itemBtn"));
 		Assert.Contains("workshopNews", GameManager.Instance.PlayerData.eventList);
 	}
 
@@ -136,7 +136,7 @@ public class HomeTests
 	{
 		var play = Saved("bag", "meatSoup:1,healPotion:1,energyBall:1,farmBook:1,woodStaff:1,", "durable", "woodStaff:20,",
 			"playrestate", "temp:0,full:50,moist:50,hp:50,ps:50,san:50,");
-		Assert.Contains("uiItem#5/barImage [fill 0.50]", play.Screen);
+		Assert.Contains("uiItem#5/rootObj/barObj/barImage [fill 0.50]", play.Screen);
 
 		string screen = play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn");
 		Assert.Contains("fullItem/amountText \"80\"", screen);
@@ -145,10 +145,10 @@ public class HomeTests
 		Assert.Contains("hpItem/amountText \"85\"", play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn"));
 
 		screen = play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn");
-		Assert.DoesNotContain(Bag + "uiItem#3/barImage", screen);
+		Assert.DoesNotContain(Bag + "uiItem#3/rootObj/barObj/barImage", screen);
 		screen = play.Do("click " + Bag + "uiItem#2/itemBtn", "click " + Detial + "useBtn");
 		Assert.Contains("detial/line2 \"Farming notes is used up.\"", screen);
-		Assert.Contains("skillBtnText \"Skills<color=#FF0000>!</color>\"", screen);
+		Assert.Contains("skillBtn/skillBtnText \"Skills<color=#FF0000>!</color>\"", screen);
 		Assert.Contains("skillItem/nameText \"Farming<color=#74AB6A> Lv:1</color>\"", play.Do("click " + Menu + "skillBtn"));
 	}
 
@@ -164,13 +164,13 @@ public class HomeTests
 		Assert.Equal("gloves", GameManager.Instance.PlayerData.equipDic["hand"].hKey);
 
 		screen = play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn");
-		Assert.Contains("bodyRoot/uiItem/nameText \"<color=#7E3558>Fur coat</color>\"", screen);
+		Assert.Contains("bodyRoot/uiItem/rootObj/nameText \"<color=#7E3558>Fur coat</color>\"", screen);
 		play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn");
 		Assert.Contains("请先卸下装备", play.Log);
 
 		screen = play.Do("click " + Equip + "handRoot/uiItem/itemBtn", "click " + Detial + "useBtn");
-		Assert.Contains(Bag + "uiItem#12/nameText \"<color=#7E3558>Work gloves</color>\"", screen);
-		Assert.Contains(Bag + "uiItem#12/amountText \"2\"", screen);
+		Assert.Contains(Bag + "uiItem#12/rootObj/nameText \"<color=#7E3558>Work gloves</color>\"", screen);
+		Assert.Contains(Bag + "uiItem#12/rootObj/amountText \"2\"", screen);
 		Assert.False(GameManager.Instance.PlayerData.equipDic.ContainsKey("hand"));
 		Assert.Equal("furCoat", GameManager.Instance.PlayerData.equipDic["body"].hKey);
 	}
@@ -184,30 +184,30 @@ public class HomeTests
 		Build(play, "Big box");
 		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn");
 		string screen = play.Do("click " + Bag + "uiItem#4/itemBtn", "click " + Bag + "uiItem#2/itemBtn");
-		Assert.Contains(Box + "gridTsf/uiItem#1/amountText \"4\"", screen);
-		Assert.Contains(Box + "gridTsf/uiItem#2/nameText \"<color=#9694D8>Water</color>\"", screen);
+		Assert.Contains(Box + "gridTsf/uiItem#1/rootObj/amountText \"4\"", screen);
+		Assert.Contains(Box + "gridTsf/uiItem#2/rootObj/nameText \"<color=#9694D8>Water</color>\"", screen);
 
 		screen = play.Do("click " + Box + "gridTsf/uiItem#1/itemBtn");
-		Assert.Contains(Bag + "uiItem#3/nameText \"<color=#ADAD73>Wood</color>\"", screen);
+		Assert.Contains(Bag + "uiItem#3/rootObj/nameText \"<color=#ADAD73>Wood</color>\"", screen);
 		screen = play.Do("click " + Box + "allInBtn", "click " + Box + "sortBtn");
 		Assert.Empty(GameManager.Instance.PlayerData.bagItemCountList);
-		Assert.Contains(Box + "gridTsf/uiItem#3/nameText \"<color=#ADAD73>Wood</color>\"", screen);
-		Assert.Contains(Box + "gridTsf/uiItem#4/nameText \"<color=#222222>Axe</color>\"", screen);
+		Assert.Contains(Box + "gridTsf/uiItem#3/rootObj/nameText \"<color=#ADAD73>Wood</color>\"", screen);
+		Assert.Contains(Box + "gridTsf/uiItem#4/rootObj/nameText \"<color=#222222>Axe</color>\"", screen);
 	}
 
 	[Fact]
 	public void B5_UpgradeTheBigBoxOnceTheStoneIsThere()
 	{
 		var play = Saved("bag", "axe:1,wood:10,stone:4,", "building", "build:0,makeTable:0,bigBox:0,", "event", "guide,workshopNews,");
-		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Box + "upgradeBtn", "click " + Box + "backBtn");
+		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Box + "upgradeRoot/upgradeBtn", "click " + Box + "backBtn");
 		Assert.Contains("tip: Not enough Stone.", play.Log);
 		Assert.DoesNotContain(Box + "gridTsf/uiItem#17", play.Screen);
 
 		Gather(play, "Quarry", 1);
-		string screen = play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Box + "upgradeBtn");
+		string screen = play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Box + "upgradeRoot/upgradeBtn");
 		Assert.Contains(Box + "gridTsf/uiItem#20/itemBtn", screen);
 		Assert.Equal(1, GameManager.Instance.GetBuindingLevel("bigBox"));
-		Assert.Contains(Bag + "uiItem#2/amountText \"1\"", screen);
+		Assert.Contains(Bag + "uiItem#2/rootObj/amountText \"1\"", screen);
 	}
 
 	[Fact]
@@ -221,7 +221,7 @@ public class HomeTests
 
 		string screen = Build(play, "Workbench");
 		Assert.Contains(Menu + "gridTsf/makeTable/nameText \"Workbench\"", screen);
-		Assert.Contains(Bag + "uiItem#4/amountText \"3\"", screen);
+		Assert.Contains(Bag + "uiItem#4/rootObj/amountText \"3\"", screen);
 		Assert.Contains("timeText \"Day 1, Afternoon\"", screen);
 		Assert.DoesNotContain(Ui + "build/uiRoot", screen);
 		Assert.Contains("Magic table", play.Do("click " + Menu + "gridTsf/build/itemBtn"));
@@ -241,7 +241,7 @@ public class HomeTests
 		Assert.Contains(Menu + "gridTsf/farm/nameText \"Farm<color=#FF0000>!</color>\"", screen);
 		Assert.Contains(Menu + "gridTsf/trap/nameText \"Traps<color=#FF0000>!</color>\"", screen);
 		Assert.Contains(Menu + "gridTsf/alco/nameText \"Brewery\"", screen);
-		Assert.Contains(Menu + "tradeBtnText \"Trade<color=#FF0000>!</color>\"", screen);
+		Assert.Contains(Menu + "tradeBtn/tradeBtnText \"Trade<color=#FF0000>!</color>\"", screen);
 
 		var panels = new[] { "makeTable studio/uiRoot", "magicTable studio/uiRoot", "alchemyTable studio/uiRoot", "scienceTable studio/uiRoot",
 			"bigBox bigBox/bigBoxRoot", "sleepPlace bed/bedRoot", "well well/uiWellRoot", "alco waitMake/waitMakeRoot", "farm waitMake/waitMakeRoot",

@@ -21,7 +21,7 @@ public class TownTests
 
 	static string Click(Play play, string text, string button, string prefix = "")
 	{
-		return play.Do("click " + Row(play, text, prefix) + "/" + button);
+		return play.Do(("click " + Row(play, text, prefix) + "/" + button).Replace("/rootObj/", "/").Replace("/" + button + "/" + button, "/" + button));
 	}
 
 	static string Tap(Play play, string item) { return Click(play, ">" + item + "</color>", "itemBtn", Bag); }
@@ -218,7 +218,7 @@ public class TownTests
 		Click(play, "Blacksmith", "actBtn");
 		Tap(play, "Wooden staff");
 		Assert.Contains("tip: I only repair weapons that are not magic.", play.Log);
-		Assert.Contains("uiItem/nameText \"<color=#DD6820>Spear</color>\"", Tap(play, "Spear"));
+		Assert.Contains("uiItem/rootObj/nameText \"<color=#DD6820>Spear</color>\"", Tap(play, "Spear"));
 		play.Do("click " + S + "actionBtn");
 		Assert.Contains("tip: The weapon is repaired.", play.Log);
 		Assert.False(Game.PlayerData.durableDic.ContainsKey("spear"));

@@ -34,7 +34,7 @@ public class WorkshopTests
 	/// <summary>The button of the bag cell showing this item.</summary>
 	static string Cell(Play play, string name)
 	{
-		return play.Screen.Split('\n').First(l => l.Contains("bag/gridTsf/") && l.EndsWith(">" + name + "</color>\"")).Split(' ')[0].Replace("/nameText", "/itemBtn");
+		return play.Screen.Split('\n').First(l => l.Contains("bag/gridTsf/") && l.EndsWith(">" + name + "</color>\"")).Split(' ')[0].Replace("/rootObj/nameText", "/itemBtn");
 	}
 
 	/// <summary>Fed and watered, so long actions can be taken.</summary>
@@ -159,7 +159,7 @@ public class WorkshopTests
 		Sleep(play, 24);
 		Assert.Equal(water + 3, GameManager.Instance.PlayerData.wellWaterAmount);
 		string screen = play.Do("click " + UI + "building/gridTsf/well/itemBtn");
-		Assert.Contains("wellRoot/itemRoot/uiItem/amountText \"" + (water + 3) + "\"", screen);
+		Assert.Contains("wellRoot/itemRoot/uiItem/rootObj/amountText \"" + (water + 3) + "\"", screen);
 		int bag = Count("water");
 		play.Do("click " + UI + "well/uiWellRoot/wellRoot/itemRoot/uiItem/itemBtn", "click " + UI + "well/uiWellRoot/backBtn");
 		Assert.Equal(bag + water + 3, Count("water"));
@@ -194,16 +194,16 @@ public class WorkshopTests
 		string screen = play.Do("click " + UI + "building/gridTsf/toilet/itemBtn", "click " + UI + "toilet/uiToiletRoot/shitBtn",
 			"click " + UI + "toilet/uiToiletRoot/shitBtn");
 		Assert.Equal(4, GameManager.Instance.PlayerData.toiletShitAmount);
-		Assert.Contains("shitBtnText \"23\"", screen);
+		Assert.Contains("shitBtn/shitBtnText \"23\"", screen);
 		Assert.DoesNotContain("showerBtn", screen);
 		play.Do("click " + UI + "toilet/uiToiletRoot/shitItemRoot/uiItem/itemBtn");
 		Assert.Equal(4, Count("shit"));
 
-		screen = play.Do("click " + UI + "toilet/uiToiletRoot/upgradeBtn");
-		Assert.Contains("showerRoot/showerBtnText \"Shower\"", screen);
-		play.Do("click " + UI + "toilet/uiToiletRoot/upgradeBtn");
+		screen = play.Do("click " + UI + "toilet/uiToiletRoot/upgradeRoot/upgradeBtn");
+		Assert.Contains("showerRoot/showerBtn/showerBtnText \"Shower\"", screen);
+		play.Do("click " + UI + "toilet/uiToiletRoot/upgradeRoot/upgradeBtn");
 		screen = play.Do("click " + Cell(play, "Dung"));
-		Assert.Contains("marshGasRoot/marshGasGridTsf/uiItem#1/amountText \"4\"", screen);
+		Assert.Contains("marshGasRoot/marshGasGridTsf/uiItem#1/rootObj/amountText \"4\"", screen);
 		Assert.Equal(0, Count("shit"));
 		play.Do("click " + UI + "toilet/uiToiletRoot/backBtn");
 		Sleep(play, 24);
@@ -219,7 +219,7 @@ public class WorkshopTests
 	{
 		var play = Home("Toilet");
 		GameManager.Instance.AddItem("water", 6);
-		play.Do("click " + UI + "building/gridTsf/toilet/itemBtn", "click " + UI + "toilet/uiToiletRoot/upgradeBtn");
+		play.Do("click " + UI + "building/gridTsf/toilet/itemBtn", "click " + UI + "toilet/uiToiletRoot/upgradeRoot/upgradeBtn");
 		GameManager.Instance.curSeason = season;
 		GameManager.Instance.PlayerData.playerStateAmountDic["san"] = 50;
 		GameManager.Instance.PlayerData.playerStateAmountDic["temp"] = 0;

@@ -14,7 +14,7 @@ public class WorldTests
 	static string Tap(Play play, string text, string button = "actBtn", params string[] then)
 	{
 		string line = play.Screen.Split('\n').First(l => l.Contains(text));
-		play.Do("click " + line.Substring(0, line.LastIndexOf('/', line.IndexOf(' '))) + "/" + button);
+		play.Do(("click " + line.Substring(0, line.LastIndexOf('/', line.IndexOf(' '))) + "/" + button).Replace("/rootObj/", "/").Replace("/" + button + "/" + button, "/" + button));
 		return play.Do(then);
 	}
 
@@ -74,8 +74,8 @@ public class WorldTests
 		play.Do("click UICtrl/uiRoot/building/goBtn");
 		string dungeon = Tap(play, "Dungeon", "goBtn");
 		Assert.Contains("season/placeText \"Dungeon\"", dungeon);
-		Assert.Contains("dungeonBtnText \"Sky Dungeon(1/50)\"", dungeon);
-		Assert.Contains("dungeonBtnText \"Soul Dungeon(1/50)\"", dungeon);
+		Assert.Contains("dungeonBtn/dungeonBtnText \"Sky Dungeon(1/50)\"", dungeon);
+		Assert.Contains("dungeonBtn/dungeonBtnText \"Soul Dungeon(1/50)\"", dungeon);
 		Assert.Contains("nameText \"<color=#9694D8>Stone tablet</color>\"", dungeon);
 		Assert.DoesNotContain("Trees", dungeon);
 	}
@@ -85,14 +85,14 @@ public class WorldTests
 	{
 		var play = At("Camp");
 		string res = Tap(play, "Trees", "actBtn", "click " + Res + "actionBtn", "click " + Res + "actionBtn");
-		Assert.Contains(Res + "itemGridTsf/uiItem#1/amountText \"6\"", res);
+		Assert.Contains(Res + "itemGridTsf/uiItem#1/rootObj/amountText \"6\"", res);
 		Assert.Contains("psItem/amountText \"85\"", res);
 		Assert.Contains("totalCountText \"17\"", res);
-		Assert.Contains("bag/gridTsf/uiItem#1/barImage [fill 0.94]", res);
+		Assert.Contains("bag/gridTsf/uiItem#1/rootObj/barObj/barImage [fill 0.94]", res);
 
 		string bag = play.Do("click " + Res + "getAllBtn");
-		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#ADAD73>Wood</color>\"", bag);
-		Assert.Contains("bag/gridTsf/uiItem#4/amountText \"6\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#4/rootObj/nameText \"<color=#ADAD73>Wood</color>\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#4/rootObj/amountText \"6\"", bag);
 
 		// Too tired to chop again: the tip names the missing stamina and nothing is spent.
 		GameManager.Instance.PlayerStateChange("ps", 77, true);
@@ -111,10 +111,10 @@ public class WorldTests
 		string things = Tap(play, "Pick up");
 		Assert.Contains("psItem/amountText \"97\"", things);
 		Assert.DoesNotContain(Res + "actionBtn", things);
-		Assert.Contains(Res + "itemGridTsf/uiItem#2/nameText", things);
+		Assert.Contains(Res + "itemGridTsf/uiItem#2/rootObj/nameText", things);
 
 		string bag = play.Do("click " + Res + "getAllBtn");
-		Assert.Contains("bag/gridTsf/uiItem#5/amountText", bag);
+		Assert.Contains("bag/gridTsf/uiItem#5/rootObj/amountText", bag);
 	}
 
 	[Fact]
@@ -131,10 +131,10 @@ public class WorldTests
 		Assert.Contains("monster/hpText \"7/10\"", play.Screen);
 		string won = Fight(play);
 		Assert.DoesNotContain(Battle, won);
-		Assert.Contains(Res + "itemGridTsf/uiItem#1/nameText \"<color=#74AB6A>Raw meat</color>\"", won);
+		Assert.Contains(Res + "itemGridTsf/uiItem#1/rootObj/nameText \"<color=#74AB6A>Raw meat</color>\"", won);
 
 		string bag = play.Do("click " + Res + "getAllBtn");
-		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#74AB6A>Raw meat</color>\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#4/rootObj/nameText \"<color=#74AB6A>Raw meat</color>\"", bag);
 		Assert.Equal(4, GameManager.Instance.PlayerData.placeDataDic["camp"].mstList[0].hValue);
 
 		// Once every monster is gone the row says so, and hunting only shows that tip.
@@ -149,10 +149,10 @@ public class WorldTests
 	{
 		var play = At("Camp");
 		string man = Tap(play, "Thirsty old man");
-		Assert.Contains(Quest + "actBtnText \"Give Water<color=#00FF00>1</color>\"", man);
+		Assert.Contains(Quest + "actBtn/actBtnText \"Give Water<color=#00FF00>1</color>\"", man);
 		man = play.Do("click " + Quest + "actBtn");
 		Assert.Contains(Quest + "dialogText \"Thank you. Beware of the thieves in the forest.\"", man);
-		Assert.Contains("bag/gridTsf/uiItem#2/amountText \"1\"", man);
+		Assert.Contains("bag/gridTsf/uiItem#2/rootObj/amountText \"1\"", man);
 		Assert.DoesNotContain("Thirsty old man", play.Do("click " + Quest + "backBtn"));
 
 		Tap(play, "Tracks");
@@ -230,12 +230,12 @@ public class WorldTests
 
 		UICtrl.Instance.quest.Show("oldChest");
 		string chest = play.Do();
-		Assert.Contains(Quest + "itemGridTsf/uiItem#1/nameText \"<color=#ADAD73>Gold</color>\"", chest);
-		Assert.Contains(Quest + "itemGridTsf/uiItem#2/nameText \"<color=#9694D8>Bread</color>\"", chest);
+		Assert.Contains(Quest + "itemGridTsf/uiItem#1/rootObj/nameText \"<color=#ADAD73>Gold</color>\"", chest);
+		Assert.Contains(Quest + "itemGridTsf/uiItem#2/rootObj/nameText \"<color=#9694D8>Bread</color>\"", chest);
 		Assert.Contains("oldChest", GameManager.Instance.PlayerData.eventList);
 		string bag = play.Do("click " + Quest + "getAllBtn", "click " + Quest + "backBtn");
-		Assert.Contains("bag/gridTsf/uiItem#3/amountText \"3\"", bag);
-		Assert.Contains("bag/gridTsf/uiItem#4/nameText \"<color=#ADAD73>Gold</color>\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#3/rootObj/amountText \"3\"", bag);
+		Assert.Contains("bag/gridTsf/uiItem#4/rootObj/nameText \"<color=#ADAD73>Gold</color>\"", bag);
 
 		UICtrl.Instance.quest.Show("warMap");
 		string map = play.Do();
@@ -266,14 +266,14 @@ public class WorldTests
 		play.Do("click " + Quest + "backBtn");
 		UICtrl.Instance.quest.Show("exchange");
 		string changed = play.Do("click " + Quest + "actBtn", "click " + Quest + "actBtn");
-		Assert.Contains(Quest + "itemGridTsf/uiItem#1/amountText \"2\"", changed);
-		Assert.Contains(Quest + "actBtnText \"Give Gold<color=#FF0000>2</color>\"", changed);
+		Assert.Contains(Quest + "itemGridTsf/uiItem#1/rootObj/amountText \"2\"", changed);
+		Assert.Contains(Quest + "actBtn/actBtnText \"Give Gold<color=#FF0000>2</color>\"", changed);
 
 		GameManager.Instance.AddItem("meat", 2, true);
 		UICtrl.Instance.quest.Show("graveEvent");
 		string grave = play.Do("click " + Quest + "actBtn");
 		Assert.Contains(Quest + "dialogText \"The ground shakes. Something climbs out of the grave!\"", grave);
-		Assert.Contains(Quest + "itemGridTsf/uiItem#1/nameText \"<color=#222222>Return scroll</color>\"", grave);
+		Assert.Contains(Quest + "itemGridTsf/uiItem#1/rootObj/nameText \"<color=#222222>Return scroll</color>\"", grave);
 		string ghost = play.Do("click " + Quest + "getAllBtn", "click " + Quest + "backBtn");
 		Assert.Contains(Battle + "monster/nameText \"Ghost\"", ghost);
 		Assert.Equal(0, GameManager.Instance.GetItemCount("meat"));
