@@ -42,17 +42,17 @@ namespace UnityEngine
 		{
 			if (selfActive == value) { return; }
 			selfActive = value;
-			RefreshActive(false);
+			RefreshActive();
 		}
 
 		internal void SetActiveQuiet(bool value) { selfActive = value; }
 
-		internal void RefreshActive(bool fresh)
+		internal void RefreshActive()
 		{
 			foreach (GameObject go in SelfAndDescendants().ToList())
 			{
 				bool now = go.activeInHierarchy;
-				if (now == go.lastActive && !fresh) { continue; }
+				if (now == go.lastActive) { continue; }
 				go.lastActive = now;
 				foreach (Component c in go.components.ToArray())
 				{

@@ -56,8 +56,6 @@ namespace UnityEngine
 			clone.transform.localPosition = rt.localPosition;
 			clone.transform.localScale = rt.localScale;
 			clone.transform.SetParent(parent, false);
-			if (parent == null) { Scene.AddRoot(clone); }
-			clone.RefreshActive(true);
 			return original is Component ? (Object)map[original] : clone;
 		}
 
@@ -100,7 +98,7 @@ namespace UnityEngine
 		public static void Activate(IList<GameObject> gos)
 		{
 			foreach (GameObject go in gos) { go.SetActiveQuiet(true); }
-			foreach (GameObject go in gos) { go.RefreshActive(false); }
+			foreach (GameObject go in gos) { go.RefreshActive(); }
 		}
 
 		/// <summary>Whether an Invoke or a delayed Destroy is still to run.</summary>

@@ -44,7 +44,7 @@ namespace UnityEngine
 			SetParentQuiet(p);
 			if (p == null) { Scene.AddRoot(gameObject); } else { Scene.roots.Remove(gameObject); }
 			if (worldPositionStays) { position = world; }
-			if (!gameObject.destroyed) { gameObject.RefreshActive(false); }
+			if (!gameObject.destroyed) { gameObject.RefreshActive(); }
 		}
 
 		internal void SetParentQuiet(Transform p)
