@@ -508,9 +508,11 @@ public class BattleManager : Singleton<BattleManager>
             }
             int skillLevelAbsorb = GameManager.Instance.GetSkillLevel("absorb");
 
-            SkillData skillData2 = DBManager.Instance.GetSkillData("absorb");
+            if (skillLevelAbsorb > 0) {
+                SkillData skillData2 = DBManager.Instance.GetSkillData("absorb");
 
-            GameManager.Instance.PlayerStateChange("san", Mathf.FloorToInt(skillData2.Buff*GameManager.Instance.GetMaxState("san")), false);
+                GameManager.Instance.PlayerStateChange("san", Mathf.FloorToInt(skillData2.Buff*GameManager.Instance.GetMaxState("san")), false);
+            }
 
             // The battle ends before quest handling, and loot is granted only on the paths below.
             EndBattle(true);

@@ -18,8 +18,7 @@ public class UIBlacksmith : MonoBehaviour {
     public GameObject uiBlacksmithRoot;
 
     /// <summary>
-    /// Not cleared by ResetWeaponItem, and also set when the tip rejects a magic or non-weapon
-    /// item; ActBtnPress checks durableDic before anything is repaired.
+    /// The accepted weapon in the slot; ResetWeaponItem clears it.
     /// </summary>
     private string weaponId;
 
@@ -70,16 +69,17 @@ public class UIBlacksmith : MonoBehaviour {
     }
 
     void ResetWeaponItem(){
+        weaponId = string.Empty;
         uiItem.Init(string.Empty, 0, ItemBelong.Blacksmith, true);     
     }
 
     public void UpdateWeaponItem(string _weaponId, int amount){
         ItemData itemData  = DBManager.Instance.GetItemData(_weaponId);
         if (itemData != null){
-            weaponId = _weaponId;
             // Only weapons that are not magic go into the slot; everything else only shows a tip.
             if (itemData.Type.Equals("weapon")&&!itemData.Weapontype.Equals("magic"))
             {
+                weaponId = _weaponId;
                 uiItem.Init(weaponId, amount, ItemBelong.Blacksmith, false);
             }
             else

@@ -232,9 +232,8 @@ public class UIDungeon : MonoBehaviour {
         Singleton<GameManager>.Instance.UseItem("dungeonRope", 1, ItemUseSource.Bag);
 
         //时间消耗，没节使用惩罚
-        float amount = Mathf.Abs(Singleton<DungeonManager>.Instance.stairCount - ropeGoStair) / 2;
-        // Integer division happens before the float conversion, so a gap of 7 floors gives 3, not
-        // 3.5; the time cost is capped at 20.
+        float amount = Mathf.Abs(Singleton<DungeonManager>.Instance.stairCount - ropeGoStair) / 2f;
+        // Half an hour per floor, so a gap of 7 floors gives 3.5; the time cost is capped at 20.
         if (amount > 20f) {
             amount = 20f;
         }
@@ -536,6 +535,7 @@ public class UIDungeon : MonoBehaviour {
     /// </summary>
     public void ShowUseKeyAfter() {
         uiState = DungeonUIState.DungeonUseKeyAfter;
+        Singleton<GameManager>.Instance.UseItem("dungeonKey", 1, ItemUseSource.Bag);
 
         //魔物奖励
         itemDic = Singleton<DungeonManager>.Instance.GetReward(Singleton<DungeonManager>.Instance.stairCount);

@@ -84,6 +84,7 @@ public class UIPastor : MonoBehaviour
 
 	void ResetWeaponItem()
 	{
+		weaponId = string.Empty;
 		uiItem.Init(string.Empty, 0, ItemBelong.Pastor, true);
 	}
 
@@ -96,10 +97,9 @@ public class UIPastor : MonoBehaviour
 		ItemData itemData = Singleton<DBManager>.Instance.GetItemData(_weaponId);
 		if (itemData != null)
 		{
-			// weaponId is stored even when the item is rejected as not a magic weapon.
-			weaponId = _weaponId;
 			if (itemData.Type.Equals("weapon") && itemData.Weapontype.Equals("magic"))
 			{
+				weaponId = _weaponId;
 				uiItem.Init(weaponId, amount, ItemBelong.Pastor);
 			}
 			else

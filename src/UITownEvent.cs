@@ -75,10 +75,12 @@ public class UITownEvent : MonoBehaviour
         if (curEventId.Equals("fireTownEvent"))
         {
             Singleton<GameManager>.Instance.PlayerData.camp = "1";
+            Singleton<GameManager>.Instance.AddSkillLevel(UConst.TownEvent_GetSkill_Fire);
         }
         else if (curEventId.Equals("iceTownEvent"))
         {
             Singleton<GameManager>.Instance.PlayerData.camp = "2";
+            Singleton<GameManager>.Instance.AddSkillLevel(UConst.TownEvent_GetSkill_Ice);
         }
 
         ShowGive();

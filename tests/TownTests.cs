@@ -92,6 +92,32 @@ public class TownTests
 	}
 
 	[Fact]
+	public void DungeonChestTakesTheKeyItOpensWith()
+	{
+		var play = NewGame("dunguen");
+		Game.AddItem("dungeonKey", 1);
+		GoTo(play, "Dungeon");
+		Click(play, "Sky Dungeon", "dungeonBtn");
+		UICtrl.Instance.dungeon.ShowUseKey();
+		Assert.DoesNotContain("downStairBtn [button]", play.Do("click " + D + "actBtn"));
+		Assert.Equal(DungeonUIState.DungeonUseKeyAfter, UICtrl.Instance.dungeon.uiState);
+		Assert.Equal(0, Game.GetItemCount("dungeonKey"));
+	}
+
+	[Fact]
+	public void DungeonRopeTakesHalfAnHourPerFloor()
+	{
+		var play = NewGame("dunguen");
+		Game.AddItem("dungeonRope", 1);
+		Game.SetDungeonDeepset(DungeonType.Sky, 4);
+		GoTo(play, "Dungeon");
+		Click(play, "Sky Dungeon", "dungeonBtn");
+		float hour = Game.hour;
+		Assert.Contains("stairCountText \"Floor 4\"", play.Do("click " + D + "ropeBtn", "click " + D + "ropeGoBtn"));
+		Assert.Equal(hour + 1.5f, Game.hour);
+	}
+
+	[Fact]
 	public void DungeonSellerTradesOfferedGoodsForItsWares()
 	{
 		var play = NewGame("dunguen");
@@ -185,6 +211,19 @@ public class TownTests
 	}
 
 	[Fact]
+	public void JoiningIceTownLearnsBloodthirstOnce()
+	{
+		var play = NewGame("ice");
+		const string E = "UICtrl/uiRoot/townEvent/uiTownEventRoot/";
+		GoTo(play, "Ice Town");
+		Click(play, "Ice Town</color>", "actBtn");
+		play.Do("click " + E + "joinBtn", "click " + E + "laterBtn");
+		Click(play, "Ice Town</color>", "actBtn");
+		Assert.Equal(1, Game.GetSkillLevel("blood"));
+		Assert.Equal(0, Game.GetSkillLevel("absorb"));
+	}
+
+	[Fact]
 	public void PriestMendsOnlyMagicWeaponsAndHealsForAnAd()
 	{
 		var play = NewGame("town");
@@ -222,6 +261,26 @@ public class TownTests
 		play.Do("click " + S + "actionBtn");
 		Assert.Contains("tip: The weapon is repaired.", play.Log);
 		Assert.False(Game.PlayerData.durableDic.ContainsKey("spear"));
+	}
+
+	[Fact]
+	public void PriestAndSmithRepairOnlyTheWeaponInTheirSlot()
+	{
+		var play = NewGame("town");
+		Game.AddItem("spear", 1);
+		Game.PlayerData.durableDic["spear"] = 7;
+		Game.PlayerData.durableDic["axe"] = 5;
+		const string P = "UICtrl/uiRoot/pastor/uiPastorRoot/", S = "UICtrl/uiRoot/blacksmith/uiBlacksmithRoot/";
+		GoTo(play, "Town");
+		Click(play, "Priest", "actBtn");
+		play.Do("click " + P + "weaponBtn");
+		Tap(play, "Axe");
+		play.Do("click " + P + "actionBtn", "click " + P + "backBtn", "click " + P + "backBtn");
+		Click(play, "Blacksmith", "actBtn");
+		Tap(play, "Spear");
+		play.Do("click " + S + "uiItem/itemBtn", "click " + S + "actionBtn");
+		Assert.Equal(2, Game.PlayerData.durableDic.Count);
+		Assert.Equal(2, play.Log.Split("tip: This weapon needs no repair.").Length - 1);
 	}
 
 	[Fact]

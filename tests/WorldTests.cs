@@ -145,6 +145,21 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void AbsorbRestoresSanityAfterAWinOnlyOnceLearned()
+	{
+		var play = new Play();
+		play.Home();
+		GameManager.Instance.PlayerStateChange("san", 20, true);
+		BattleManager.Instance.StartBattle(DBManager.Instance.GetMstData("rabbit"));
+		Fight(play);
+		Assert.Equal(80, GameManager.Instance.GetPlayerStateAmount("san"));
+		GameManager.Instance.AddSkillLevel("absorb");
+		BattleManager.Instance.StartBattle(DBManager.Instance.GetMstData("rabbit"));
+		Fight(play);
+		Assert.Equal(85, GameManager.Instance.GetPlayerStateAmount("san"));
+	}
+
+	[Fact]
 	public void PlaceMissionsGiveOpenAndLinkOut()
 	{
 		var play = At("Camp");
