@@ -805,13 +805,13 @@ public class GlobalFunction : Singleton<GlobalFunction>
 
     /// <summary>
     /// Returns the first recipe, in dictionary order, that contains both ids. If both ids are the
-    /// same, any recipe holding that one id matches.
+    /// same, only a recipe listing that id twice matches.
     /// </summary>
     public CookData JudgeCookerCondition(string item1ID, string item2ID)
     {
         foreach (var kv in DBManager.Instance.CookDataDic)
         {
-            if (kv.Value.Contains(item1ID) && kv.Value.Contains(item2ID))
+            if (kv.Value.Contains(item1ID) && kv.Value.Contains(item2ID) && (item1ID != item2ID || kv.Value.IndexOf(item1ID) != kv.Value.LastIndexOf(item1ID)))
             {
                 return DBManager.Instance.GetCookData(kv.Key);
             }
@@ -859,17 +859,16 @@ public class GlobalFunction : Singleton<GlobalFunction>
         Dictionary<string, float> result = new Dictionary<string, float>();
         float totalAmount = GetThingsTotalAmout(things);
         int count = things.Count;
-        // Example: stocks a:3, b:1 with amount 5 give a total of 4, which is not above 5, so only
-        // a is returned as 3 and drops to 1; b is skipped because the test needs a weight above 1.
+        // Example: stocks a:3, b:1 with amount 5 give a total of 4, which is not above 5, so a is
+        // returned as 3 and b as 1, and both drop to 0.
         if (totalAmount <= amount)
         {
             for (int i = 0; i < count; ++i)
             {
-                if (things[i].hValue > 1)
+                if (things[i].hValue > 0)
                 {
                     result.Add(things[i].hKey, things[i].hValue);
-                    things[i].hValue--;
-                    things[i].hValue--;
+                    things[i].hValue = 0;
                 }
             }
             return result;

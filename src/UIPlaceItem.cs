@@ -191,9 +191,8 @@ public class UIPlaceItem : MonoBehaviour
     void ActBtnPress()
     {
         Singleton<SoundManager>.Instance.PlayAudio("pick");
-        // Only resource and monster rows are blocked by actConform; events and picking always go
-        // ahead.
-        if ((curItemType == ItemType_Res) && !actConform)
+        // Resource, picking and monster rows are blocked by actConform; events always go ahead.
+        if ((curItemType == ItemType_Res || curItemType == ItemType_Things) && !actConform)
         {
             Debug.Log("条件不满足");
             if (!string.IsNullOrEmpty(notConformString))
@@ -310,12 +309,11 @@ public class UIPlaceItem : MonoBehaviour
         Dictionary<string, float> randomResult = Singleton<GlobalFunction>.Instance.GetRandomThings(Singleton<GameManager>.Instance.PlayerData.placeDataDic[placeId].thingsList, Mathf.FloorToInt(thingsTotalCount));
         foreach (var i in randomResult)
         {
-            // Drawn amounts are subtracted from the stored items; entries at or below zero are
-            // removed.
+            // GlobalFunction.GetRandomThings has already subtracted the drawn amounts; entries at
+            // or below zero are removed.
             int curIndex = Singleton<GlobalFunction>.Instance.HKeyValueListIndex<float>(i.Key, Singleton<GameManager>.Instance.PlayerData.placeDataDic[placeId].thingsList);
             if (curIndex >= 0)
             {
-                Singleton<GameManager>.Instance.PlayerData.placeDataDic[placeId].thingsList[curIndex].hValue -= i.Value;
                 if (Singleton<GameManager>.Instance.PlayerData.placeDataDic[placeId].thingsList[curIndex].hValue <= 0)
                 {
                     Singleton<GameManager>.Instance.PlayerData.placeDataDic[placeId].thingsList.RemoveAt(curIndex);

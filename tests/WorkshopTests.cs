@@ -249,6 +249,17 @@ public class WorkshopTests
 	}
 
 	[Fact]
+	public void CookerCooksNothingFromTwoOfOneIngredient()
+	{
+		var play = Home("Kitchen");
+		play.Do("click " + UI + "building/gridTsf/cooker/itemBtn", "click " + Cell(play, "Water"));
+		GameManager.Instance.AddItem("water", 2);
+		string screen = play.Do("click " + Cell(play, "Water"));
+		Assert.Equal("water", GameManager.Instance.PlayerData.cookerData.material2KV.hKey);
+		Assert.DoesNotContain("cookerBtn", screen);
+	}
+
+	[Fact]
 	public void TrapsCatchAtDayEndAndTheCatchIsCollected()
 	{
 		var play = Home("Workbench", "Traps", "Bed");

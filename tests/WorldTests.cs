@@ -118,6 +118,27 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void PickingUpNeedsItsStaminaTakesEachDrawOnceAndTheLastItems()
+	{
+		var play = At("Camp");
+		GameManager.Instance.PlayerStateChange("ps", 98, true);
+		Assert.Contains("psItem/amountText \"2\"", Tap(play, "Pick up"));
+		Assert.Contains("tip: Not enough Stamina.", play.Log);
+
+		// 22 loose items give 4 draws, each taken from the stock once.
+		GameManager.Instance.PlayerStateChange("ps", 98, false);
+		Tap(play, "Pick up", "actBtn", "click " + Res + "getAllBtn");
+		Assert.Equal(18, GameManager.Instance.PlayerData.placeDataDic["camp"].thingsList.Sum(t => t.hValue));
+
+		// No more left than draws: all of it is handed out and the row goes.
+		GameManager.Instance.PlayerData.placeDataDic["camp"].thingsList = GlobalFunction.Instance.SplitStringHKeyValueFloat("wood:1,water:1");
+		string things = Tap(play, "Pick up");
+		Assert.Contains(Res + "itemGridTsf/uiItem#2/rootObj/amountText \"1\"", things);
+		Assert.Empty(GameManager.Instance.PlayerData.placeDataDic["camp"].thingsList);
+		Assert.DoesNotContain("\"Pick up\"", things);
+	}
+
+	[Fact]
 	public void HuntStartsABattleWonByAttacksWithLootToTake()
 	{
 		var play = At("Camp");
