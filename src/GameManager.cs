@@ -1531,6 +1531,7 @@ public class GameManager : Singleton<GameManager>
                     {
                         playerData.durableDic.Remove(removeList[i]);
                     }
+                    UseItem(id, 1, itemUseSource);
                     EventManager.Instance.PushEvent("Event_UpdateBag", null);
 
                     if (!data.Sound.Equals("0"))
@@ -1866,6 +1867,7 @@ public class GameManager : Singleton<GameManager>
             hour -= 24;
             HandleDayOver(day);
             day++;
+            curSeason = GetSeason(day);
         }
 
         int itemsTemp = 0;
@@ -1936,9 +1938,8 @@ public class GameManager : Singleton<GameManager>
 
         PlayerStateChange("temp",  change, false);
 
-        // When warming, the value is clamped at the target so it cannot pass it. Cooling has no
-        // such clamp and can drop below t.
-        if (change > 0 && GetPlayerStateAmount("temp") > t)
+        // The value is clamped at the target so it cannot pass it, when warming and when cooling.
+        if ((change > 0 && GetPlayerStateAmount("temp") > t) || (change < 0 && GetPlayerStateAmount("temp") < t))
         {
             PlayerData.playerStateAmountDic["temp"] = t;
         }
@@ -2300,25 +2301,20 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>
-    /// This counts night hours between from and to in 0.1 hour steps. The point at from is always
-    /// counted, and the loop takes one more step past to, so a span that starts or ends in the
-    /// night can gain up to about 0.2 extra. Values past 24 wrap around.
+    /// This counts night hours between from and to in 0.1 hour steps, over the points in
+    /// [from, to). Values past 24 wrap around.
     /// </summary>
     public float GetTimeInNight(float from, float to)
     {
         float ret = 0;
         float _from = from;
-        while (true)
+        while (_from < to)
         {
             if (IsInNight(_from % 24))
             {
                 ret += 0.1f;
             }
 
-            if (_from > to)
-            {
-                break;
-            }
             _from += 0.1f;
         }
 

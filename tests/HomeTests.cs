@@ -89,6 +89,18 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void G3_SleepCoolsOnlyToTheTargetAndAnHourOfNightAwayCostsThreeSanity()
+	{
+		var play = Saved("building", "build:0,sleepPlace:0,", "time", "1,12.5,0", "playrestate", "temp:4,full:60,moist:60,hp:50,ps:100,san:50,");
+		play.Do("click " + Menu + "gridTsf/sleepPlace/itemBtn", "set " + Bed + "sleepRoot/timeSlider 10", "click " + Bed + "sleepRoot/sleepBtn", "click " + Bed + "backBtn");
+		var states = GameManager.Instance.PlayerData.playerStateAmountDic;
+		Assert.Equal(3, states["temp"]);
+		float san = states["san"];
+		play.Do("click " + Menu + "goBtn", "click " + Ui + "placeList/uiPlaceRoot/gridTsf/placeListItem/goBtn");
+		Assert.InRange(san - states["san"], 2.9f, 3.1f);
+	}
+
+	[Fact]
 	public void G4_DayEndRegrowsTheCampAndBringsTradeOffers()
 	{
 		var play = Saved("building", "build:0,sleepPlace:0,", "placecamp", "camp_tree:10,camp_pond:15,camp_quarry:10,-rabbit:5,wolf:2,-wood:10,-old");
@@ -100,6 +112,15 @@ public class HomeTests
 		play.Do("set " + Bed + "sleepRoot/timeSlider 24", "click " + Bed + "sleepRoot/sleepBtn");
 		Assert.Contains("timeText \"Day 3, Morning\"", play.Screen);
 		Assert.NotEmpty(GameManager.Instance.PlayerData.tradeDic);
+	}
+
+	[Fact]
+	public void G4_TheNewDaysSeasonShowsWhenTheDayEnds()
+	{
+		var play = Saved("building", "build:0,sleepPlace:0,", "time", "14,20,0");
+		string screen = play.Do("click " + Menu + "gridTsf/sleepPlace/itemBtn", "set " + Bed + "sleepRoot/timeSlider 10", "click " + Bed + "sleepRoot/sleepBtn");
+		Assert.Contains("timeText \"Day 15, Morning\"", screen);
+		Assert.Contains("seasonText \"Summer\"", screen);
 	}
 
 	[Fact]
@@ -145,8 +166,9 @@ public class HomeTests
 		Assert.Contains("hpItem/amountText \"85\"", play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn"));
 
 		screen = play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn");
-		Assert.DoesNotContain(Bag + "uiItem#3/rootObj/barObj/barImage", screen);
-		screen = play.Do("click " + Bag + "uiItem#2/itemBtn", "click " + Detial + "useBtn");
+		Assert.Contains("detial/line2 \"Energy ball is used up.\"", screen);
+		Assert.DoesNotContain(Bag + "uiItem#2/rootObj/barObj/barImage", screen);
+		screen = play.Do("click " + Bag + "uiItem#1/itemBtn", "click " + Detial + "useBtn");
 		Assert.Contains("detial/line2 \"Farming notes is used up.\"", screen);
 		Assert.Contains("skillBtn/skillBtnText \"Skills<color=#FF0000>!</color>\"", screen);
 		Assert.Contains("skillItem/nameText \"Farming<color=#74AB6A> Lv:1</color>\"", play.Do("click " + Menu + "skillBtn"));
