@@ -151,6 +151,8 @@ public class StudioHandle : MonoBehaviour
     /// </summary>
     private void Handle()
     {
+        // Checked again, as the bag may have changed since the last slider move.
+        UpdateUI();
         if (!conform)
         {
             Debug.Log("条件不满足");

@@ -25,8 +25,8 @@ public class UIBuildItem : MonoBehaviour
     {
         btn.onClick.AddListener(() =>
         {
-            // conform comes from the last Init; it is not rechecked on click, so a stale value
-            // from an older Init is used if items changed since.
+            // Init runs again so conform follows the items held now, not those of an older Init.
+            Init(buildingId);
             if (conform)
             {
                 Build();

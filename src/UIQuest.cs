@@ -657,8 +657,9 @@ public class UIQuest:MonoBehaviour
     private void ActBtnPress()
     {
         Singleton<SoundManager>.Instance.PlayAudio("pick");
-        // For the Want2* types this value comes from the last GetRequireItemDesc check, so it must
-        // have been refreshed since the bag last changed.
+        // The view is refreshed first, so for the Want2* types this value comes from a
+        // GetRequireItemDesc check of the bag as it is now.
+        UpdateUI();
         if (!actBtnConform)
         {
             Singleton<GlobalFunction>.Instance.ShowTip(notConformStr,1);

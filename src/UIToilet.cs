@@ -359,8 +359,8 @@ public class UIToilet : MonoBehaviour
 
     void ShowerBtnPress()
     {
-        // Relies on showerConform from the last refresh, so a season change with no refresh in
-        // between would check the old requirement.
+        // The shower panel is refreshed first, so showerConform follows the season and bag now.
+        UpdateShowerUI();
         if (!showerConform)
         {
             Singleton<GlobalFunction>.Instance.ShowTip(notConformStr, 2f);

@@ -84,8 +84,8 @@ public class UITrapItem : MonoBehaviour
     {
         Singleton<SoundManager>.Instance.PlayAudio("pick");
 
-        // conform comes from the last Init, so it may be out of date if the inventory has changed
-        // since.
+        // Init runs again so conform follows the inventory held now.
+        Init(trapData);
         if (!conform)
         {
             Singleton<GlobalFunction>.Instance.ShowTip(noConformStr,1.0f);

@@ -78,6 +78,8 @@ public class UIWaitMakeItem : MonoBehaviour {
 
     void SetItem() {
         Singleton<SoundManager>.Instance.PlayAudio("pick", false, 1);
+        // Checked again here, as the bag may have changed since the row was filled.
+        UpdateItem();
         if (!conform) {
             Singleton<GlobalFunction>.Instance.ShowTip(noConformStr);
             return;

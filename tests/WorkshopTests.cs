@@ -265,6 +265,36 @@ public class WorkshopTests
 	}
 
 	[Fact]
+	public void PanelsCheckTheBagAgainWhenPressed()
+	{
+		// Each panel is opened with its materials in the bag; they are used up before its button is pressed.
+		var play = Home("Workbench", "Alchemy table", "Brewery", "Toilet", "Traps");
+		play.Do("click " + UI + "building/gridTsf/build/itemBtn");
+		GameManager.Instance.UseItem("water", 2);
+		play.Do("click " + Row(play, "build/uiRoot/tsfGrid/", "Farm") + "/btn", "click " + UI + "build/uiRoot/backBtn",
+			"click " + UI + "building/gridTsf/trap/itemBtn");
+		GameManager.Instance.UseItem("bread", 2);
+		play.Do("click " + Row(play, "trap/uiTrapRoot/gridTsf/", "Bait[Bread]") + "/setBtn", "click " + UI + "trap/uiTrapRoot/backBtn");
+		GameManager.Instance.AddItem("wheat", 3);
+		GameManager.Instance.AddItem("water", 6);
+		play.Do("click " + UI + "building/gridTsf/alco/itemBtn");
+		GameManager.Instance.UseItem("wheat", 3);
+		play.Do("click " + UI + "waitMake/waitMakeRoot/gridTsf/waitMakeItem#1/setBtn", "click " + UI + "waitMake/waitMakeRoot/backBtn",
+			"click " + UI + "building/gridTsf/toilet/itemBtn", "click " + UI + "toilet/uiToiletRoot/upgradeRoot/upgradeBtn");
+		GameManager.Instance.UseItem("water", 3);
+		play.Do("click " + UI + "toilet/uiToiletRoot/showerRoot/showerBtn", "click " + UI + "toilet/uiToiletRoot/backBtn");
+		GameManager.Instance.AddItem("meat", 2);
+		play.Do("click " + UI + "building/gridTsf/alchemyTable/itemBtn");
+		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Heal potion") + "/btn");
+		GameManager.Instance.UseItem("meat", 1);
+		play.Do("click " + UI + "studio/uiRoot/studioHandle/handleBtn");
+		Assert.Equal(5, play.Log.Split('\n').Count(l => l.StartsWith("> tip: Not enough ")));
+		Assert.Equal(0, GameManager.Instance.PlayerData.trapDataList.Count + GameManager.Instance.PlayerData.alcoDataList.Count + Count("healPotion"));
+		Assert.False(GameManager.Instance.PlayerData.buildingUpdateDic.ContainsKey("farm"));
+		Assert.Equal(3, Count("water"));
+	}
+
+	[Fact]
 	public void SkillsPanelListsEachSkillWithItsLevel()
 	{
 		var play = Home();
@@ -277,5 +307,14 @@ public class WorkshopTests
 		Assert.Contains("skillItem#1/nameText \"Farming<color=#74AB6A> Lv:2</color>\"", screen);
 		Assert.Contains("skillItem#2/nameText \"Brewing<color=#74AB6A> Lv:1</color>\"", screen);
 		Assert.DoesNotContain("noSkillTipText", screen);
+	}
+
+	[Fact]
+	public void SkillBonusesShowTheirPercentRounded()
+	{
+		var play = Home();
+		foreach (string skill in new[] { "magic", "melee", "shoot" }) { for (int i = 0; i < 3; i++) { GameManager.Instance.AddSkillLevel(skill); } }
+		string screen = play.Do("click " + UI + "building/skillBtn");
+		foreach (string kind in new[] { "Magic", "Melee", "Ranged" }) { Assert.Contains("\\n" + kind + " damage +60%\"", screen); }
 	}
 }

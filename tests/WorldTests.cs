@@ -278,4 +278,17 @@ public class WorldTests
 		Assert.Contains(Battle + "monster/nameText \"Ghost\"", ghost);
 		Assert.Equal(0, GameManager.Instance.GetItemCount("meat"));
 	}
+
+	[Fact]
+	public void GiveChecksTheBagAgainWhenPressed()
+	{
+		var play = new Play();
+		play.Home();
+		UICtrl.Instance.quest.Show("hunter");
+		GameManager.Instance.UseItem("bread", 2);
+		string screen = play.Do("click " + Quest + "actBtn");
+		Assert.Contains("tip: Not enough Bread.", play.Log);
+		Assert.Contains(Quest + "actBtn/actBtnText \"Give Bread<color=#FF0000>1</color>\"", screen);
+		Assert.DoesNotContain("hunter", GameManager.Instance.PlayerData.eventList);
+	}
 }
