@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -108,14 +109,7 @@ namespace Host
 				main.SetValue(target, made);
 				holder = made is Component mc ? mc.gameObject : (GameObject)made;
 			}
-			// A field named in Scene.json "parents" goes under the object of another field of the same owner, and a label
-			// (xBtnText) under its button or toggle (xBtn), as uGUI's hold their text; those are made first.
-			var parents = (scene["parents"]?[target.GetType().Name] as JObject ?? new JObject()).Properties().ToDictionary(p => p.Name, p => (string)p.Value);
-			foreach (FieldInfo label in fields.Where(f => f.Name.EndsWith("Text") && !parents.ContainsKey(f.Name)))
-			{
-				FieldInfo button = fields.FirstOrDefault(b => b.Name + "Text" == label.Name && typeof(UnityEngine.UI.Selectable).IsAssignableFrom(b.FieldType));
-				if (button != null) { parents[label.Name] = button.Name; }
-			}
+			Dictionary<string, string> parents = Parents(target.GetType(), fields);
 			var under = new HashSet<string>(parents.Values);
 			foreach (FieldInfo f in fields.Where(f => f != main).OrderBy(f => under.Contains(f.Name) ? 0 : 1))
 			{
@@ -125,14 +119,14 @@ namespace Host
 				if (f.IsDefined(typeof(HideInInspector), true)) { continue; }
 				// A toggle joins the ToggleGroup its parent holds (Scene.json "toggleGroups"), else it has none, as in Unity.
 				if (t == typeof(UnityEngine.UI.ToggleGroup)) { ((UnityEngine.UI.Toggle)target).group = owner.transform.parent.GetComponent<UnityEngine.UI.ToggleGroup>(); continue; }
+				GameObject at = Under(target, fields, parents, f.Name, holder);
 				if (IsSceneObject(t) || typeof(ScriptableObject).IsAssignableFrom(t))
 				{
-					object at = !parents.ContainsKey(f.Name) ? holder : fields.First(p => p.Name == parents[f.Name]).GetValue(target);
-					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, at as GameObject ?? ((Component)at).gameObject, value as JObject, target.GetType().Name)); }
+					if (f.GetValue(target) as Object == null) { f.SetValue(target, Make(t, f.Name, at, value as JObject, target.GetType().Name)); }
 				}
 				else if (element != null && IsSceneObject(element))
 				{
-					var items = (value as JArray ?? new JArray()).Select(v => Make(element, f.Name, holder, v as JObject, target.GetType().Name)).ToList();
+					var items = (value as JArray ?? new JArray()).Select(v => Make(element, f.Name, at, v as JObject, target.GetType().Name)).ToList();
 					IList list = t.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(t);
 					for (int i = 0; i < items.Count; i++) { if (t.IsArray) { list[i] = items[i]; } else { list.Add(items[i]); } }
 					f.SetValue(target, list);
@@ -147,14 +141,14 @@ namespace Host
 					object v = Activator.CreateInstance(t, true);
 					f.SetValue(target, v);
 					var part = new GameObject(f.Name);
-					part.transform.SetParent(holder.transform, false);
+					part.transform.SetParent(at.transform, false);
 					FillNested(v, part, new JObject());
 				}
 				else if (value != null)
 				{
 					object v = JsonUtility.FromJson(value.ToString(Newtonsoft.Json.Formatting.None), t);
 					f.SetValue(target, v);
-					FillNested(v, holder, value);
+					FillNested(v, at, value);
 				}
 			}
 			if (target is Component done) { filling.Remove(done); }
@@ -169,11 +163,38 @@ namespace Host
 			}
 			else if (value != null && json is JObject obj && !value.GetType().IsPrimitive && !(value is string) && value.GetType().IsClass)
 			{
-				foreach (FieldInfo f in SerializedFields.Of(value.GetType()).Where(f => IsSceneObject(f.FieldType) && !f.IsDefined(typeof(HideInInspector), true)))
+				List<FieldInfo> fields = SerializedFields.Of(value.GetType()).Where(f => IsSceneObject(f.FieldType) && !f.IsDefined(typeof(HideInInspector), true)).ToList();
+				Dictionary<string, string> parents = Parents(value.GetType(), fields);
+				foreach (FieldInfo f in fields.OrderBy(f => parents.ContainsValue(f.Name) ? 0 : 1))
 				{
-					if (f.GetValue(value) as Object == null) { f.SetValue(value, Make(f.FieldType, f.Name, holder, obj[f.Name] as JObject, value.GetType().Name)); }
+					if (f.GetValue(value) as Object == null) { f.SetValue(value, Make(f.FieldType, f.Name, Under(value, fields, parents, f.Name, holder), obj[f.Name] as JObject, value.GetType().Name)); }
 				}
 			}
+		}
+
+		/// <summary>
+		/// Which field's object each field's object goes under: Scene.json "parents" for the type, and a label (xText or
+		/// xBtnText) under its button or toggle (x or xBtn, in any case), as uGUI's hold their text; those are made first.
+		/// </summary>
+		static Dictionary<string, string> Parents(Type type, List<FieldInfo> fields)
+		{
+			var parents = (scene["parents"]?[type.Name] as JObject ?? new JObject()).Properties().ToDictionary(p => p.Name, p => (string)p.Value);
+			foreach (FieldInfo label in fields.Where(f => f.Name.EndsWith("Text") && !parents.ContainsKey(f.Name)))
+			{
+				FieldInfo button = fields.FirstOrDefault(b => string.Equals(Stem(b.Name), Stem(label.Name), StringComparison.OrdinalIgnoreCase) && typeof(UnityEngine.UI.Selectable).IsAssignableFrom(b.FieldType));
+				if (button != null) { parents[label.Name] = button.Name; }
+			}
+			return parents;
+		}
+
+		static string Stem(string name) { return Regex.Replace(name, "(Btn)?(Text)?$", string.Empty); }
+
+		/// <summary>The object a field's object goes under: the one of the field that Parents names, else the holder.</summary>
+		static GameObject Under(object target, List<FieldInfo> fields, Dictionary<string, string> parents, string name, GameObject holder)
+		{
+			if (!parents.ContainsKey(name)) { return holder; }
+			object at = fields.First(p => p.Name == parents[name]).GetValue(target);
+			return at as GameObject ?? ((Component)at).gameObject;
 		}
 
 		static Object Make(Type t, string name, GameObject parent, JObject json, string ownerType)

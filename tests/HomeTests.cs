@@ -123,8 +123,8 @@ public class HomeTests
 		screen = play.Do("click " + Bag + "uiItem#3/itemBtn");
 		Assert.Contains("detial/line1 \"Bread Food \"", screen);
 		Assert.Contains("detial/line2 \"A loaf of bread.\\nFood+20\"", screen);
-		Assert.Contains("detial/btnText \"食用\"", screen);
-		Assert.Contains("detial/btnText \"饮用\"", play.Do("click " + Bag + "uiItem#2/itemBtn"));
+		Assert.Contains("detial/useBtn/btnText \"食用\"", screen);
+		Assert.Contains("detial/useBtn/btnText \"饮用\"", play.Do("click " + Bag + "uiItem#2/itemBtn"));
 
 		screen = play.Do("click " + Ui + "playerState/hpItem/btn");
 		Assert.Contains("detial/line1 \"Health\"", screen);
@@ -158,7 +158,7 @@ public class HomeTests
 		var play = Saved("bag", "furCoat:1,ninjaJacket:1,wood:1,stone:1,leather:1,gem:1,gold:1,shit:1,fertilizer:1,meat:1,iron:1,wheat:1,",
 			"equip", "hand:gloves:2,");
 		string screen = play.Do("click " + Menu + "equipBtn", "click " + Equip + "handRoot/uiItem/itemBtn");
-		Assert.Contains("detial/btnText \"卸下\"", screen);
+		Assert.Contains("detial/useBtn/btnText \"卸下\"", screen);
 		play.Do("click " + Detial + "useBtn");
 		Assert.Contains("tip: Your bag is full.", play.Log);
 		Assert.Equal("gloves", GameManager.Instance.PlayerData.equipDic["hand"].hKey);

@@ -92,6 +92,18 @@ public class TownTests
 	}
 
 	[Fact]
+	public void LabelsLeaveWithTheButtonsThatHoldThem()
+	{
+		var play = NewGame("dunguen");
+		Tap(play, "Water");
+		Assert.DoesNotContain("饮用", play.Do("click UICtrl/uiRoot/playerState/hpItem/btn"));
+		GoTo(play, "Dungeon");
+		Click(play, "Sky Dungeon", "dungeonBtn");
+		UICtrl.Instance.dungeon.ShowSeller(DBManager.Instance.GetTradeData("dungeon_scroll"));
+		Assert.DoesNotContain("Take all", play.Screen);
+	}
+
+	[Fact]
 	public void DungeonSellerTradesOfferedGoodsForItsWares()
 	{
 		var play = NewGame("dunguen");
@@ -233,14 +245,17 @@ public class TownTests
 		const string S = "UICtrl/uiRoot/stone/uiStoneRoot/";
 		GoTo(play, "Dungeon");
 		Click(play, "Stone tablet", "actBtn");
-		play.Do("click " + S + "actBtn#1");
+		play.Do("click " + S + "actBtn");
 		Assert.Contains("tip: Nothing happens. The stones are not right.", play.Log);
 		for (int i = 0; i < 5; i++)
 		{
 			Tap(play, stones[i]);
-			play.Do("click " + S + "actBtn#" + (i + 2));
+			play.Do("click " + S + "itemsRoot/actBtn#" + (i + 1));
 		}
-		Assert.Contains("The stones glow and the seal opens.", play.Do("click " + S + "actBtn#1"));
+		string solved = play.Do("click " + S + "actBtn");
+		Assert.Contains("The stones glow and the seal opens.", solved);
+		Assert.DoesNotContain("Put in", solved);
+		Assert.DoesNotContain(S + "itemRoot", solved);
 		Assert.Contains("Dark Dungeon", play.Do("click " + S + "backBtn"));
 		Assert.Equal(0, Game.GetItemCount("stoneFire"));
 

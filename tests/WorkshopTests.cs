@@ -58,7 +58,7 @@ public class WorkshopTests
 		var play = Home("Workbench");
 		string screen = play.Do("click " + UI + "building/gridTsf/makeTable/itemBtn");
 		Assert.Contains("toggleRoot/toggle1 [toggle on]", screen);
-		Assert.Contains("gridTsf/studioItem#1/nameText \"Axe\"", screen);
+		Assert.Contains("gridTsf/studioItem/nameText \"Axe\"", screen);
 		Assert.DoesNotContain("studioHandle", screen);
 
 		screen = play.Do("click " + UI + "studio/uiRoot/toggleRoot/toggle2");
@@ -70,6 +70,22 @@ public class WorkshopTests
 		Assert.Equal(3, Count("spear"));
 		Assert.Equal(wood - 12, Count("wood"));
 		Assert.Contains(">Spear</color>\"", screen);
+	}
+
+	[Fact]
+	public void SmithingLessonAddsTheMetalRowsToTheWorkbench()
+	{
+		var play = Home("Workbench");
+		string tools = "click " + UI + "studio/uiRoot/toggleRoot/toggle1", weapons = "click " + UI + "studio/uiRoot/toggleRoot/toggle2";
+		Assert.DoesNotContain("Repair ball", play.Do("click " + UI + "building/gridTsf/makeTable/itemBtn", tools));
+		Assert.DoesNotContain("Throwing knife", play.Do(weapons, "click " + UI + "studio/uiRoot/backBtn"));
+		GameManager.Instance.AddItem("gold", 2);
+		UICtrl.Instance.quest.Show("learnSmith");
+		play.Do("click " + UI + "quest/uiQuestRoot/actBtn", "click " + UI + "quest/uiQuestRoot/backBtn", "click " + UI + "building/gridTsf/makeTable/itemBtn");
+		Assert.Contains("Repair ball", play.Do(tools));
+		Assert.Contains("Throwing knife", play.Do(weapons));
+		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Throwing knife") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
+		Assert.Equal(1, Count("flyKnife"));
 	}
 
 	[Theory]
