@@ -269,7 +269,7 @@ public class UIQuest:MonoBehaviour
     /// </summary>
     public void ThiefEventKillRobberEnd()
     {
-        thiefKillingRobber = true;
+        Singleton<GameManager>.Instance.PlayerData.thiefBoolList[0] = thiefKillingRobber = true;
         getAllBtn.gameObject.SetActive(false);
         itemGridTsf.gameObject.SetActive(false);
         actBtn.gameObject.SetActive(true);
@@ -278,6 +278,7 @@ public class UIQuest:MonoBehaviour
         act2BtnText.text = Singleton<Localization>.Instance.GetString("thief_event_mine");
         dialogText.text = Singleton<Localization>.Instance.GetString("thief_event_precious");
         nameText.text = string.Format(Singleton<Localization>.Instance.GetString("quest_name"), missionData.Name);
+        actBtnConform = true;
     }
 
     public void ThiefEventAfterGive()
@@ -679,7 +680,7 @@ public class UIQuest:MonoBehaviour
                 }
                 else
                 {
-                    thiefEventGive = true;
+                    Singleton<GameManager>.Instance.PlayerData.thiefBoolList[1] = thiefEventGive = true;
                     ThiefEventAfterGive();
                 }
                 break;

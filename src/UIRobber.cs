@@ -59,9 +59,7 @@ public class UIRobber:MonoBehaviour
         transform.SetAsLastSibling();
         
         Singleton<GameManager>.Instance.PlayerData.robberData.stoledDic.Clear();
-        // Add throws if "traces" is still in itemDic, for example when a previous one was never
-        // collected.
-        itemDic.Add("traces",1);
+        AddItem("traces",1);
         UpdateItem();
     }
 

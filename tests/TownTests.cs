@@ -269,6 +269,23 @@ public class TownTests
 	}
 
 	[Fact]
+	public void ThievesChiefStaysBeatenAfterLeavingAndReloading()
+	{
+		var play = NewGame("forest");
+		Game.PlayerData.eventList.Add("thief_1");
+		GoTo(play, "Forest");
+		Click(play, "Thieves' hideout", "actBtn");
+		play.Do("click " + Q + "actBtn");
+		BattleManager.Instance.monsterData.hp = 1;
+		for (int i = 0; i < 10 && BattleManager.Instance.inBattle; i++) { play.Do("click UICtrl/uiRoot/battle/uiBattleRoot/weapon1/actionBtn"); }
+		play.Do("click " + Q + "backBtn", "click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn", "click UICtrl/uiRoot/building/settingBtn", "click UICtrl/uiRoot/setting/uiSettingRoot/saveBtn", "quit");
+		play.Start();
+		GoTo(play, "Forest");
+		Assert.Contains("The ninjas want it back.", Click(play, "Thieves' hideout", "actBtn"));
+		Assert.Contains("The ninjas thank you", play.Do("click " + Q + "actBtn"));
+	}
+
+	[Fact]
 	public void RobbedBoxIsReportedOnComingHomeWithTraces()
 	{
 		var play = NewGame();
@@ -282,6 +299,22 @@ public class TownTests
 		play.Do("click UICtrl/uiRoot/robber/uiRobberRoot/getAllBtn", "click UICtrl/uiRoot/robber/uiRobberRoot/takeItBtn");
 		Assert.Equal(1, Game.GetItemCount("traces"));
 		Assert.DoesNotContain("uiRobberRoot", play.Screen);
+	}
+
+	[Fact]
+	public void TracesLeftBehindAddUpOverTheNextTheft()
+	{
+		var play = NewGame();
+		Game.AddItem("bread", 30, false);
+		for (int i = 0; i < 2; i++)
+		{
+			Game.PlayerData.robberData.lastData = -20;
+			GoTo(play, "Camp");
+			Game.hour = 23.5f;
+			Assert.Contains("They took: Bread:", play.Do("click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn"));
+			play.Do("click UICtrl/uiRoot/robber/uiRobberRoot/" + (i == 0 ? "takeItBtn" : "getAllBtn"));
+		}
+		Assert.Equal(2, Game.GetItemCount("traces"));
 	}
 
 	[Fact]
