@@ -9,28 +9,12 @@ public class UIManager : Singleton<UIManager>
 	public AdsPanelData[] adsDataArray;
 
 	/// <summary>
-	/// Returns the child named panelName with a T on it. A missing panel is made as a new child of
-	/// that name with a T added, so the call never returns null. The panel is left hidden or shown
-	/// as it was; its buttons are wired before it is returned.
+	/// Returns the T on the child named panelName. The panel is left hidden or shown as it was; its
+	/// buttons are wired before it is returned.
 	/// </summary>
 	public T GetPanel<T>(string panelName) where T : BasePanelUI
 	{
-		T panel = null;
-		Transform child = transform.Find(panelName);
-		if (child != null)
-		{
-			panel = child.GetComponent<T>();
-			if (panel == null)
-			{
-				panel = child.gameObject.AddComponent<T>();
-			}
-		}
-		else
-		{
-			GameObject panelObj = new GameObject(panelName);
-			panelObj.transform.SetParent(transform);
-			panel = panelObj.AddComponent<T>();
-		}
+		T panel = transform.Find(panelName).GetComponent<T>();
 		panel.InitOnce();
 		return panel;
 	}
