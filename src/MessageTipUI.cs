@@ -14,13 +14,6 @@ public class MessageTipUI : BasePanelUI
 	/// </summary>
 	public void ShowTip(string tip, float showTime)
 	{
-		if (tipText == null)
-		{
-			// Made by UIManager without a scene object, so it builds its own text.
-			GameObject textObj = new GameObject("tipText");
-			textObj.transform.SetParent(transform);
-			tipText = textObj.AddComponent<Text>();
-		}
 		tipText.text = tip;
 		Debug.Log("tip: " + tip);
 		Show();
