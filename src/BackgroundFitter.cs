@@ -4,6 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Background image that is sized to cover its parent while keeping the sprite's aspect ratio.
 /// </summary>
+[RequireComponent(typeof(Image))]
 public class BackgroundFitter : MonoBehaviour
 {
 	/// <summary>
@@ -11,12 +12,7 @@ public class BackgroundFitter : MonoBehaviour
 	/// </summary>
 	public void SetImageSize(Sprite sprite)
 	{
-		Image image = GetComponent<Image>();
-		if (image == null)
-		{
-			image = gameObject.AddComponent<Image>();
-		}
-		image.sprite = sprite;
+		GetComponent<Image>().sprite = sprite;
 		if (sprite == null)
 		{
 			return;
@@ -26,10 +22,6 @@ public class BackgroundFitter : MonoBehaviour
 		RectTransform parent = transform.parent as RectTransform;
 		float width = sprite.rect.width;
 		float height = sprite.rect.height;
-		if (rectTransform == null || parent == null || width <= 0f || height <= 0f)
-		{
-			return;
-		}
 		// Scaled by the larger of the two ratios, so the image covers the parent on both axes,
 		// e.g. a 100x50 sprite in a 300x300 parent becomes 600x300.
 		Vector2 area = parent.rect.size;

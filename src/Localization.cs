@@ -19,7 +19,7 @@ public class Localization : Singleton<Localization>
 	public string GetString(string key)
 	{
 		string value;
-		if (key != null && GetDic().TryGetValue(key, out value))
+		if (GetDic().TryGetValue(key, out value))
 		{
 			return value;
 		}

@@ -14,25 +14,18 @@ public class Main : Singleton<Main>
 	/// </summary>
 	public void OpenGameOnMarket(BriveBexData data)
 	{
-		if (data == null)
-		{
-			return;
-		}
 		if (data.gameType == gameType)
 		{
 			Util.OpenOnMarket(Application.identifier);
 			return;
 		}
 		AdsPanelData[] adsDataArray = UIManager.Instance.adsDataArray;
-		if (adsDataArray != null)
+		for (int i = 0; i < adsDataArray.Length; i++)
 		{
-			for (int i = 0; i < adsDataArray.Length; i++)
+			if (adsDataArray[i].gameType == data.gameType && !string.IsNullOrEmpty(adsDataArray[i].appID))
 			{
-				if (adsDataArray[i] != null && adsDataArray[i].gameType == data.gameType && !string.IsNullOrEmpty(adsDataArray[i].appID))
-				{
-					Util.OpenOnMarket(adsDataArray[i].appID);
-					return;
-				}
+				Util.OpenOnMarket(adsDataArray[i].appID);
+				return;
 			}
 		}
 		Debug.Log("no store id for " + data.name);
