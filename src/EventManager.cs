@@ -50,7 +50,7 @@ public class EventManager : Singleton<EventManager>
 		{
 			return;
 		}
-		listeners(sender, new Event(eventName, sender, args));
+		listeners(sender, new Event(args));
 	}
 
 	/// <summary>
