@@ -3,28 +3,16 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// An interstitial ad "shows" at once and reports result. A test sets ready = false (reported as
-/// Fail) or result to Fail.
+/// An interstitial ad "shows" at once and reports Success.
 /// </summary>
 public class GadSDK : Singleton<GadSDK>
 {
-	public bool ready = true;
-	public EGadState result = EGadState.Success;
-
 	public void ShowInterstitialAD(Action<EGadState> callback = null)
 	{
-		EGadState shown = ready ? result : EGadState.Fail;
-		if (ready)
-		{
-			Debug.Log("ad: interstitial shown (" + shown + ")");
-		}
-		else
-		{
-			Debug.Log("ad: no interstitial ready (" + shown + ")");
-		}
+		Debug.Log("ad: interstitial shown (" + EGadState.Success + ")");
 		if (callback != null)
 		{
-			callback(shown);
+			callback(EGadState.Success);
 		}
 	}
 }

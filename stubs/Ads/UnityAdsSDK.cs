@@ -4,13 +4,12 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// A rewarded ad "plays" at once and reports result. A test sets ready = false to reach the
-/// no-ad branches, or result to Failed/Skipped.
+/// A rewarded ad "plays" at once and reports Finished. A test sets ready = false to reach the
+/// no-ad branches.
 /// </summary>
 public class UnityAdsSDK : Singleton<UnityAdsSDK>
 {
 	public bool ready = true;
-	public ShowResult result = ShowResult.Finished;
 
 	public bool AdsIsReady()
 	{
@@ -22,7 +21,7 @@ public class UnityAdsSDK : Singleton<UnityAdsSDK>
 	/// </summary>
 	public void ShowUnityAds(Action<ShowResult> callback)
 	{
-		ShowResult shown = ready ? result : ShowResult.Failed;
+		ShowResult shown = ready ? ShowResult.Finished : ShowResult.Failed;
 		if (ready)
 		{
 			Debug.Log("ad: rewarded video shown (" + shown + ")");

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 	{
 		protected readonly List<Delegate> listeners = new List<Delegate>();
 		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetListenerCount() { return listeners.Count; }
 		protected void InvokeAll(params object[] args)
 		{
 			foreach (Delegate d in listeners.ToArray())
@@ -27,7 +26,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { InvokeAll(); }
 	}
 
@@ -35,7 +33,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { InvokeAll(arg0); }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		bool selfActive = true;
 		bool lastActive;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -26,7 +25,7 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return selfActive; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { get { return activeInHierarchy; } }
 		public bool activeInHierarchy
 		{
 			get
@@ -105,7 +104,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 
 		/// <summary>The copy of this object and its children that Instantiate fills: same components, no values yet.</summary>
@@ -139,18 +137,7 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) { gameObject.name = value; } else { base.name = value; } } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				T found = t.gameObject.GetComponent<T>();
-				if (found != null) { return found; }
-			}
-			return default(T);
-		}
 
 		/// <summary>Calls a message method (public or private, also a base class's) if this component declares one.</summary>
 		internal void SendMessageSafe(string method)
@@ -226,9 +213,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { Scene.invocations.RemoveAll(i => i.target == this); }
 		public void CancelInvoke(string methodName) { Scene.invocations.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Scene.invocations.Any(i => i.target == this && i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>A data asset; OnEnable runs when it is created.</summary>
@@ -239,14 +223,9 @@ namespace UnityEngine
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
 			so.name = type.Name;
-			so.Enable();
+			MethodInfo m = Component.FindMethod(type, "OnEnable");
+			if (m != null) { m.Invoke(so, null); }
 			return so;
-		}
-		/// <summary>Runs OnEnable, as the engine does when the asset loads.</summary>
-		public void Enable()
-		{
-			MethodInfo m = Component.FindMethod(GetType(), "OnEnable");
-			if (m != null) { m.Invoke(this, null); }
 		}
 	}
 }

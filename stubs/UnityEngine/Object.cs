@@ -15,11 +15,7 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
-		public override int GetHashCode() { return GetInstanceID(); }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
@@ -27,23 +23,12 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent); }
-		public static Object Instantiate(Object original) { return Clone(original, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
 
 		/// <summary>Clones a GameObject (or a component's GameObject) with its children, copying serialized fields
-		/// and re-pointing references inside the clone at their copies; a ScriptableObject is copied alone.</summary>
+		/// and re-pointing references inside the clone at their copies.</summary>
 		static Object Clone(Object original, Transform parent)
 		{
 			if (original == null) { throw new ArgumentException("The Object you want to instantiate is null."); }
-			if (original is ScriptableObject so)
-			{
-				var copy = (ScriptableObject)Activator.CreateInstance(so.GetType());
-				Serialization.CopyFields(so, copy, new Dictionary<object, object>());
-				copy.name = so.name + "(Clone)";
-				return copy;
-			}
 			GameObject source = original is Component c ? c.gameObject : (GameObject)original;
 			var map = new Dictionary<object, object>();
 			GameObject clone = source.CloneShell(map);
@@ -59,18 +44,13 @@ namespace UnityEngine
 			return original is Component ? (Object)map[original] : clone;
 		}
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
 			if (obj == null) { return; }
-			Scene.pendingDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
+			Scene.pendingDestroy.Add(new KeyValuePair<float, Object>(Time.time, obj));
 		}
-		public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type) { return Scene.AllActive().SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Scene.AllActive().SelectMany(g => g.components).OfType<T>().ToArray(); }
+		public static T FindObjectOfType<T>() where T : Object { return Scene.AllActive().SelectMany(g => g.components).OfType<T>().FirstOrDefault(c => !c.destroyed); }
 	}
 
 	/// <summary>Holds the scene's root objects and runs the player loop: Start, Update, Invoke and delayed Destroy.</summary>

@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition = Vector3.zero;
 		public Vector3 localScale = Vector3.one;
-		public Vector3 localEulerAngles = Vector3.zero;
 
 		public Vector3 position
 		{
@@ -22,9 +21,6 @@ namespace UnityEngine
 		}
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public Transform Find(string n)
 		{
@@ -54,8 +50,6 @@ namespace UnityEngine
 			if (p != null) { p.children.Add(this); }
 		}
 
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent) { if (t == p) { return true; } } return false; }
-
 		public int GetSiblingIndex() { return parentTransform == null ? Scene.roots.IndexOf(gameObject) : parentTransform.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
@@ -67,11 +61,8 @@ namespace UnityEngine
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) { c.SetParent(null); } }
-
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-		public new T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 		public new T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return gameObject.SelfAndDescendants().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
@@ -83,13 +74,9 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 		public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 offsetMin { get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); } set { Vector2 max = offsetMax; sizeDelta = max - value; anchoredPosition = value + Vector2.Scale(sizeDelta, pivot); } }
 		public Vector2 offsetMax { get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); } set { Vector2 min = offsetMin; sizeDelta = value - min; anchoredPosition = min + Vector2.Scale(sizeDelta, pivot); } }
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size) { if (axis == Axis.Horizontal) { sizeDelta = new Vector2(size, sizeDelta.y); } else { sizeDelta = new Vector2(sizeDelta.x, size); } }
-		public enum Axis { Horizontal, Vertical }
 	}
 }

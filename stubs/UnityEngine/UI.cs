@@ -9,33 +9,27 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField] string m_Text = string.Empty;
-		public int fontSize = 14;
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
+		public enum Type { Simple, Filled = 3 }
 		public Sprite sprite;
 		public Type type;
-		[Range(0f, 1f)] [SerializeField] float m_FillAmount = 1f;
+		[SerializeField] float m_FillAmount = 1f;
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-		public void SetNativeSize() { if (sprite != null) { rectTransform.sizeDelta = sprite.rect.size; } }
 	}
 
 	public class Selectable : MonoBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 	}
 
 	public class Button : Selectable
@@ -50,7 +44,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : MonoBehaviour
 	{
-		public bool allowSwitchOff;
 		internal readonly List<Toggle> toggles = new List<Toggle>();
 		public void NotifyToggleOn(Toggle toggle)
 		{
@@ -76,7 +69,7 @@ namespace UnityEngine.UI
 			set
 			{
 				if (m_IsOn == value) { return; }
-				if (!value && m_Group != null && !m_Group.allowSwitchOff && m_Group.toggles.Count(t => t.m_IsOn) <= 1) { return; }
+				if (!value && m_Group != null && m_Group.toggles.Count(t => t.m_IsOn) <= 1) { return; }
 				m_IsOn = value;
 				if (value && m_Group != null) { m_Group.NotifyToggleOn(this); }
 				onValueChanged.Invoke(value);
@@ -91,17 +84,14 @@ namespace UnityEngine.UI
 		[SerializeField] float m_Value;
 		[SerializeField] float m_MinValue;
 		[SerializeField] float m_MaxValue = 1f;
-		public bool wholeNumbers;
 		public SliderEvent onValueChanged = new SliderEvent();
 		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-		/// <summary>Clamped to the range (rounded for whole numbers); a change fires onValueChanged.</summary>
+		/// <summary>Clamped to the range; a change fires onValueChanged.</summary>
 		public float value { get { return m_Value; } set { Set(value); } }
-		public float normalizedValue { get { return m_MaxValue == m_MinValue ? 0f : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); } }
 		void Set(float input)
 		{
 			float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-			if (wholeNumbers) { v = Mathf.Round(v); }
 			if (v == m_Value) { return; }
 			m_Value = v;
 			onValueChanged.Invoke(v);
@@ -114,13 +104,11 @@ namespace UnityEngine.UI
 		[Serializable] public class OptionData
 		{
 			public string text;
-			public Sprite image;
 			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
 		}
 		[SerializeField] int m_Value;
 		public List<OptionData> options = new List<OptionData>();
-		public Text captionText;
 		public DropdownEvent onValueChanged = new DropdownEvent();
 		/// <summary>Clamped to the options; a change fires onValueChanged.</summary>
 		public int value
@@ -131,52 +119,27 @@ namespace UnityEngine.UI
 				int v = Mathf.Clamp(value, 0, Mathf.Max(0, options.Count - 1));
 				if (v == m_Value) { return; }
 				m_Value = v;
-				RefreshShownValue();
 				onValueChanged.Invoke(v);
 			}
 		}
-		public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
-		public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); RefreshShownValue(); }
-		public void AddOptions(List<OptionData> data) { options.AddRange(data); RefreshShownValue(); }
-		public void RefreshShownValue() { if (captionText != null) { captionText.text = m_Value < options.Count ? options[m_Value].text : string.Empty; } }
+		public void ClearOptions() { options.Clear(); m_Value = 0; }
+		public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
 	}
 
 	public class InputField : Selectable
 	{
-		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
-		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		[SerializeField] string m_Text = string.Empty;
-		public Graphic placeholder;
-		public Text textComponent;
-		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public SubmitEvent onEndEdit = new SubmitEvent();
-		/// <summary>A new text fires onValueChanged.</summary>
-		public string text
-		{
-			get { return m_Text; }
-			set
-			{
-				string v = value ?? string.Empty;
-				if (v == m_Text) { return; }
-				m_Text = v;
-				if (textComponent != null) { textComponent.text = v; }
-				onValueChanged.Invoke(v);
-			}
-		}
+		public string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
 	}
 
 	public class GridLayoutGroup : MonoBehaviour
 	{
 		public Vector2 cellSize = new Vector2(100f, 100f);
-		public Vector2 spacing = Vector2.zero;
-		public int constraintCount;
 	}
 
 	/// <summary>Sizes its screen-space canvas as uGUI does: the screen's size over the scale factor, kept up each frame.</summary>
 	public class CanvasScaler : MonoBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public ScaleMode uiScaleMode = ScaleMode.ScaleWithScreenSize;
 		public Vector2 referenceResolution = new Vector2(720f, 1280f);
 		public float matchWidthOrHeight;
 
@@ -185,7 +148,7 @@ namespace UnityEngine.UI
 
 		void Handle()
 		{
-			float scale = uiScaleMode != ScaleMode.ScaleWithScreenSize ? 1f : Mathf.Pow(2f, Mathf.Lerp(Mathf.Log(Screen.width / referenceResolution.x, 2f), Mathf.Log(Screen.height / referenceResolution.y, 2f), matchWidthOrHeight));
+			float scale = Mathf.Pow(2f, Mathf.Lerp(Mathf.Log(Screen.width / referenceResolution.x, 2f), Mathf.Log(Screen.height / referenceResolution.y, 2f), matchWidthOrHeight));
 			((RectTransform)transform).sizeDelta = new Vector2(Screen.width / scale, Screen.height / scale);
 		}
 	}

@@ -7,8 +7,6 @@ namespace uTools
 	public enum EaseType
 	{
 		linear,
-		easeInQuad,
 		easeOutQuad,
-		easeInOutQuad,
 	}
 }

@@ -2,13 +2,10 @@
 namespace uTools
 {
 	/// <summary>
-	/// Once stops at the end and fires onFinished; Loop starts again from the beginning; PingPong
-	/// turns round. Loop and PingPong never finish.
+	/// Once stops at the end and fires onFinished.
 	/// </summary>
 	public enum LoopStyle
 	{
 		Once,
-		Loop,
-		PingPong,
 	}
 }

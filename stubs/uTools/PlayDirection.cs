@@ -2,11 +2,10 @@
 namespace uTools
 {
 	/// <summary>
-	/// Forward goes from -> to, Reverse goes to -> from.
+	/// Forward goes from -> to.
 	/// </summary>
 	public enum PlayDirection
 	{
-		Reverse = -1,
 		Forward = 1,
 	}
 }

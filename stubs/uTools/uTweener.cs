@@ -5,7 +5,7 @@ using UnityEngine.Events;
 namespace uTools
 {
 	/// <summary>
-	/// Moves a factor from 0 to 1 (or back) over duration seconds of Time.deltaTime, one step per
+	/// Moves a factor from 0 to 1 over duration seconds of Time.deltaTime, one step per
 	/// Update, and hands the eased value to Apply. Nothing moves until Play. A disabled component
 	/// pauses; a Once tween disables itself at the end, then fires onFinished.
 	/// </summary>
@@ -18,7 +18,6 @@ namespace uTools
 
 		private bool isPlaying;
 		private float factor;
-		private float direction = 1f;
 
 		/// <summary>
 		/// True from Play until a Once tween ends; a disabled (paused) tween still counts.
@@ -29,12 +28,11 @@ namespace uTools
 		}
 
 		/// <summary>
-		/// Starts from the beginning of the given direction and shows that value at once.
+		/// Starts from the beginning and shows that value at once.
 		/// </summary>
 		public void Play(PlayDirection playDirection)
 		{
-			direction = playDirection == PlayDirection.Reverse ? -1f : 1f;
-			factor = direction > 0f ? 0f : 1f;
+			factor = 0f;
 			isPlaying = true;
 			enabled = true;
 			Sample(factor);
@@ -47,44 +45,17 @@ namespace uTools
 				return;
 			}
 			float step = duration > 0f ? Time.deltaTime / duration : 1f;
-			factor += direction * step;
-			bool pastEnd = direction > 0f ? factor >= 1f : factor <= 0f;
-			if (!pastEnd)
+			factor += step;
+			Sample(factor);
+			if (factor < 1f)
 			{
-				Sample(factor);
 				return;
 			}
-
-			if (loopStyle == LoopStyle.Loop)
+			isPlaying = false;
+			enabled = false;
+			if (onFinished != null)
 			{
-				// Wraps into 0..1, e.g. 1.2 becomes 0.2 going forward, -0.2 becomes 0.8 in reverse.
-				factor -= Mathf.Floor(factor);
-				Sample(factor);
-			}
-			else if (loopStyle == LoopStyle.PingPong)
-			{
-				if (factor >= 1f)
-				{
-					factor = 2f - factor;
-					direction = -1f;
-				}
-				else
-				{
-					factor = -factor;
-					direction = 1f;
-				}
-				Sample(factor);
-			}
-			else
-			{
-				factor = direction > 0f ? 1f : 0f;
-				Sample(factor);
-				isPlaying = false;
-				enabled = false;
-				if (onFinished != null)
-				{
-					onFinished.Invoke();
-				}
+				onFinished.Invoke();
 			}
 		}
 
@@ -97,12 +68,8 @@ namespace uTools
 		{
 			switch (easeType)
 			{
-				case EaseType.easeInQuad:
-					return t * t;
 				case EaseType.easeOutQuad:
 					return t * (2f - t);
-				case EaseType.easeInOutQuad:
-					return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
 				default:
 					return t;
 			}
