@@ -21,18 +21,15 @@ public class UnityAdsSDK : Singleton<UnityAdsSDK>
 	/// </summary>
 	public void ShowUnityAds(Action<ShowResult> callback)
 	{
-		ShowResult shown = ready ? ShowResult.Finished : ShowResult.Failed;
-		if (ready)
-		{
-			Debug.Log("ad: rewarded video shown (" + shown + ")");
-		}
-		else
-		{
-			Debug.Log("ad: no rewarded video ready (" + shown + ")");
-		}
+		Report(ready ? "rewarded video shown" : "no rewarded video ready", ready ? ShowResult.Finished : ShowResult.Failed, callback);
+	}
+
+	public static void Report<T>(string shown, T result, Action<T> callback)
+	{
+		Debug.Log("ad: " + shown + " (" + result + ")");
 		if (callback != null)
 		{
-			callback(shown);
+			callback(result);
 		}
 	}
 }
