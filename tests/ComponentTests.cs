@@ -93,8 +93,7 @@ public class ComponentTests
 	[Fact]
 	public void DeveloperKeysGrantItemsLogTheTablesAndShowAnAd()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		EditorGM gm = Object.FindObjectOfType<EditorGM>();
 		Assert.Contains("bag/gridTsf/uiItem#4/rootObj/nameText \"<color=#ADAD73>Wood</color>\"\nUICtrl/uiRoot/bag/gridTsf/uiItem#4/rootObj/amountText \"3\"", play.Do("key G"));
 		gm.isBag = false;

@@ -9,15 +9,6 @@ public class HomeTests
 	const string Place = Ui + "place/uiPlaceRoot/", Res = Ui + "placeResource/uiPlaceResourceRoot/";
 	const string Box = Ui + "bigBox/bigBoxRoot/", Bed = Ui + "bed/bedRoot/", Equip = Ui + "equip/uiEquipRoot/";
 
-	/// <summary>The row (under prefix) whose name text shows name, plain or coloured.</summary>
-	static string Row(string screen, string prefix, string name)
-	{
-		var lines = screen.Split('\n').Where(l => l.StartsWith(prefix) && l.Contains("/nameText ")).ToList();
-		string line = lines.FirstOrDefault(l => l.EndsWith("\"" + name + "\""))
-			?? lines.First(l => l.Contains(">" + name + "</color>") || l.Contains("\"" + name + "<color"));
-		return line.Substring(0, line.LastIndexOf("/nameText")).Replace("/rootObj", "");
-	}
-
 	/// <summary>The screen lines under the given parts of the home screen.</summary>
 	static string Part(string screen, params string[] parts)
 	{
@@ -28,14 +19,8 @@ public class HomeTests
 	static void Gather(Play play, string resource, int times)
 	{
 		play.Do("click " + Menu + "goBtn", "click " + Ui + "placeList/uiPlaceRoot/gridTsf/placeListItem/goBtn");
-		var commands = Enumerable.Repeat("click " + Res + "actionBtn", times - 1).Prepend("click " + Row(play.Screen, Place, resource) + "/actBtn");
+		var commands = Enumerable.Repeat("click " + Res + "actionBtn", times - 1).Prepend("click " + play.Row("\"" + resource + "\"", Place) + "/actBtn");
 		play.Do(commands.Concat(new[] { "click " + Res + "getAllBtn", "click " + Res + "backBtn", "click " + Place + "goHomeBtn" }).ToArray());
-	}
-
-	static string Build(Play play, string building)
-	{
-		play.Do("click " + Menu + "gridTsf/build/itemBtn");
-		return play.Do("click " + Row(play.Screen, Ui + "build/", building) + "/btn");
 	}
 
 	/// <summary>A saved game holding the given save parts (e.g. "bag", "axe:1,"), loaded as the game loads it.</summary>
@@ -52,11 +37,10 @@ public class HomeTests
 	[Fact]
 	public void G2_SaveOnGoingOutAndLoadTheSameGame()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		Gather(play, "Trees", 7);
-		Build(play, "Workbench");
-		Build(play, "Big box");
+		play.Build("Workbench");
+		play.Build("Big box");
 		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Bag + "uiItem#4/itemBtn", "click " + Box + "backBtn");
 		string home = Part(play.Do("click " + Menu + "goBtn", "click " + Ui + "placeList/uiPlaceRoot/backBtn"), "playerState/", "season/", "building/gridTsf/");
 		Assert.Contains("tip: Game saved.", play.Log);
@@ -73,8 +57,7 @@ public class HomeTests
 	[Fact]
 	public void G3_TimedActionsPassTimeAndSpendFoodAndWater()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		Gather(play, "Trees", 3);
 		string screen = play.Screen;
 		Assert.Contains("fullItem/amountText \"95\"", screen);
@@ -82,7 +65,7 @@ public class HomeTests
 		Assert.Contains("psItem/amountText \"85\"", screen);
 		Assert.Contains("timeText \"Day 1, Noon\"", screen);
 
-		screen = Build(play, "Bed");
+		screen = play.Build("Bed");
 		Assert.Contains("--------------------show time", play.Log);
 		Assert.Contains("fullItem/amountText \"93\"", screen);
 		Assert.Contains("timeText \"Day 1, Afternoon\"", screen);
@@ -135,8 +118,7 @@ public class HomeTests
 	[Fact]
 	public void B1_DetailsOfItemsAndStates()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		string screen = play.Do("click " + Bag + "uiItem#1/itemBtn");
 		Assert.Contains("detial/line1 \"Axe Tool 50/50\"", screen);
 		Assert.DoesNotContain("detial/useBtn", screen);
@@ -200,10 +182,9 @@ public class HomeTests
 	[Fact]
 	public void B4_BigBoxStoresTakesBackAllInAndSorts()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		Gather(play, "Trees", 6);
-		Build(play, "Big box");
+		play.Build("Big box");
 		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn");
 		string screen = play.Do("click " + Bag + "uiItem#4/itemBtn", "click " + Bag + "uiItem#2/itemBtn");
 		Assert.Contains(Box + "gridTsf/uiItem#1/rootObj/amountText \"4\"", screen);
@@ -235,13 +216,12 @@ public class HomeTests
 	[Fact]
 	public void B6_BuildUsesWoodAndTimeAndStartsTheQuarryMission()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		Gather(play, "Trees", 4);
-		Build(play, "Well");
+		play.Build("Well");
 		Assert.Contains("tip: Not enough Stone.", play.Log);
 
-		string screen = Build(play, "Workbench");
+		string screen = play.Build("Workbench");
 		Assert.Contains(Menu + "gridTsf/makeTable/nameText \"Workbench\"", screen);
 		Assert.Contains(Bag + "uiItem#4/rootObj/amountText \"3\"", screen);
 		Assert.Contains("timeText \"Day 1, Afternoon\"", screen);
@@ -294,8 +274,7 @@ public class HomeTests
 	[Fact]
 	public void RobberTheftIsSavedWithTheGame()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		GameManager.Instance.PlayerData.robberData.lastData = 61;
 		GameManager.Instance.PlayerData.robberData.stoledDic["bread"] = 3;
 		play.Do("click " + Menu + "settingBtn", "click " + Ui + "setting/uiSettingRoot/saveBtn", "quit");

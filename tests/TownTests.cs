@@ -7,30 +7,9 @@ using Xunit;
 public class TownTests
 {
 	const string Q = "UICtrl/uiRoot/quest/uiQuestRoot/", D = "UICtrl/uiRoot/dungeon/uiDungeonRoot/", T = "UICtrl/uiRoot/trade/uiTradeRoot/";
-	const string Bag = "UICtrl/uiRoot/bag/", Home = "placeText \"Home\"";
+	const string Home = "placeText \"Home\"";
 
 	static GameManager Game { get { return GameManager.Instance; } }
-
-	/// <summary>The path of the thing (row, cell) owning the first line on screen under prefix that shows text.</summary>
-	static string Row(Play play, string text, string prefix = "")
-	{
-		string line = play.Screen.Split('\n').First(l => l.StartsWith(prefix) && l.Contains(text));
-		string path = line.Substring(0, line.IndexOf(' '));
-		return path.Substring(0, path.LastIndexOf('/'));
-	}
-
-	static string Click(Play play, string text, string button, string prefix = "")
-	{
-		return play.Do(("click " + Row(play, text, prefix) + "/" + button).Replace("/rootObj/", "/").Replace("/" + button + "/" + button, "/" + button));
-	}
-
-	static string Tap(Play play, string item) { return Click(play, ">" + item + "</color>", "itemBtn", Bag); }
-
-	static string GoTo(Play play, string place)
-	{
-		play.Do("click UICtrl/uiRoot/building/goBtn");
-		return Click(play, "nameText \"" + place, "goBtn", "UICtrl/uiRoot/placeList/");
-	}
 
 	/// <summary>The merchants the road mission brings: its event, the first offers and the trade button.</summary>
 	static void Merchants()
@@ -40,23 +19,15 @@ public class TownTests
 		UICtrl.Instance.building.UpdateTrade();
 	}
 
-	static Play NewGame(params string[] places)
-	{
-		var play = new Play();
-		play.Home();
-		foreach (string place in places) { Game.AddNewPlace(place); }
-		return play;
-	}
-
 	[Fact]
 	public void DungeonStairsRopeAndBothWaysOutLandAtHome()
 	{
-		var play = NewGame("dunguen");
+		var play = Play.NewGame("dunguen");
 		Game.AddItem("dungeonKey", 1);
 		Game.AddItem("dungeonRope", 1);
 		Game.AddItem("scroll", 1);
-		GoTo(play, "Dungeon");
-		string screen = Click(play, "Sky Dungeon", "dungeonBtn");
+		play.GoTo("Dungeon");
+		string screen = play.Click("Sky Dungeon", "dungeonBtn");
 		Assert.Contains("stairCountText \"Floor 1\"", screen);
 		Assert.Contains("placeText \"Sky Dungeon", screen);
 
@@ -72,15 +43,15 @@ public class TownTests
 		Assert.Contains(Home, screen);
 		Assert.Equal("home", Game.curPlaceId);
 
-		GoTo(play, "Dungeon");
-		Click(play, "Sky Dungeon", "dungeonBtn");
+		play.GoTo("Dungeon");
+		play.Click("Sky Dungeon", "dungeonBtn");
 		Assert.Contains("[slider 2 of 2..2]", play.Do("click " + D + "ropeBtn"));
 		screen = play.Do("click " + D + "ropeGoBtn");
 		Assert.Contains("stairCountText \"Floor 2\"", screen);
 		Assert.Equal(0, Game.GetItemCount("dungeonRope"));
 
 		UICtrl.Instance.dungeon.ShowEmpty();
-		Tap(play, "Return scroll");
+		play.Tap("Return scroll");
 		screen = play.Do("click UICtrl/uiRoot/detial/useBtn");
 		Assert.DoesNotContain(D, screen);
 		Assert.Contains(Home, screen);
@@ -94,10 +65,10 @@ public class TownTests
 	[Fact]
 	public void DungeonChestTakesTheKeyItOpensWith()
 	{
-		var play = NewGame("dunguen");
+		var play = Play.NewGame("dunguen");
 		Game.AddItem("dungeonKey", 1);
-		GoTo(play, "Dungeon");
-		Click(play, "Sky Dungeon", "dungeonBtn");
+		play.GoTo("Dungeon");
+		play.Click("Sky Dungeon", "dungeonBtn");
 		UICtrl.Instance.dungeon.ShowUseKey();
 		Assert.DoesNotContain("downStairBtn [button]", play.Do("click " + D + "actBtn"));
 		Assert.Equal(DungeonUIState.DungeonUseKeyAfter, UICtrl.Instance.dungeon.uiState);
@@ -107,11 +78,11 @@ public class TownTests
 	[Fact]
 	public void DungeonRopeTakesHalfAnHourPerFloor()
 	{
-		var play = NewGame("dunguen");
+		var play = Play.NewGame("dunguen");
 		Game.AddItem("dungeonRope", 1);
 		Game.SetDungeonDeepset(DungeonType.Sky, 4);
-		GoTo(play, "Dungeon");
-		Click(play, "Sky Dungeon", "dungeonBtn");
+		play.GoTo("Dungeon");
+		play.Click("Sky Dungeon", "dungeonBtn");
 		float hour = Game.hour;
 		Assert.Contains("stairCountText \"Floor 4\"", play.Do("click " + D + "ropeBtn", "click " + D + "ropeGoBtn"));
 		Assert.Equal(hour + 1.5f, Game.hour);
@@ -120,11 +91,11 @@ public class TownTests
 	[Fact]
 	public void LabelsLeaveWithTheButtonsThatHoldThem()
 	{
-		var play = NewGame("dunguen");
-		Tap(play, "Water");
+		var play = Play.NewGame("dunguen");
+		play.Tap("Water");
 		Assert.DoesNotContain("饮用", play.Do("click UICtrl/uiRoot/playerState/hpItem/btn"));
-		GoTo(play, "Dungeon");
-		Click(play, "Sky Dungeon", "dungeonBtn");
+		play.GoTo("Dungeon");
+		play.Click("Sky Dungeon", "dungeonBtn");
 		UICtrl.Instance.dungeon.ShowSeller(DBManager.Instance.GetTradeData("dungeon_scroll"));
 		Assert.DoesNotContain("Take all", play.Screen);
 	}
@@ -132,18 +103,18 @@ public class TownTests
 	[Fact]
 	public void DungeonSellerTradesOfferedGoodsForItsWares()
 	{
-		var play = NewGame("dunguen");
-		GoTo(play, "Dungeon");
-		Click(play, "Sky Dungeon", "dungeonBtn");
+		var play = Play.NewGame("dunguen");
+		play.GoTo("Dungeon");
+		play.Click("Sky Dungeon", "dungeonBtn");
 		UICtrl.Instance.dungeon.ShowSeller(DBManager.Instance.GetTradeData("dungeon_scroll"));
 		Assert.Contains("Lost merchant\\nI have Return scroll.", play.Screen);
 
-		Assert.Contains("That is not enough", Tap(play, "Water"));
-		Assert.Contains("For that I give you 1 Return scroll.", Tap(play, "Bread"));
+		Assert.Contains("That is not enough", play.Tap("Water"));
+		Assert.Contains("For that I give you 1 Return scroll.", play.Tap("Bread"));
 		play.Do("click " + D + "withDrawBtn");
 		Assert.Equal(2, Game.GetItemCount("water"));
-		Tap(play, "Bread");
-		Tap(play, "Bread");
+		play.Tap("Bread");
+		play.Tap("Bread");
 		Assert.Contains("Deal done. Lost merchant leaves.", play.Do("click " + D + "dealBtn"));
 		play.Do("click " + D + "getAllBtn");
 		Assert.Equal(1, Game.GetItemCount("scroll"));
@@ -153,16 +124,16 @@ public class TownTests
 	[Fact]
 	public void MerchantFromTheRoadTradesWoodForFoodUpToItsStock()
 	{
-		var play = NewGame();
-		GoTo(play, "Camp");
-		Click(play, "Merchant road", "actBtn");
-		play.Do("click " + Q + "backBtn", "click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn", "click UICtrl/uiRoot/building/tradeBtn");
-		string screen = Click(play, "Wood merchant", "tradingBtn");
+		var play = Play.NewGame();
+		play.GoTo("Camp");
+		play.Click("Merchant road");
+		play.Do("click " + Q + "backBtn", Play.GoHome, "click UICtrl/uiRoot/building/tradeBtn");
+		string screen = play.Click("Wood merchant", "tradingBtn");
 		Assert.Contains("I have Wood. What will you offer?", screen);
 		Assert.Contains("I have Wood.", play.Do("click " + T + "dealBtn"));
 
-		Assert.Contains("For that I give you 15 Wood.", Tap(play, "Water"));
-		Assert.Contains("For that I give you 20 Wood. That is all the Wood I have.", Tap(play, "Bread"));
+		Assert.Contains("For that I give you 15 Wood.", play.Tap("Water"));
+		Assert.Contains("For that I give you 20 Wood. That is all the Wood I have.", play.Tap("Bread"));
 		play.Do("click " + T + "dealBtn", "click " + T + "getAllBtn", "click " + T + "backBtn");
 		Assert.Equal(20, Game.GetItemCount("wood"));
 		Assert.Equal(1, Game.GetItemCount("water"));
@@ -172,10 +143,10 @@ public class TownTests
 	[Fact]
 	public void AdCaravanPaysAfterAnAdAndSaysSoWhenNoneIsReady()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		Merchants();
 		play.Do("click UICtrl/uiRoot/building/tradeBtn");
-		Click(play, "Grain caravan", "tradingBtn");
+		play.Click("Grain caravan", "tradingBtn");
 		string screen = play.Do("click " + T + "adBtn");
 		Assert.Contains("ad: rewarded video shown (Finished)", play.Log);
 		Assert.Contains("Deal done. Grain caravan leaves.", screen);
@@ -183,7 +154,7 @@ public class TownTests
 		Assert.Equal(20, Game.GetItemCount("wheat"));
 
 		UnityAdsSDK.Instance.ready = false;
-		Assert.Contains("No ad is ready. Come back later.", Click(play, "Water caravan", "tradingBtn"));
+		Assert.Contains("No ad is ready. Come back later.", play.Click("Water caravan", "tradingBtn"));
 		play.Do("click " + T + "adBtn");
 		Assert.Contains("tip: No ad is ready. Come back later.", play.Log);
 		Assert.Equal(2, Game.GetItemCount("water"));
@@ -192,17 +163,17 @@ public class TownTests
 	[Fact]
 	public void WandererFedFiftyWorthOfFoodShowsTheWayToTown()
 	{
-		var play = NewGame();
-		GoTo(play, "Camp");
+		var play = Play.NewGame();
+		play.GoTo("Camp");
 		const string W = "UICtrl/uiRoot/tramp/uiTrampRoot/";
-		Click(play, "Wanderer", "actBtn");
-		Assert.Contains("I cannot eat that.", Tap(play, "Axe"));
-		Click(play, ">Axe</color>", "itemBtn", W);
-		Assert.Contains("Thank you, but I am still hungry.", Tap(play, "Bread"));
-		Tap(play, "Bread");
-		Assert.Contains("That is enough food.", Tap(play, "Water"));
+		play.Click("Wanderer");
+		Assert.Contains("I cannot eat that.", play.Tap("Axe"));
+		play.Click(">Axe</color>", "itemBtn", W);
+		Assert.Contains("Thank you, but I am still hungry.", play.Tap("Bread"));
+		play.Tap("Bread");
+		Assert.Contains("That is enough food.", play.Tap("Water"));
 		Assert.Contains("Let me show you the way to town.", play.Do("click " + W + "actBtn"));
-		play.Do("click " + W + "actBtn", "click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn");
+		play.Do("click " + W + "actBtn", Play.GoHome);
 		Assert.Equal(1, Game.GetItemCount("axe"));
 		Assert.Contains("nameText \"Town", play.Do("click UICtrl/uiRoot/building/goBtn"));
 	}
@@ -210,10 +181,10 @@ public class TownTests
 	[Fact]
 	public void FireTownTakesYouInAndHandsOutSupplies()
 	{
-		var play = NewGame("fire");
+		var play = Play.NewGame("fire");
 		const string E = "UICtrl/uiRoot/townEvent/uiTownEventRoot/";
-		GoTo(play, "Fire Town");
-		Assert.Contains("Fire Town asks you to join them against Ice Town.", Click(play, "Fire Town</color>", "actBtn"));
+		play.GoTo("Fire Town");
+		Assert.Contains("Fire Town asks you to join them against Ice Town.", play.Click("Fire Town</color>"));
 		Assert.Contains("You learn Absorb", play.Do("click " + E + "joinBtn"));
 		Assert.Equal("1", Game.PlayerData.camp);
 		play.Do("click " + E + "readyBtn", "click " + E + "getAllBtn", "click " + E + "backBtn");
@@ -225,12 +196,12 @@ public class TownTests
 	[Fact]
 	public void JoiningIceTownLearnsBloodthirstOnce()
 	{
-		var play = NewGame("ice");
+		var play = Play.NewGame("ice");
 		const string E = "UICtrl/uiRoot/townEvent/uiTownEventRoot/";
-		GoTo(play, "Ice Town");
-		Click(play, "Ice Town</color>", "actBtn");
+		play.GoTo("Ice Town");
+		play.Click("Ice Town</color>");
 		play.Do("click " + E + "joinBtn", "click " + E + "laterBtn");
-		Click(play, "Ice Town</color>", "actBtn");
+		play.Click("Ice Town</color>");
 		Assert.Equal(1, Game.GetSkillLevel("blood"));
 		Assert.Equal(0, Game.GetSkillLevel("absorb"));
 	}
@@ -238,17 +209,17 @@ public class TownTests
 	[Fact]
 	public void PriestMendsOnlyMagicWeaponsAndHealsForAnAd()
 	{
-		var play = NewGame("town");
+		var play = Play.NewGame("town");
 		Game.AddItem("woodStaff", 1);
 		Game.PlayerData.durableDic["woodStaff"] = 5;
 		Game.PlayerStateChange("hp", 60, true);
 		const string P = "UICtrl/uiRoot/pastor/uiPastorRoot/";
-		GoTo(play, "Town");
-		Click(play, "Priest", "actBtn");
+		play.GoTo("Town");
+		play.Click("Priest");
 		play.Do("click " + P + "weaponBtn");
-		Tap(play, "Axe");
+		play.Tap("Axe");
 		Assert.Contains("tip: I only restore magic weapons.", play.Log);
-		Tap(play, "Wooden staff");
+		play.Tap("Wooden staff");
 		play.Do("click " + P + "actionBtn");
 		Assert.Contains("tip: The weapon is repaired.", play.Log);
 		Assert.False(Game.PlayerData.durableDic.ContainsKey("woodStaff"));
@@ -260,16 +231,16 @@ public class TownTests
 	[Fact]
 	public void BlacksmithMendsOtherWeaponsForAnAd()
 	{
-		var play = NewGame("town");
+		var play = Play.NewGame("town");
 		Game.AddItem("spear", 1);
 		Game.AddItem("woodStaff", 1);
 		Game.PlayerData.durableDic["spear"] = 7;
 		const string S = "UICtrl/uiRoot/blacksmith/uiBlacksmithRoot/";
-		GoTo(play, "Town");
-		Click(play, "Blacksmith", "actBtn");
-		Tap(play, "Wooden staff");
+		play.GoTo("Town");
+		play.Click("Blacksmith");
+		play.Tap("Wooden staff");
 		Assert.Contains("tip: I only repair weapons that are not magic.", play.Log);
-		Assert.Contains("uiItem/rootObj/nameText \"<color=#DD6820>Spear</color>\"", Tap(play, "Spear"));
+		Assert.Contains("uiItem/rootObj/nameText \"<color=#DD6820>Spear</color>\"", play.Tap("Spear"));
 		play.Do("click " + S + "actionBtn");
 		Assert.Contains("tip: The weapon is repaired.", play.Log);
 		Assert.False(Game.PlayerData.durableDic.ContainsKey("spear"));
@@ -278,18 +249,18 @@ public class TownTests
 	[Fact]
 	public void PriestAndSmithRepairOnlyTheWeaponInTheirSlot()
 	{
-		var play = NewGame("town");
+		var play = Play.NewGame("town");
 		Game.AddItem("spear", 1);
 		Game.PlayerData.durableDic["spear"] = 7;
 		Game.PlayerData.durableDic["axe"] = 5;
 		const string P = "UICtrl/uiRoot/pastor/uiPastorRoot/", S = "UICtrl/uiRoot/blacksmith/uiBlacksmithRoot/";
-		GoTo(play, "Town");
-		Click(play, "Priest", "actBtn");
+		play.GoTo("Town");
+		play.Click("Priest");
 		play.Do("click " + P + "weaponBtn");
-		Tap(play, "Axe");
+		play.Tap("Axe");
 		play.Do("click " + P + "actionBtn", "click " + P + "backBtn", "click " + P + "backBtn");
-		Click(play, "Blacksmith", "actBtn");
-		Tap(play, "Spear");
+		play.Click("Blacksmith");
+		play.Tap("Spear");
 		play.Do("click " + S + "uiItem/itemBtn", "click " + S + "actionBtn");
 		Assert.Equal(2, Game.PlayerData.durableDic.Count);
 		Assert.Equal(2, play.Log.Split("tip: This weapon needs no repair.").Length - 1);
@@ -298,17 +269,17 @@ public class TownTests
 	[Fact]
 	public void FiveStonesInTheirHollowsOpenTheDarkDungeonAndTheScrollNamesThem()
 	{
-		var play = NewGame("dunguen", "town");
+		var play = Play.NewGame("dunguen", "town");
 		string[] stones = { "Sky stone", "Water stone", "Deep stone", "Soul stone", "Fire stone" };
 		foreach (string id in new[] { "stoneSky", "stoneWater", "stoneDeep", "stoneSoul", "stoneFire" }) { Game.AddItem(id, 1); }
 		const string S = "UICtrl/uiRoot/stone/uiStoneRoot/";
-		GoTo(play, "Dungeon");
-		Click(play, "Stone tablet", "actBtn");
+		play.GoTo("Dungeon");
+		play.Click("Stone tablet");
 		play.Do("click " + S + "actBtn");
 		Assert.Contains("tip: Nothing happens. The stones are not right.", play.Log);
 		for (int i = 0; i < 5; i++)
 		{
-			Tap(play, stones[i]);
+			play.Tap(stones[i]);
 			play.Do("click " + S + "itemsRoot/actBtn#" + (i + 1));
 		}
 		string solved = play.Do("click " + S + "actBtn");
@@ -318,9 +289,9 @@ public class TownTests
 		Assert.Contains("Dark Dungeon", play.Do("click " + S + "backBtn"));
 		Assert.Equal(0, Game.GetItemCount("stoneFire"));
 
-		play.Do("click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn");
-		GoTo(play, "Town");
-		Click(play, "Torn scroll", "actBtn");
+		play.Do(Play.GoHome);
+		play.GoTo("Town");
+		play.Click("Torn scroll");
 		Assert.Contains("point2Text \"Water stone\"", play.Screen);
 		Assert.Contains("detial/line1 \"Water stone", play.Do("click UICtrl/uiRoot/stoneScroll/uiStoneScrollRoot/point2Btn"));
 	}
@@ -328,13 +299,13 @@ public class TownTests
 	[Fact]
 	public void ThievesChiefBeatenGivesTheNinjasTheirJacket()
 	{
-		var play = NewGame("forest");
+		var play = Play.NewGame("forest");
 		Game.PlayerData.eventList.Add("thief_1");
-		GoTo(play, "Forest");
-		Click(play, "Thieves' hideout", "actBtn");
+		play.GoTo("Forest");
+		play.Click("Thieves' hideout");
 		Assert.Contains("monster/nameText \"Robber chief\"", play.Do("click " + Q + "actBtn"));
 		BattleManager.Instance.monsterData.hp = 1;
-		for (int i = 0; i < 10 && BattleManager.Instance.inBattle; i++) { play.Do("click UICtrl/uiRoot/battle/uiBattleRoot/weapon1/actionBtn"); }
+		play.Fight();
 		Assert.Contains("The ninjas want it back.", play.Screen);
 		Assert.Contains("The ninjas thank you", play.Do("click " + Q + "actBtn"));
 		play.Do("click " + Q + "getAllBtn");
@@ -345,29 +316,29 @@ public class TownTests
 	[Fact]
 	public void ThievesChiefStaysBeatenAfterLeavingAndReloading()
 	{
-		var play = NewGame("forest");
+		var play = Play.NewGame("forest");
 		Game.PlayerData.eventList.Add("thief_1");
-		GoTo(play, "Forest");
-		Click(play, "Thieves' hideout", "actBtn");
+		play.GoTo("Forest");
+		play.Click("Thieves' hideout");
 		play.Do("click " + Q + "actBtn");
 		BattleManager.Instance.monsterData.hp = 1;
-		for (int i = 0; i < 10 && BattleManager.Instance.inBattle; i++) { play.Do("click UICtrl/uiRoot/battle/uiBattleRoot/weapon1/actionBtn"); }
-		play.Do("click " + Q + "backBtn", "click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn", "click UICtrl/uiRoot/building/settingBtn", "click UICtrl/uiRoot/setting/uiSettingRoot/saveBtn", "quit");
+		play.Fight();
+		play.Do("click " + Q + "backBtn", Play.GoHome, "click UICtrl/uiRoot/building/settingBtn", "click UICtrl/uiRoot/setting/uiSettingRoot/saveBtn", "quit");
 		play.Start();
-		GoTo(play, "Forest");
-		Assert.Contains("The ninjas want it back.", Click(play, "Thieves' hideout", "actBtn"));
+		play.GoTo("Forest");
+		Assert.Contains("The ninjas want it back.", play.Click("Thieves' hideout"));
 		Assert.Contains("The ninjas thank you", play.Do("click " + Q + "actBtn"));
 	}
 
 	[Fact]
 	public void RobbedBoxIsReportedOnComingHomeWithTraces()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		Game.AddItem("bread", 30, false);
 		Game.PlayerData.robberData.lastData = -20;
-		GoTo(play, "Camp");
+		play.GoTo("Camp");
 		Game.hour = 23.5f;
-		string screen = play.Do("click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn");
+		string screen = play.Do(Play.GoHome);
 		Assert.Contains("Thieves came while you were away. They took: Bread:", screen);
 		Assert.True(Game.GetItemCount("bread", false) < 32);
 		play.Do("click UICtrl/uiRoot/robber/uiRobberRoot/getAllBtn", "click UICtrl/uiRoot/robber/uiRobberRoot/takeItBtn");
@@ -378,14 +349,14 @@ public class TownTests
 	[Fact]
 	public void TracesLeftBehindAddUpOverTheNextTheft()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		Game.AddItem("bread", 30, false);
 		for (int i = 0; i < 2; i++)
 		{
 			Game.PlayerData.robberData.lastData = -20;
-			GoTo(play, "Camp");
+			play.GoTo("Camp");
 			Game.hour = 23.5f;
-			Assert.Contains("They took: Bread:", play.Do("click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn"));
+			Assert.Contains("They took: Bread:", play.Do(Play.GoHome));
 			play.Do("click UICtrl/uiRoot/robber/uiRobberRoot/" + (i == 0 ? "takeItBtn" : "getAllBtn"));
 		}
 		Assert.Equal(2, Game.GetItemCount("traces"));
@@ -394,7 +365,7 @@ public class TownTests
 	[Fact]
 	public void GameOverContinuesFromTheSaveByAdOrFreeAndReplayStartsOver()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		const string G = "UICtrl/uiRoot/gameOver/uiGameOverRoot/";
 		Game.AddItem("gem", 7);
 		play.Do("click UICtrl/uiRoot/building/settingBtn", "click UICtrl/uiRoot/setting/uiSettingRoot/saveBtn", "click UICtrl/uiRoot/setting/uiSettingRoot/backBtn");
@@ -423,7 +394,7 @@ public class TownTests
 	[Fact]
 	public void SettingsToggleAutoSaveAndSoundSaveOpenLinksAndRestartOnConfirm()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		const string S = "UICtrl/uiRoot/setting/uiSettingRoot/", Box = "UICtrl/uiRoot/box/uiBoxRoot/";
 		play.Do("click UICtrl/uiRoot/building/settingBtn", "set " + S + "saveToggle off", "click " + S + "soundToggle");
 		Assert.False(Game.GoOutSave);
@@ -470,9 +441,9 @@ public class TownTests
 	[Fact]
 	public void DungeonRoomChoiceFollowsKeysRoomCountAndDepth()
 	{
-		var play = NewGame("dunguen");
-		GoTo(play, "Dungeon");
-		Click(play, "Sky Dungeon", "dungeonBtn");
+		var play = Play.NewGame("dunguen");
+		play.GoTo("Dungeon");
+		play.Click("Sky Dungeon", "dungeonBtn");
 		DungeonManager dm = DungeonManager.Instance;
 		Assert.Equal(0.6f * 44 / 45, dm.GetBattleChance("search"), 4);
 		Assert.Equal(0.1f * 44 / 45, dm.GetBattleChance("sneak"), 4);
@@ -508,7 +479,7 @@ public class TownTests
 	[Fact]
 	public void TradeValueIsThreeQuartersOfWhatIsOfferedFloorPricedAndCapped()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		var gf = GlobalFunction.Instance;
 		Assert.Equal(20, gf.GetValue("water"));
 		Assert.Equal(15, gf.GetValue("psPotion"));
@@ -524,15 +495,15 @@ public class TownTests
 		Merchants();
 		Game.AddItem("wood", 1);
 		play.Do("click UICtrl/uiRoot/building/tradeBtn");
-		Click(play, "Iron merchant", "tradingBtn");
-		Assert.Contains("That is not enough. Offer more.", Tap(play, "Wood"));
-		Assert.Contains("For that I give you 4 Iron.", Tap(play, "Water"));
+		play.Click("Iron merchant", "tradingBtn");
+		Assert.Contains("That is not enough. Offer more.", play.Tap("Wood"));
+		Assert.Contains("For that I give you 4 Iron.", play.Tap("Water"));
 	}
 
 	[Fact]
 	public void MerchantListHidesRowsLeftOverFromSkippedOffers()
 	{
-		var play = NewGame();
+		var play = Play.NewGame();
 		Merchants();
 		play.Do("click UICtrl/uiRoot/building/tradeBtn", "click UICtrl/uiRoot/tradeList/uiTradeRoot/goHomeBtn");
 		Game.PlayerData.tradeDic["iron"] = 0;

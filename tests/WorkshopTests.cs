@@ -9,32 +9,14 @@ public class WorkshopTests
 	/// <summary>A new game at home, materials in the bag, and these buildings built through the build cell.</summary>
 	static Play Home(params string[] buildings)
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		foreach (string item in "wood:60,stone:40,gem:6,iron:8,leather:8".Split(','))
 		{
 			GameManager.Instance.AddItem(item.Split(':')[0], int.Parse(item.Split(':')[1]));
 		}
-		foreach (string name in buildings)
-		{
-			play.Do("click " + UI + "building/gridTsf/build/itemBtn");
-			play.Do("click " + Row(play, "build/uiRoot/tsfGrid/", name) + "/btn");
-		}
+		foreach (string name in buildings) { play.Build(name); }
 		Rest();
 		return play;
-	}
-
-	/// <summary>The path of the row under the given panel path whose line shows this text.</summary>
-	static string Row(Play play, string under, string shows)
-	{
-		string path = play.Screen.Split('\n').First(l => l.Contains(under) && l.EndsWith(" \"" + shows + "\"")).Split(' ')[0];
-		return path.Substring(0, path.LastIndexOf('/'));
-	}
-
-	/// <summary>The button of the bag cell showing this item.</summary>
-	static string Cell(Play play, string name)
-	{
-		return play.Screen.Split('\n').First(l => l.Contains("bag/gridTsf/") && l.EndsWith(">" + name + "</color>\"")).Split(' ')[0].Replace("/rootObj/nameText", "/itemBtn");
 	}
 
 	/// <summary>Fed and watered, so long actions can be taken.</summary>
@@ -84,7 +66,7 @@ public class WorkshopTests
 		play.Do("click " + UI + "quest/uiQuestRoot/actBtn", "click " + UI + "quest/uiQuestRoot/backBtn", "click " + UI + "building/gridTsf/makeTable/itemBtn");
 		Assert.Contains("Repair ball", play.Do(tools));
 		Assert.Contains("Throwing knife", play.Do(weapons));
-		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Throwing knife") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
+		play.Do("click " + play.Row("\"Throwing knife\"", UI + "studio/uiRoot/gridTsf/") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
 		Assert.Equal(1, Count("flyKnife"));
 	}
 
@@ -97,7 +79,7 @@ public class WorkshopTests
 		GameManager.Instance.AddItem("meat", 4);
 		string screen = play.Do("click " + UI + "building/gridTsf/" + id + "/itemBtn");
 		Assert.DoesNotContain("toggle1", screen);
-		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", row) + "/btn", "set " + UI + "studio/uiRoot/studioHandle/countSlider 2",
+		play.Do("click " + play.Row("\"" + row + "\"", UI + "studio/uiRoot/gridTsf/") + "/btn", "set " + UI + "studio/uiRoot/studioHandle/countSlider 2",
 			"click " + UI + "studio/uiRoot/studioHandle/handleBtn");
 		Assert.Equal(2, Count(product));
 	}
@@ -107,13 +89,13 @@ public class WorkshopTests
 	{
 		var play = Home("Workbench");
 		play.Do("click " + UI + "building/gridTsf/makeTable/itemBtn", "click " + UI + "studio/uiRoot/toggleRoot/toggle3");
-		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Amulet") + "/btn");
+		play.Click("\"Amulet\"", "btn", UI + "studio/uiRoot/gridTsf/");
 		Assert.Contains("tip: Not enough Gold.", play.Log);
 		Assert.DoesNotContain("studioHandle", play.Screen);
 
 		foreach (string filler in new[] { "gold", "shit", "meat", "wheat" }) { GameManager.Instance.AddItem(filler, 1); }
 		play.Do("click " + UI + "studio/uiRoot/toggleRoot/toggle1", "click " + UI + "studio/uiRoot/toggleRoot/toggle3");
-		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Amulet") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
+		play.Do("click " + play.Row("\"Amulet\"", UI + "studio/uiRoot/gridTsf/") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
 		Assert.Contains("tip: Your bag is full.", play.Log);
 		Assert.Equal(0, Count("amulet"));
 		Assert.Equal(1, Count("gold"));
@@ -124,7 +106,7 @@ public class WorkshopTests
 	{
 		var play = Home("Workbench", "Research desk");
 		play.Do("click " + UI + "building/gridTsf/scienceTable/itemBtn");
-		string screen = play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Bigger bag") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
+		string screen = play.Do("click " + play.Row("\"Bigger bag\"", UI + "studio/uiRoot/gridTsf/") + "/btn", "click " + UI + "studio/uiRoot/studioHandle/handleBtn");
 		Assert.Contains("bag/gridTsf/uiItem#13/itemBtn", screen);
 		Assert.DoesNotContain("\"Bigger bag\"", screen);
 		Assert.Contains("\"Even bigger bag\"", screen);
@@ -218,7 +200,7 @@ public class WorkshopTests
 		screen = play.Do("click " + UI + "toilet/uiToiletRoot/upgradeRoot/upgradeBtn");
 		Assert.Contains("showerRoot/showerBtn/showerBtnText \"Shower\"", screen);
 		play.Do("click " + UI + "toilet/uiToiletRoot/upgradeRoot/upgradeBtn");
-		screen = play.Do("click " + Cell(play, "Dung"));
+		screen = play.Tap("Dung");
 		Assert.Contains("marshGasRoot/marshGasGridTsf/uiItem#1/rootObj/amountText \"4\"", screen);
 		Assert.Equal(0, Count("shit"));
 		play.Do("click " + UI + "toilet/uiToiletRoot/backBtn");
@@ -254,8 +236,8 @@ public class WorkshopTests
 		GameManager.Instance.AddItem("meat", 3);
 		string screen = play.Do("click " + UI + "building/gridTsf/cooker/itemBtn");
 		Assert.DoesNotContain("cookerBtn", screen);
-		play.Do("click " + Cell(play, "Raw meat"));
-		play.Do("click " + Cell(play, "Water"));
+		play.Tap("Raw meat");
+		play.Tap("Water");
 		screen = play.Do("click " + UI + "cooker/uiCookerRoot/cookerRoot/incBtn", "click " + UI + "cooker/uiCookerRoot/cookerRoot/cookerBtn",
 			"click " + UI + "cooker/uiCookerRoot/finishedRoot/uiItem/itemBtn");
 		Assert.Equal(2, Count("meatSoup"));
@@ -268,9 +250,10 @@ public class WorkshopTests
 	public void CookerCooksNothingFromTwoOfOneIngredient()
 	{
 		var play = Home("Kitchen");
-		play.Do("click " + UI + "building/gridTsf/cooker/itemBtn", "click " + Cell(play, "Water"));
+		play.Do("click " + UI + "building/gridTsf/cooker/itemBtn");
+		play.Tap("Water");
 		GameManager.Instance.AddItem("water", 2);
-		string screen = play.Do("click " + Cell(play, "Water"));
+		string screen = play.Tap("Water");
 		Assert.Equal("water", GameManager.Instance.PlayerData.cookerData.material2KV.hKey);
 		Assert.DoesNotContain("cookerBtn", screen);
 	}
@@ -280,13 +263,13 @@ public class WorkshopTests
 	{
 		var play = Home("Workbench", "Traps", "Bed");
 		play.Do("click " + UI + "building/gridTsf/trap/itemBtn");
-		play.Do("click " + Row(play, "trap/uiTrapRoot/gridTsf/", "Bait[Bread]") + "/setBtn");
-		play.Do("click " + Row(play, "trap/uiTrapRoot/gridTsf/", "Bait[Bread]") + "/setBtn", "click " + UI + "trap/uiTrapRoot/backBtn");
+		play.Click("\"Bait[Bread]\"", "setBtn", UI + "trap/uiTrapRoot/gridTsf/");
+		play.Do("click " + play.Row("\"Bait[Bread]\"", UI + "trap/uiTrapRoot/gridTsf/") + "/setBtn", "click " + UI + "trap/uiTrapRoot/backBtn");
 		Assert.Equal(0, Count("bread"));
 		Assert.Equal(2, GameManager.Instance.PlayerData.trapDataList.Count);
 		for (int day = 0; day < 6 && GameManager.Instance.PlayerData.trapDataList.All(t => t.hValue == 2); day++) { Sleep(play, 24); }
 		play.Do("click " + UI + "building/gridTsf/trap/itemBtn");
-		play.Do("click " + Row(play, "trap/uiTrapRoot/topGrid/", "Harvest") + "/getBtn");
+		play.Click("\"Harvest\"", "getBtn", UI + "trap/uiTrapRoot/topGrid/");
 		Assert.Equal(2, Count("meat"));
 		Assert.Single(GameManager.Instance.PlayerData.trapDataList);
 	}
@@ -298,10 +281,10 @@ public class WorkshopTests
 		var play = Home("Workbench", "Alchemy table", "Brewery", "Toilet", "Traps");
 		play.Do("click " + UI + "building/gridTsf/build/itemBtn");
 		GameManager.Instance.UseItem("water", 2);
-		play.Do("click " + Row(play, "build/uiRoot/tsfGrid/", "Farm") + "/btn", "click " + UI + "build/uiRoot/backBtn",
+		play.Do("click " + play.Row("\"Farm\"", UI + "build/uiRoot/tsfGrid/") + "/btn", "click " + UI + "build/uiRoot/backBtn",
 			"click " + UI + "building/gridTsf/trap/itemBtn");
 		GameManager.Instance.UseItem("bread", 2);
-		play.Do("click " + Row(play, "trap/uiTrapRoot/gridTsf/", "Bait[Bread]") + "/setBtn", "click " + UI + "trap/uiTrapRoot/backBtn");
+		play.Do("click " + play.Row("\"Bait[Bread]\"", UI + "trap/uiTrapRoot/gridTsf/") + "/setBtn", "click " + UI + "trap/uiTrapRoot/backBtn");
 		GameManager.Instance.AddItem("wheat", 3);
 		GameManager.Instance.AddItem("water", 6);
 		play.Do("click " + UI + "building/gridTsf/alco/itemBtn");
@@ -312,7 +295,7 @@ public class WorkshopTests
 		play.Do("click " + UI + "toilet/uiToiletRoot/showerRoot/showerBtn", "click " + UI + "toilet/uiToiletRoot/backBtn");
 		GameManager.Instance.AddItem("meat", 2);
 		play.Do("click " + UI + "building/gridTsf/alchemyTable/itemBtn");
-		play.Do("click " + Row(play, "studio/uiRoot/gridTsf/", "Heal potion") + "/btn");
+		play.Click("\"Heal potion\"", "btn", UI + "studio/uiRoot/gridTsf/");
 		GameManager.Instance.UseItem("meat", 1);
 		play.Do("click " + UI + "studio/uiRoot/studioHandle/handleBtn");
 		Assert.Equal(5, play.Log.Split('\n').Count(l => l.StartsWith("> tip: Not enough ")));

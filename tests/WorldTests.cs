@@ -8,38 +8,19 @@ public class WorldTests
 	const string Res = "UICtrl/uiRoot/placeResource/uiPlaceResourceRoot/";
 	const string Quest = "UICtrl/uiRoot/quest/uiQuestRoot/";
 	const string Battle = "UICtrl/uiRoot/battle/uiBattleRoot/";
-	const string GoHome = "click UICtrl/uiRoot/place/uiPlaceRoot/goHomeBtn";
-
-	/// <summary>Clicks the button of the row (or list entry) that shows the text, then runs the commands.</summary>
-	static string Tap(Play play, string text, string button = "actBtn", params string[] then)
-	{
-		string line = play.Screen.Split('\n').First(l => l.Contains(text));
-		play.Do(("click " + line.Substring(0, line.LastIndexOf('/', line.IndexOf(' '))) + "/" + button).Replace("/rootObj/", "/").Replace("/" + button + "/" + button, "/" + button));
-		return play.Do(then);
-	}
 
 	/// <summary>From a new game to the place of that name.</summary>
 	static Play At(string place)
 	{
-		var play = new Play();
-		play.Home();
-		play.Do("click UICtrl/uiRoot/building/goBtn");
-		Tap(play, place, "goBtn");
+		var play = Play.NewGame();
+		play.GoTo(place);
 		return play;
-	}
-
-	/// <summary>Strikes with the first weapon until the battle is over.</summary>
-	static string Fight(Play play)
-	{
-		for (int i = 0; i < 30 && play.Screen.Contains(Battle + "self"); i++) { play.Do("click " + Battle + "weapon1/actionBtn"); }
-		return play.Screen;
 	}
 
 	[Fact]
 	public void GoOutListsOpenPlacesMarksNewOnesAndSpendsTravelTime()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		string list = play.Do("click UICtrl/uiRoot/building/goBtn");
 		Assert.Contains(PlaceList + "placeListItem/nameText \"Camp<color=#00ff00>new</color>\"", list);
 		Assert.Contains(PlaceList + "placeListItem/timeText \"1\"", list);
@@ -50,7 +31,7 @@ public class WorldTests
 		Assert.DoesNotContain("placeList/uiPlaceRoot", camp);
 		Assert.Contains("添加时间： 1", play.Log);
 
-		play.Do(GoHome);
+		play.Do(Play.GoHome);
 		list = play.Do("click UICtrl/uiRoot/building/goBtn");
 		Assert.Contains(PlaceList + "placeListItem/nameText \"Camp\"", list);
 	}
@@ -67,12 +48,11 @@ public class WorldTests
 		Assert.Contains("nameText \"Pick up\"", camp);
 		Assert.Contains("previewText \"Rabbit (very few)\\nWolf (very few)\"", camp);
 		Assert.DoesNotContain("dungeonBtn", camp);
-		Assert.Contains("season/placeText \"Home\"", play.Do(GoHome));
+		Assert.Contains("season/placeText \"Home\"", play.Do(Play.GoHome));
 
 		// The cave mission (Forest, five wood) opens the dungeon; played by hand, shortened here.
 		GameManager.Instance.AddNewPlace("dunguen");
-		play.Do("click UICtrl/uiRoot/building/goBtn");
-		string dungeon = Tap(play, "Dungeon", "goBtn");
+		string dungeon = play.GoTo("Dungeon");
 		Assert.Contains("season/placeText \"Dungeon\"", dungeon);
 		Assert.Contains("dungeonBtn/dungeonBtnText \"Sky Dungeon(1/50)\"", dungeon);
 		Assert.Contains("dungeonBtn/dungeonBtnText \"Soul Dungeon(1/50)\"", dungeon);
@@ -84,7 +64,8 @@ public class WorldTests
 	public void GatherSpendsToolAndStaminaRepeatsAndTakesAll()
 	{
 		var play = At("Camp");
-		string res = Tap(play, "Trees", "actBtn", "click " + Res + "actionBtn", "click " + Res + "actionBtn");
+		play.Click("Trees");
+		string res = play.Do("click " + Res + "actionBtn", "click " + Res + "actionBtn");
 		Assert.Contains(Res + "itemGridTsf/uiItem#1/rootObj/amountText \"6\"", res);
 		Assert.Contains("psItem/amountText \"85\"", res);
 		Assert.Contains("totalCountText \"17\"", res);
@@ -108,7 +89,7 @@ public class WorldTests
 	public void PickingUpDrawsLooseItemsForThreeStamina()
 	{
 		var play = At("Camp");
-		string things = Tap(play, "Pick up");
+		string things = play.Click("Pick up");
 		Assert.Contains("psItem/amountText \"97\"", things);
 		Assert.DoesNotContain(Res + "actionBtn", things);
 		Assert.Contains(Res + "itemGridTsf/uiItem#2/rootObj/nameText", things);
@@ -122,17 +103,18 @@ public class WorldTests
 	{
 		var play = At("Camp");
 		GameManager.Instance.PlayerStateChange("ps", 98, true);
-		Assert.Contains("psItem/amountText \"2\"", Tap(play, "Pick up"));
+		Assert.Contains("psItem/amountText \"2\"", play.Click("Pick up"));
 		Assert.Contains("tip: Not enough Stamina.", play.Log);
 
 		// 22 loose items give 4 draws, each taken from the stock once.
 		GameManager.Instance.PlayerStateChange("ps", 98, false);
-		Tap(play, "Pick up", "actBtn", "click " + Res + "getAllBtn");
+		play.Click("Pick up");
+		play.Do("click " + Res + "getAllBtn");
 		Assert.Equal(18, GameManager.Instance.PlayerData.placeDataDic["camp"].thingsList.Sum(t => t.hValue));
 
 		// No more left than draws: all of it is handed out and the row goes.
 		GameManager.Instance.PlayerData.placeDataDic["camp"].thingsList = GlobalFunction.Instance.SplitStringHKeyValueFloat("wood:1,water:1");
-		string things = Tap(play, "Pick up");
+		string things = play.Click("Pick up");
 		Assert.Contains(Res + "itemGridTsf/uiItem#2/rootObj/amountText \"1\"", things);
 		Assert.Empty(GameManager.Instance.PlayerData.placeDataDic["camp"].thingsList);
 		Assert.DoesNotContain("\"Pick up\"", things);
@@ -142,7 +124,7 @@ public class WorldTests
 	public void HuntStartsABattleWonByAttacksWithLootToTake()
 	{
 		var play = At("Camp");
-		string battle = Tap(play, "Hunting ground");
+		string battle = play.Click("Hunting ground");
 		Assert.Contains(Battle + "monster/nameText \"Rabbit\"", battle);
 		Assert.Contains(Battle + "weapon1/selectWeaponDropDown [dropdown 0: Fists]", battle);
 		Assert.Contains(Battle + "weapon2/damageVSText \"3vs1\"", battle);
@@ -150,7 +132,7 @@ public class WorldTests
 
 		play.Do("click " + Battle + "weapon2/actionBtn");
 		Assert.Contains("monster/hpText \"7/10\"", play.Screen);
-		string won = Fight(play);
+		string won = play.Fight();
 		Assert.DoesNotContain(Battle, won);
 		Assert.Contains(Res + "itemGridTsf/uiItem#1/rootObj/nameText \"<color=#74AB6A>Raw meat</color>\"", won);
 
@@ -161,22 +143,21 @@ public class WorldTests
 		// Once every monster is gone the row says so, and hunting only shows that tip.
 		GameManager.Instance.PlayerData.placeDataDic["camp"].mstList.Clear();
 		Assert.Contains("previewText \"There is nothing left to hunt here.\"", play.Do("click " + Res + "backBtn"));
-		Assert.DoesNotContain(Battle, Tap(play, "Hunting ground"));
+		Assert.DoesNotContain(Battle, play.Click("Hunting ground"));
 		Assert.Contains("tip: There is nothing left to hunt here.", play.Log);
 	}
 
 	[Fact]
 	public void AbsorbRestoresSanityAfterAWinOnlyOnceLearned()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		GameManager.Instance.PlayerStateChange("san", 20, true);
 		BattleManager.Instance.StartBattle(DBManager.Instance.GetMstData("rabbit"));
-		Fight(play);
+		play.Fight();
 		Assert.Equal(80, GameManager.Instance.GetPlayerStateAmount("san"));
 		GameManager.Instance.AddSkillLevel("absorb");
 		BattleManager.Instance.StartBattle(DBManager.Instance.GetMstData("rabbit"));
-		Fight(play);
+		play.Fight();
 		Assert.Equal(85, GameManager.Instance.GetPlayerStateAmount("san"));
 	}
 
@@ -184,19 +165,20 @@ public class WorldTests
 	public void PlaceMissionsGiveOpenAndLinkOut()
 	{
 		var play = At("Camp");
-		string man = Tap(play, "Thirsty old man");
+		string man = play.Click("Thirsty old man");
 		Assert.Contains(Quest + "actBtn/actBtnText \"Give Water<color=#00FF00>1</color>\"", man);
 		man = play.Do("click " + Quest + "actBtn");
 		Assert.Contains(Quest + "dialogText \"Thank you. Beware of the thieves in the forest.\"", man);
 		Assert.Contains("bag/gridTsf/uiItem#2/rootObj/amountText \"1\"", man);
 		Assert.DoesNotContain("Thirsty old man", play.Do("click " + Quest + "backBtn"));
 
-		Tap(play, "Tracks");
+		play.Click("Tracks");
 		Assert.Contains(Quest + "dialogText \"You follow the tracks and find a forest.\"", play.Screen);
 		play.Do("click " + Quest + "backBtn");
 		Assert.Contains("forest", GameManager.Instance.PlayerData.placeList);
 
-		Tap(play, "Developer", "actBtn", "click " + Quest + "actBtn", "click " + Quest + "act2Btn");
+		play.Click("Developer");
+		play.Do("click " + Quest + "actBtn", "click " + Quest + "act2Btn");
 		Assert.Contains("OpenURL: http://qq.example/join-group", play.Log);
 		Assert.Contains("OpenURL: market://", play.Log);
 	}
@@ -204,8 +186,7 @@ public class WorldTests
 	[Fact]
 	public void PrefixesWeakenOnlyTheirWeapontypeAndRunDependsOnTheChase()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		GameManager.Instance.AddItem("woodStaff", 1, true);
 		var wolf = new MonsterData(DBManager.Instance.GetMstData("wolf"));
 		wolf.prefixList.Add("def");
@@ -236,8 +217,7 @@ public class WorldTests
 	[Fact]
 	public void AWeaponCostIsPaidOnlyByThatWeaponAndAMissingOneShowsItsTip()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		GameManager.Instance.AddItem("spear", 1, true);
 		GameManager.Instance.AddItem("bow", 1, true);
 		BattleManager.Instance.StartBattle(DBManager.Instance.GetMstData("bear"));
@@ -258,8 +238,7 @@ public class WorldTests
 	[Fact]
 	public void MissionsThatGiveRecordOpenPlacesAndKeepTheirRewardsToTake()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		UICtrl.Instance.quest.Show("thief_1");
 		Assert.Contains(Quest + "dialogText \"Thieves hide in the forest.\\nTheir chief carries something precious.\"", play.Do());
 		Assert.Contains("thief_1", GameManager.Instance.PlayerData.eventList);
@@ -287,8 +266,7 @@ public class WorldTests
 	[Fact]
 	public void MissionsThatWantTakeTheItemsTeachRepeatOrRaiseAMonster()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		UICtrl.Instance.quest.Show("learnSmith");
 		play.Do("click " + Quest + "actBtn");
 		Assert.Contains("tip: Not enough Gold.", play.Log);
@@ -318,8 +296,7 @@ public class WorldTests
 	[Fact]
 	public void GiveChecksTheBagAgainWhenPressed()
 	{
-		var play = new Play();
-		play.Home();
+		var play = Play.NewGame();
 		UICtrl.Instance.quest.Show("hunter");
 		GameManager.Instance.UseItem("bread", 2);
 		string screen = play.Do("click " + Quest + "actBtn");
