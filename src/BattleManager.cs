@@ -255,6 +255,7 @@ public class BattleManager : Singleton<BattleManager>
         float sanPercent = GameManager.Instance.GetPlayerStateAmount("san")*1f/GameManager.Instance.GetMaxState("san")*1f;
 
         sanPercent = Mathf.Pow(sanPercent, 0.3f);
+        dmg *= sanPercent;
 
         /* ------------------------- Durable buff ------------------------- */
 

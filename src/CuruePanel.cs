@@ -74,8 +74,9 @@ public class CuruePanel : MonoBehaviour
         GameObject obj = GameObject.Instantiate(itemObj);
         obj.SetActive(true);
         obj.transform.localScale = Vector3.one;
-        // Setting parent keeps world transforms; the grid layout then places the item.
-        obj.transform.parent = grid.transform;
+        // Parented with its local transform kept, so the scale stays one; the grid layout then
+        // places the item.
+        obj.transform.SetParent(grid.transform, false);
         CurueItem item = obj.GetComponent<CurueItem>();
         item.Init(_index, (_value * times), barColor);
         return item;

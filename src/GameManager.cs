@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 
 public enum ItemUseSource
@@ -424,7 +425,7 @@ public class GameManager : Singleton<GameManager>
             int count = PlayerData.coolDownDic.Count;
             foreach (var kvp in PlayerData.coolDownDic)
             {
-                str += string.Format("{0}:{1},", kvp.Key, System.Math.Round(kvp.Value, 1));
+                str += string.Format(CultureInfo.InvariantCulture, "{0}:{1},", kvp.Key, System.Math.Round(kvp.Value, 1));
             }
          
             PlayerPrefs.SetString(GetCurSaveKey("save:{0}cooldown"), str);
@@ -830,21 +831,21 @@ public class GameManager : Singleton<GameManager>
         int length = ppd.mstList.Count;
         for (int i = 0; i < length; i++)
         {
-            mstArrayStr += string.Format("{0}:{1},", ppd.mstList[i].hKey, System.Math.Round(ppd.mstList[i].hValue, 2));
+            mstArrayStr += string.Format(CultureInfo.InvariantCulture, "{0}:{1},", ppd.mstList[i].hKey, System.Math.Round(ppd.mstList[i].hValue, 2));
         }
 
         string thingStr = string.Empty;
         length = ppd.thingsList.Count;
         for (int i = 0; i < length; i++)
         {
-            thingStr += string.Format("{0}:{1},", ppd.thingsList[i].hKey, System.Math.Round(ppd.thingsList[i].hValue, 2));
+            thingStr += string.Format(CultureInfo.InvariantCulture, "{0}:{1},", ppd.thingsList[i].hKey, System.Math.Round(ppd.thingsList[i].hValue, 2));
         }
 
         string resArrayStr = string.Empty;
         length = ppd.resList.Count;
         for (int i = 0; i < length; i++)
         {
-            resArrayStr += string.Format("{0}:{1},", ppd.resList[i].hKey, ppd.resList[i].hValue);
+            resArrayStr += string.Format(CultureInfo.InvariantCulture, "{0}:{1},", ppd.resList[i].hKey, ppd.resList[i].hValue);
         }
         string str = string.Format("{0}-{1}-{2}-{3}", resArrayStr, mstArrayStr, thingStr, ppd.isNew);
         PlayerPrefs.SetString(string.Format("save:{0}place{1}", curSave, place), str);
@@ -1045,7 +1046,7 @@ public class GameManager : Singleton<GameManager>
         {
             foreach (var kvp in playerData.playerStateAmountDic)
             {
-                str += string.Format("{0}:{1},", kvp.Key, System.Math.Round(kvp.Value, 1));
+                str += string.Format(CultureInfo.InvariantCulture, "{0}:{1},", kvp.Key, System.Math.Round(kvp.Value, 1));
             }
           
             PlayerPrefs.SetString(GetCurSaveKey("save:{0}playrestate"), str);
@@ -1192,7 +1193,7 @@ public class GameManager : Singleton<GameManager>
 
         string[] strArray = str.Split(',');
         day = int.Parse(strArray[0]);
-        hour = float.Parse(strArray[1]);
+        hour = float.Parse(strArray[1], CultureInfo.InvariantCulture);
         seasonOffset = int.Parse(strArray[2]);
         curSeason = GetSeason(day);
         Debug.Log(string.Format("当前季节{0} day:{1} hour:{2} seasonOffset:{3}", curSeason, day, hour, seasonOffset));
@@ -1211,7 +1212,7 @@ public class GameManager : Singleton<GameManager>
 
     private void SaveCurTime()
     {
-        string str = string.Format("{0},{1},{2}", day, hour, seasonOffset);
+        string str = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", day, hour, seasonOffset);
         PlayerPrefs.SetString(GetCurSaveKey("save:{0}time"), str);
         Debug.Log("时间存储成功：" + str);
     }
@@ -1219,9 +1220,7 @@ public class GameManager : Singleton<GameManager>
     public string GetSeason(int _day)
     {
         // Each season lasts 15 days and the offset shifts the start of the cycle. With offset 2,
-        // day 1 gives (2 + 0) % 4 = 2 (autumn) and day 30 gives (2 + 2) % 4 = 0 (spring). This
-        // also writes seasonNumber, which GetEnviromentTempp reads, so the season must be worked
-        // out before the temperature is.
+        // day 1 gives (2 + 0) % 4 = 2 (autumn) and day 30 gives (2 + 2) % 4 = 0 (spring).
         seasonNumber = (seasonOffset + _day / 15) % 4;
         string season = string.Empty;
         switch (seasonNumber)
@@ -1769,7 +1768,7 @@ public class GameManager : Singleton<GameManager>
         if (GetPlayerStateAmount("hp") <= 0)
         {
             // Zero hp combined with zero ps in cold weather counts as freezing instead of health
-            // loss. Once hp is at 0, more than one death reason can fire in the same call.
+            // loss. The first death reason found is the one shown.
             if (GetPlayerStateAmount("ps") == 0)
             {
                 if (GetTempDesc().Equals("cold") || GetTempDesc().Equals("veryCold"))
@@ -1779,14 +1778,17 @@ public class GameManager : Singleton<GameManager>
                 }
             }
             HandleDeath("health");
+            return true;
         }
         if (GetPlayerStateAmount("full") <= 0)
         {
             HandleDeath("hunger");
+            return true;
         }
         if (GetPlayerStateAmount("moist") <= 0)
         {
             HandleDeath("thirsty");
+            return true;
         }
         return false;
     }
@@ -2631,9 +2633,9 @@ public class GameManager : Singleton<GameManager>
         float temp = 0;
 
         // The temperature curve follows sin(pi * (day + dayAdd) / 30), which repeats every 60
-        // days, the length of the four seasons. seasonNumber comes from the last GetSeason call,
-        // so the phase only changes when the season is worked out again.
-        float dayAdd = seasonNumber * 15 - 7.5f;
+        // days, the length of the four seasons; the season offset shifts it as it shifts the
+        // seasons, so summer is warmest and winter coldest.
+        float dayAdd = seasonOffset * 15 - 7.5f;
         temp = Mathf.Sin(Mathf.PI * (day + dayAdd) / 30);
         // Raising to the fourth power drops the sign, so it is put back by hand. This flattens the
         // middle of the curve and keeps the peaks at ±50. A sine of 0.5 gives 50 * 0.0625 = 3.

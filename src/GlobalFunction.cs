@@ -543,9 +543,8 @@ public class GlobalFunction : Singleton<GlobalFunction>
             }
             string key = tempStr.Substring(0, indexOfSplit).Trim();
             string value = tempStr.Substring(indexOfSplit + 1, tempStr.Length - indexOfSplit - 1).Trim();
-            // float.Parse follows the current culture, so a decimal point may fail to parse under
-            // cultures that use a comma.
-            result.Add(new HKeyValue<string, float>(key, float.Parse(value)));
+            // Saves and tables write a decimal point, whatever the culture.
+            result.Add(new HKeyValue<string, float>(key, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture)));
         }
         return result;
     }

@@ -166,8 +166,7 @@ public class ScreenAdapterManager : MonoBehaviour {
         {
             return Vector2.zero;
         }
-        // Always width over height, whatever the orientation, unlike GetCurRatio.
-        float current_ratio = canvas.rect.size.x / canvas.rect.size.y;
+        float current_ratio = GetCurRatio();
         float standard_ratio = GetStandardRatio();
         float long_ratio = GetLongRatio();
         float wide_ratio = GetWideRatio();

@@ -223,8 +223,8 @@ public class StudioHandle : MonoBehaviour
                 maxCount = amount;
             }
         }
-        // The maximum is capped by GetMaxTimeCanUse as well as by materials.
-        int timeCanUse = Singleton<GameManager>.Instance.GetMaxTimeCanUse();
+        // The maximum is capped by materials and by how many units fit in GetMaxTimeCanUse hours.
+        int timeCanUse = Mathf.FloorToInt(Singleton<GameManager>.Instance.GetMaxTimeCanUse() / GetTimeNeed(needTime));
         if (maxCount > timeCanUse)
         {
             maxCount = timeCanUse;

@@ -27,7 +27,11 @@ class UIActColor : UIAct
     public override void Play()
     {
         base.Play();
-        // Every Play adds a new component; only the latest one is kept for Stop and Release.
+        // Every Play replaces the component of the last Play, which is kept for Stop and Release.
+        if (null != m_tweenColor)
+        {
+            MonoBehaviour.Destroy(m_tweenColor);
+        }
         m_tweenColor = m_rectTransform.gameObject.AddComponent<uTweenColor>();
         m_tweenColor.easeType = easeType;
         m_tweenColor.loopStyle = loopStyle;

@@ -29,7 +29,11 @@ class UIActPosition : UIAct
 	public override void Play()
 	{
 		base.Play();
-        // Each Play adds another component; only the last one is tracked.
+        // Each Play replaces the component of the last Play; only that one is tracked.
+        if (null != m_tweenPosition)
+        {
+            MonoBehaviour.Destroy(m_tweenPosition);
+        }
         m_tweenPosition = m_rectTransform.gameObject.AddComponent<uTweenPosition>();
         m_tweenPosition.easeType = easeType;
         m_tweenPosition.loopStyle = loopStyle;

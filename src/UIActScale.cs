@@ -28,6 +28,10 @@ class UIActScale : UIAct
     public override void Play()
     {
         base.Play();
+        if (null != m_tweenScale)
+        {
+            MonoBehaviour.Destroy(m_tweenScale);
+        }
         m_tweenScale = m_rectTransform.gameObject.AddComponent<uTweenScale>();
         m_tweenScale.easeType = easeType;
         m_tweenScale.loopStyle = loopStyle;

@@ -77,11 +77,8 @@ public class UIBox : MonoBehaviour
         OKCallBack = callBack;
         contentText.text = content;
         cancelBtn.gameObject.SetActive(false);
-        // A null or empty label keeps the text from the previous call, not the localized default.
-        if (!string.IsNullOrEmpty(_okText))
-        {
-            okBtnText.text = _okText;
-        }
+        // A null or empty label shows the localized default.
+        okBtnText.text = string.IsNullOrEmpty(_okText) ? Localization.Instance.GetString("btn_ok") : _okText;
 
         Show();
     }
@@ -92,10 +89,8 @@ public class UIBox : MonoBehaviour
         CancelCallBack = _cancelCallBack;
         cancelBtn.gameObject.SetActive(true);
         contentText.text = content;
-        if(!string.IsNullOrEmpty(ok))
-            okBtnText.text = ok;
-        if(!string.IsNullOrEmpty(cancel))
-            cancelBtnText.text = cancel;
+        okBtnText.text = string.IsNullOrEmpty(ok) ? Localization.Instance.GetString("btn_ok") : ok;
+        cancelBtnText.text = string.IsNullOrEmpty(cancel) ? Localization.Instance.GetString("btn_cancel") : cancel;
         
         Show();
     }

@@ -226,7 +226,7 @@ public class UICooker : MonoBehaviour
             descText.text = itemData.Desc;
             countText.text = cookerCount.ToString();
             //制作时间
-            timeText.text = string.Format("{0}:{1}", Singleton<Localization>.Instance.GetString("requiretime"), Mathf.Floor(cookerCount * 0.5F *Mathf.Pow(0.8f,cookerLevel)));
+            timeText.text = string.Format("{0}:{1:0.#}", Singleton<Localization>.Instance.GetString("requiretime"), cookerCount * 0.5F *Mathf.Pow(0.8f,cookerLevel));
         }
     }
 

@@ -710,12 +710,14 @@ public class UIDungeon : MonoBehaviour {
     /// 撤回物品
     /// </summary>
     void Withdraw() {
-        // Every offered item goes back to the bag without checking the result of AddItem.
-        foreach (var kvp in itemDic) {
-            Singleton<GameManager>.Instance.AddItem(kvp.Key, kvp.Value);
+        // Every offered item the bag takes goes back; the rest stay offered. A copy is walked, since
+        // entries are removed on the way.
+        foreach (var kvp in new Dictionary<string, int>(itemDic)) {
+            if (Singleton<GameManager>.Instance.AddItem(kvp.Key, kvp.Value)) {
+                itemDic.Remove(kvp.Key);
+            }
         }
 
-        itemDic.Clear();
         //回退完，只显示回退过的地面上的物品
         UpdateItem();
     }

@@ -228,7 +228,7 @@ public class UIQuest:MonoBehaviour
         {
             ThiefEventKillRobber();
         }
-        else if(ThiefKillingRobber && !thiefEventGive)
+        else if(ThiefKillingRobber && !thiefEventGive && !thiefEventBattle)
         {
             ThiefEventKillRobberEnd();
         }
@@ -299,9 +299,14 @@ public class UIQuest:MonoBehaviour
 
     public void ThiefEventMine()
     {
+        getAllBtn.gameObject.SetActive(false);
+        itemGridTsf.gameObject.SetActive(false);
+        actBtn.gameObject.SetActive(true);
+        act2Btn.gameObject.SetActive(false);
         nameText.text = string.Format(Singleton<Localization>.Instance.GetString("quest_name"), missionData.Name);
         dialogText.text = Singleton<Localization>.Instance.GetString("thief_event_battle");
         actBtnText.text = Singleton<Localization>.Instance.GetString("battle_btn");
+        actBtnConform = true;
     }
 
     private void Want2Learn()
@@ -391,15 +396,18 @@ public class UIQuest:MonoBehaviour
         }
         else if (Singleton<GameManager>.Instance.PlayerData.eventList.Contains(missionData.Id))
         {
-            // The reward is rolled once per Show, on the first view after completion; later
-            // refreshes only redraw what is left.
+            // The reward is rolled once, on the view right after the give; reopening a completed
+            // mission rolls none, and later refreshes only redraw what is left.
             if (!isSecondViewShow)
             {
                 isSecondViewShow = true;
                 dialogText.text = missionData.D_2;
                 actBtn.gameObject.SetActive(false);
                 getAllBtn.gameObject.SetActive(true);
-                SetGet(false);
+                if (!isFirstShow)
+                {
+                    SetGet(false);
+                }
             }
             UpdateItem();
         }
@@ -640,6 +648,8 @@ public class UIQuest:MonoBehaviour
             case QuestType.ThiefEvent:
                 if (ThiefKillingRobber)
                 {
+                    Singleton<GameManager>.Instance.PlayerData.thiefBoolList[2] = thiefEventBattle = true;
+                    ThiefEventMine();
                     var mstData = Singleton<DBManager>.Instance.GetMstData("thief");
                     Singleton<BattleManager>.Instance.StartBattle(mstData,null);
                 }
@@ -674,9 +684,9 @@ public class UIQuest:MonoBehaviour
                 break;
 
             case QuestType.ThiefEvent:
-                if (!ThiefKillingRobber)
+                if (!ThiefKillingRobber || thiefEventBattle)
                 {
-                    var mstData = Singleton<DBManager>.Instance.GetMstData("robberHead");
+                    var mstData = Singleton<DBManager>.Instance.GetMstData(ThiefKillingRobber ? "thief" : "robberHead");
                     Singleton<BattleManager>.Instance.StartBattle(mstData,null);
                 }
                 else

@@ -44,6 +44,8 @@ public class UITime : MonoBehaviour
         actionDescText.text = actionDesc;
         // ShowAds reads showTime, so it must run after showTime is set.
         ShowAds();
+        // A bar still running gives way to this one.
+        CancelInvoke();
         UpdateUI();
     }
 
@@ -70,12 +72,13 @@ public class UITime : MonoBehaviour
         }
         else
         {
-            if (null != callBack)
-            {
-                // The callback runs before Hide clears it.
-                callBack();
-            }
+            // Hidden first, so a callback that starts another bar keeps it.
+            Action finished = callBack;
             Hide();
+            if (null != finished)
+            {
+                finished();
+            }
         }
     }
 

@@ -260,14 +260,14 @@ public class UITrade : MonoBehaviour
     {
         Singleton<SoundManager>.Instance.PlayAudio("pick");
 
-        // Each entry is returned through GameManager.AddItem without checking its result, so items
-        // it refuses are still cleared.
-        foreach (KeyValuePair<string, int> kv in itemDic)
+        // Each entry is returned through GameManager.AddItem; items it refuses stay on offer. A copy
+        // is walked, since entries are removed on the way.
+        foreach (KeyValuePair<string, int> kv in new Dictionary<string, int>(itemDic))
         {
-            Singleton<GameManager>.Instance.AddItem(kv.Key, kv.Value);
+            if (Singleton<GameManager>.Instance.AddItem(kv.Key, kv.Value))
+                itemDic.Remove(kv.Key);
         }
 
-        itemDic.Clear();
         UpdateUI();
     }
 

@@ -147,6 +147,10 @@ public class ComponentTests
 		Assert.Equal(new Vector2(44f, 100f), targets[1].sizeDelta);
 
 		Assert.Equal(720f - 40f, Object.FindObjectOfType<GridCellSize>().GetComponent<GridLayoutGroup>().cellSize.x);
+
+		// A portrait 500x1100 canvas is 2.2 long side over short side, past the long ratio: no wide offset.
+		manager.uiCanvas.sizeDelta = new Vector2(500f, 1100f);
+		Assert.Equal(Vector2.zero, manager.GetMatchingDifPosition(Vector2.zero, Vector2.one));
 	}
 
 	[Fact]

@@ -55,6 +55,24 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void G2_ASaveUnderADecimalCommaLocaleLoadsTheSameHourAndStates()
+	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			var play = Saved("time", "1,12.5,0", "playrestate", "temp:0,full:60.5,moist:100,hp:100,ps:100,san:100,");
+			Assert.Equal(12.5f, GameManager.Instance.hour);
+			play.Do("click " + Menu + "settingBtn", "click " + Ui + "setting/uiSettingRoot/saveBtn", "quit");
+			play.Start();
+			Assert.Equal("spring", GameManager.Instance.curSeason);
+			Assert.Equal(12.5f, GameManager.Instance.hour);
+			Assert.Equal(60.5f, GameManager.Instance.PlayerData.playerStateAmountDic["full"]);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
+	[Fact]
 	public void G3_TimedActionsPassTimeAndSpendFoodAndWater()
 	{
 		var play = Play.NewGame();
@@ -84,6 +102,15 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void G3_WinterDaysAreColdAndSummerDaysWarm()
+	{
+		Saved("time", "52,12,0");
+		Assert.Equal("winter", GameManager.Instance.curSeason);
+		Assert.InRange(GameManager.Instance.GetEnviromentTempp(52), -50, -40);
+		Assert.InRange(GameManager.Instance.GetEnviromentTempp(22), 40, 50);
+	}
+
+	[Fact]
 	public void G4_DayEndRegrowsTheCampAndBringsTradeOffers()
 	{
 		var play = Saved("building", "build:0,sleepPlace:0,", "placecamp", "camp_tree:10,camp_pond:15,camp_quarry:10,-rabbit:5,wolf:2,-wood:10,-old");
@@ -109,7 +136,7 @@ public class HomeTests
 	[Fact]
 	public void G5_ThirstKillsAndShowsTheGameOverReason()
 	{
-		var play = Saved("playrestate", "temp:0,full:1,moist:1,hp:100,ps:100,san:100,");
+		var play = Saved("playrestate", "temp:0,full:5,moist:1,hp:100,ps:100,san:100,");
 		Assert.DoesNotContain("gameOver", play.Screen);
 		string screen = play.Do("click " + Menu + "goBtn", "click " + Ui + "placeList/uiPlaceRoot/gridTsf/placeListItem/goBtn");
 		Assert.Contains("gameOver/uiGameOverRoot/reasonText \"Cause of death: Thirst\"", screen);

@@ -119,6 +119,14 @@ public class TownTests
 		play.Do("click " + D + "getAllBtn");
 		Assert.Equal(1, Game.GetItemCount("scroll"));
 		Assert.Equal(0, Game.GetItemCount("bread"));
+
+		// Goods taken back into a full bag stay on offer.
+		UICtrl.Instance.dungeon.ShowSeller(DBManager.Instance.GetTradeData("dungeon_rope"));
+		play.Tap("Water");
+		play.Tap("Water");
+		foreach (string id in "gem,iron,gold,meat,leather,stone,wheat,shit,wood,arrow".Split(',')) { Game.AddItem(id, 1); }
+		Assert.Contains(D + "gridTsf/uiItem#2/rootObj/nameText \"<color=#9694D8>Water</color>\"", play.Do("click " + D + "withDrawBtn"));
+		Assert.Equal(0, Game.GetItemCount("water"));
 	}
 
 	[Fact]
@@ -138,6 +146,13 @@ public class TownTests
 		Assert.Equal(20, Game.GetItemCount("wood"));
 		Assert.Equal(1, Game.GetItemCount("water"));
 		Assert.DoesNotContain("Wood merchant", play.Do("click UICtrl/uiRoot/building/tradeBtn"));
+
+		// Goods taken back into a full bag stay on offer.
+		play.Click("Iron merchant", "tradingBtn");
+		play.Tap("Bread");
+		foreach (string id in "gem,iron,gold,meat,leather,stone,wheat,scroll,shit".Split(',')) { Game.AddItem(id, 1); }
+		Assert.Contains(T + "itemGridTsf/uiItem#1/rootObj/nameText \"<color=#9694D8>Bread</color>\"", play.Do("click " + T + "withdrawBtn"));
+		Assert.Equal(0, Game.GetItemCount("bread"));
 	}
 
 	[Fact]
@@ -328,6 +343,22 @@ public class TownTests
 		play.GoTo("Forest");
 		Assert.Contains("The ninjas want it back.", play.Click("Thieves' hideout"));
 		Assert.Contains("The ninjas thank you", play.Do("click " + Q + "actBtn"));
+	}
+
+	[Fact]
+	public void ThievesFindKeptMeansAFightThatAwaitsYourReturn()
+	{
+		var play = Play.NewGame("forest");
+		Game.PlayerData.thiefBoolList[0] = true;
+		Game.PlayerData.eventList.Add("thief_1");
+		play.GoTo("Forest");
+		play.Click("Thieves' hideout");
+		Assert.Contains("monster/nameText \"Thief\"", play.Do("click " + Q + "act2Btn"));
+		BattleManager.Instance.monsterData.chasechance = 0;
+		play.Do("click UICtrl/uiRoot/battle/uiBattleRoot/run/actionBtn", "click " + Q + "backBtn");
+		Assert.Contains(Q + "dialogText \"You kept the treasure. The ninjas attack!\"", play.Click("Thieves' hideout"));
+		Assert.Contains("monster/nameText \"Thief\"", play.Do("click " + Q + "actBtn"));
+		Assert.Equal(0, Game.GetItemCount("ninjaJacket"));
 	}
 
 	[Fact]

@@ -52,6 +52,10 @@ public class WorkshopTests
 		Assert.Equal(3, Count("spear"));
 		Assert.Equal(wood - 12, Count("wood"));
 		Assert.Contains(">Spear</color>\"", screen);
+
+		// Food and water for 10 hours are enough for five spears of 2 hours each.
+		GameManager.Instance.PlayerData.playerStateAmountDic["full"] = GameManager.Instance.PlayerData.playerStateAmountDic["moist"] = 11;
+		Assert.Contains("studioHandle/countSlider [slider 1 of 1..5]", play.Do("click " + UI + "studio/uiRoot/gridTsf/studioItem#1/btn"));
 	}
 
 	[Fact]

@@ -195,6 +195,9 @@ public class WorldTests
 		string battle = play.Do();
 		Assert.Contains(Battle + "weapon1/damageVSText \"2vs9\"", battle);
 		Assert.Contains(Battle + "weapon2/damageVSText \"10vs9\"", play.Do("set " + Battle + "weapon2/selectWeaponDropDown Wooden staff"));
+		GameManager.Instance.PlayerData.playerStateAmountDic["san"] = 10;
+		Assert.Contains(Battle + "weapon2/damageVSText \"6vs9\"", play.Do("set " + Battle + "weapon2/selectWeaponDropDown Fists", "set " + Battle + "weapon2/selectWeaponDropDown Wooden staff"));
+		GameManager.Instance.PlayerData.playerStateAmountDic["san"] = 100;
 
 		wolf.prefixList[0] = "magic";
 		Assert.Contains(Battle + "weapon2/damageVSText \"3vs9\"", play.Do("set " + Battle + "weapon2/selectWeaponDropDown Fists"));
@@ -303,5 +306,13 @@ public class WorldTests
 		Assert.Contains("tip: Not enough Bread.", play.Log);
 		Assert.Contains(Quest + "actBtn/actBtnText \"Give Bread<color=#FF0000>1</color>\"", screen);
 		Assert.DoesNotContain("hunter", GameManager.Instance.PlayerData.eventList);
+
+		// Given once, the reward is taken once: seeing the hunter again rolls no new one.
+		GameManager.Instance.AddItem("bread", 1);
+		play.Do("click " + Quest + "actBtn", "click " + Quest + "getAllBtn", "click " + Quest + "backBtn");
+		Assert.Equal(1, GameManager.Instance.GetItemCount("gold"));
+		UICtrl.Instance.quest.Show("hunter");
+		Assert.Contains(Quest + "dialogText \"Thanks! Take this.\"", play.Do("click " + Quest + "getAllBtn"));
+		Assert.Equal(1, GameManager.Instance.GetItemCount("gold"));
 	}
 }
