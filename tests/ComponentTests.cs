@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using uTools;
 using Xunit;
 
-/// <summary>P1-P8: the components that the scene or other code starts.</summary>
+/// <summary>The components that the scene or other code starts.</summary>
 public class ComponentTests
 {
 	[Fact]

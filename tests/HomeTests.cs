@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Home-base jobs G2-G5 and B1-B7, played through the host's scene from a new game or a saved one.</summary>
+/// <summary>Saving, time, death and the home base, played through the host's scene from a new game or a saved one.</summary>
 public class HomeTests
 {
 	const string Ui = "UICtrl/uiRoot/", Bag = Ui + "bag/gridTsf/", Detial = Ui + "detial/", Menu = Ui + "building/";
@@ -35,7 +35,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G2_SaveOnGoingOutAndLoadTheSameGame()
+	public void SaveOnGoingOutAndLoadTheSameGame()
 	{
 		var play = Play.NewGame();
 		Gather(play, "Trees", 7);
@@ -55,7 +55,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G2_ASaveUnderADecimalCommaLocaleLoadsTheSameHourAndStates()
+	public void ASaveUnderADecimalCommaLocaleLoadsTheSameHourAndStates()
 	{
 		var culture = System.Globalization.CultureInfo.CurrentCulture;
 		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
@@ -73,7 +73,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G3_TimedActionsPassTimeAndSpendFoodAndWater()
+	public void TimedActionsPassTimeAndSpendFoodAndWater()
 	{
 		var play = Play.NewGame();
 		Gather(play, "Trees", 3);
@@ -90,7 +90,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G3_SleepCoolsOnlyToTheTargetAndAnHourOfNightAwayCostsThreeSanity()
+	public void SleepCoolsOnlyToTheTargetAndAnHourOfNightAwayCostsThreeSanity()
 	{
 		var play = Saved("building", "build:0,sleepPlace:0,", "time", "1,12.5,0", "playrestate", "temp:4,full:60,moist:60,hp:50,ps:100,san:50,");
 		play.Do("click " + Menu + "gridTsf/sleepPlace/itemBtn", "set " + Bed + "sleepRoot/timeSlider 10", "click " + Bed + "sleepRoot/sleepBtn", "click " + Bed + "backBtn");
@@ -102,7 +102,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G3_WinterDaysAreColdAndSummerDaysWarm()
+	public void WinterDaysAreColdAndSummerDaysWarm()
 	{
 		Saved("time", "52,12,0");
 		Assert.Equal("winter", GameManager.Instance.curSeason);
@@ -111,7 +111,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G4_DayEndRegrowsTheCampAndBringsTradeOffers()
+	public void DayEndRegrowsTheCampAndBringsTradeOffers()
 	{
 		var play = Saved("building", "build:0,sleepPlace:0,", "placecamp", "camp_tree:10,camp_pond:15,camp_quarry:10,-rabbit:5,wolf:2,-wood:10,-old");
 		play.Do("click " + Menu + "gridTsf/sleepPlace/itemBtn", "set " + Bed + "sleepRoot/timeSlider 24", "click " + Bed + "sleepRoot/sleepBtn");
@@ -125,7 +125,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G4_TheNewDaysSeasonShowsWhenTheDayEnds()
+	public void TheNewDaysSeasonShowsWhenTheDayEnds()
 	{
 		var play = Saved("building", "build:0,sleepPlace:0,", "time", "14,20,0");
 		string screen = play.Do("click " + Menu + "gridTsf/sleepPlace/itemBtn", "set " + Bed + "sleepRoot/timeSlider 10", "click " + Bed + "sleepRoot/sleepBtn");
@@ -134,7 +134,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void G5_ThirstKillsAndShowsTheGameOverReason()
+	public void ThirstKillsAndShowsTheGameOverReason()
 	{
 		var play = Saved("playrestate", "temp:0,full:5,moist:1,hp:100,ps:100,san:100,");
 		Assert.DoesNotContain("gameOver", play.Screen);
@@ -143,7 +143,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B1_DetailsOfItemsAndStates()
+	public void DetailsOfItemsAndStates()
 	{
 		var play = Play.NewGame();
 		string screen = play.Do("click " + Bag + "uiItem#1/itemBtn");
@@ -162,7 +162,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B2_UsingItemsChangesStatesRepairsWeaponsAndRaisesSkills()
+	public void UsingItemsChangesStatesRepairsWeaponsAndRaisesSkills()
 	{
 		var play = Saved("bag", "meatSoup:1,healPotion:1,energyBall:1,farmBook:1,woodStaff:1,", "durable", "woodStaff:20,",
 			"playrestate", "temp:0,full:50,moist:50,hp:50,ps:50,san:50,");
@@ -184,7 +184,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B3_EquipAndUnequipThroughTheEquipPanel()
+	public void EquipAndUnequipThroughTheEquipPanel()
 	{
 		var play = Saved("bag", "furCoat:1,ninjaJacket:1,wood:1,stone:1,leather:1,gem:1,gold:1,shit:1,fertilizer:1,meat:1,iron:1,wheat:1,",
 			"equip", "hand:gloves:2,");
@@ -207,7 +207,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B4_BigBoxStoresTakesBackAllInAndSorts()
+	public void BigBoxStoresTakesBackAllInAndSorts()
 	{
 		var play = Play.NewGame();
 		Gather(play, "Trees", 6);
@@ -226,7 +226,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B5_UpgradeTheBigBoxOnceTheStoneIsThere()
+	public void UpgradeTheBigBoxOnceTheStoneIsThere()
 	{
 		var play = Saved("bag", "axe:1,wood:10,stone:4,", "building", "build:0,makeTable:0,bigBox:0,", "event", "guide,workshopNews,");
 		play.Do("click " + Menu + "gridTsf/bigBox/itemBtn", "click " + Box + "upgradeRoot/upgradeBtn", "click " + Box + "backBtn");
@@ -241,7 +241,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B6_BuildUsesWoodAndTimeAndStartsTheQuarryMission()
+	public void BuildUsesWoodAndTimeAndStartsTheQuarryMission()
 	{
 		var play = Play.NewGame();
 		Gather(play, "Trees", 4);
@@ -261,7 +261,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void B7_BaseMenuOpensEveryBuildingAndMarksWhatIsReady()
+	public void BaseMenuOpensEveryBuildingAndMarksWhatIsReady()
 	{
 		var play = Saved("building", "build:0,makeTable:0,magicTable:0,alchemyTable:0,scienceTable:0,bigBox:0,sleepPlace:0,well:0,alco:0,farm:0,toilet:0,cooker:0,trap:0,",
 			"event", "guide,trade,", "trade", "wood:10,", "crop", "1:48,", "trap", "1:0,");

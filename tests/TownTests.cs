@@ -3,7 +3,7 @@ using System.Reflection;
 using Host;
 using Xunit;
 
-/// <summary>Jobs W8-W21: dungeon, merchants, wanderer, towns, priest, smith, stones, thieves, game over, settings, debug.</summary>
+/// <summary>Dungeon, merchants, wanderer, towns, priest, smith, stones, thieves, game over, settings, debug.</summary>
 public class TownTests
 {
 	const string Q = "UICtrl/uiRoot/quest/uiQuestRoot/", D = "UICtrl/uiRoot/dungeon/uiDungeonRoot/", T = "UICtrl/uiRoot/trade/uiTradeRoot/";

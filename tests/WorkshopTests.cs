@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The workshop jobs B8-B16: each building is built from the build cell, then used by clicks on its panel.</summary>
+/// <summary>The workshop: each building is built from the build cell, then used by clicks on its panel.</summary>
 public class WorkshopTests
 {
 	const string UI = "UICtrl/uiRoot/";
