@@ -574,7 +574,7 @@ public class UIDungeon : MonoBehaviour {
         roomCountText.text = string.Format(Singleton<Localization>.Instance.GetString("dungeon_room_count"), Singleton<DungeonManager>.Instance.roomCount);
         deepsetText.text = string.Format(Singleton<Localization>.Instance.GetString("dungeon_deepset"), Singleton<GameManager>.Instance.GetDungeonDeepset(Singleton<DungeonManager>.Instance.dungeonType));
         // The bar treats 45 rooms as a full floor, so room 9 fills it to 0.2.
-        roomBar.fillAmount = Singleton<DungeonManager>.Instance.roomCount * 1f / 45f * 1f;
+        roomBar.fillAmount = Singleton<DungeonManager>.Instance.roomCount * 1f / UConst.MAX_DISCOVER * 1f;
 
         // The down-stair and rope buttons are re-checked every time the layer info is refreshed,
         // because picking up a key or changing floors can change whether they show.

@@ -73,8 +73,8 @@ public class UIPastor : MonoBehaviour
 		isWeapon = false;
 		isHp = false;
 
-		MissionData blackSmithData = Singleton<DBManager>.Instance.GetMissionData("pastor");
-		nameText.text = Singleton<Localization>.Instance.GetFormatString("quest_name", blackSmithData.Name);
+		MissionData missionData = Singleton<DBManager>.Instance.GetMissionData("pastor");
+		nameText.text = Singleton<Localization>.Instance.GetFormatString("quest_name", missionData.Name);
 		dialogText.text = Singleton<Localization>.Instance.GetString("pastor_dialog_1");
 		weaponBtn.gameObject.SetActive(true);
 		hpBtn.gameObject.SetActive(true);

@@ -177,19 +177,19 @@ public class UITownEvent : MonoBehaviour
     {
         if (curEventId.Equals("fireTownEvent"))
         {
-            PlaceData foregroundPlaceData = Singleton<DBManager>.Instance.GetPlaceData("fire");
-            PlaceData backgroundPlaceData = Singleton<DBManager>.Instance.GetPlaceData("ice");
-            joinBtnText.text = string.Format(Singleton<Localization>.Instance.GetString("town_join"), foregroundPlaceData.Name);
-            dialogText.text = string.Format(Singleton<Localization>.Instance.GetString("town_fire_promote"), foregroundPlaceData.Name,
-                backgroundPlaceData.Name);
+            PlaceData joinPlaceData = Singleton<DBManager>.Instance.GetPlaceData("fire");
+            PlaceData rivalPlaceData = Singleton<DBManager>.Instance.GetPlaceData("ice");
+            joinBtnText.text = string.Format(Singleton<Localization>.Instance.GetString("town_join"), joinPlaceData.Name);
+            dialogText.text = string.Format(Singleton<Localization>.Instance.GetString("town_fire_promote"), joinPlaceData.Name,
+                rivalPlaceData.Name);
         }
         else if (curEventId.Equals("iceTownEvent"))
         {
-            PlaceData foregroundPlaceData = Singleton<DBManager>.Instance.GetPlaceData("ice");
-            PlaceData backgroundPlaceData = Singleton<DBManager>.Instance.GetPlaceData("fire");
-            joinBtnText.text = string.Format(Singleton<Localization>.Instance.GetString("town_join"), foregroundPlaceData.Name);
-            dialogText.text = string.Format(Singleton<Localization>.Instance.GetString("town_ice_promote"), foregroundPlaceData.Name,
-                backgroundPlaceData.Name);
+            PlaceData joinPlaceData = Singleton<DBManager>.Instance.GetPlaceData("ice");
+            PlaceData rivalPlaceData = Singleton<DBManager>.Instance.GetPlaceData("fire");
+            joinBtnText.text = string.Format(Singleton<Localization>.Instance.GetString("town_join"), joinPlaceData.Name);
+            dialogText.text = string.Format(Singleton<Localization>.Instance.GetString("town_ice_promote"), joinPlaceData.Name,
+                rivalPlaceData.Name);
         }
 
         readyBtn.gameObject.SetActive(false);

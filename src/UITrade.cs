@@ -159,7 +159,7 @@ public class UITrade : MonoBehaviour
                     // zero value for the item would throw here.
                     getAmount = Singleton<GlobalFunction>.Instance.GetTotalValue(itemDic) / Singleton<GlobalFunction>.Instance.GetValue(itemData.Id);
 				
-                    // Withdraw stays enabled at line 162 so goods worth too little can still be
+                    // Withdraw is enabled below even then, so goods worth too little can still be
                     // taken back.
                     if (getAmount < 1)
                     {

@@ -97,7 +97,7 @@ public class UITramp : MonoBehaviour
         // threshold of 50.
         if (give)
         {
-            if (totalValue >= 50)
+            if (totalValue >= UConst.TrampMaxFood)
             {
                 dialogText.text = Singleton<Localization>.Instance.GetString("tramp_return_1");
                 actType = ActType_GetMap;
@@ -238,7 +238,7 @@ public class UITramp : MonoBehaviour
         }
 
         // True once this offer plus earlier gifts reach 50.
-        return curValue + totalValue >= 50;
+        return curValue + totalValue >= UConst.TrampMaxFood;
     }
 
     private UIItem GetUIItem()
