@@ -388,7 +388,7 @@ public class GameManager : Singleton<GameManager>
 
     private void InitWellWaterAmount()
     {
-        int amount = PlayerPrefs.GetInt(GetCurSaveKey("save:{0}well"), 10);
+        int amount = PlayerPrefs.GetInt(GetCurSaveKey("save:{0}well"), UConst.InitValue_WellWaterAmount);
         PlayerData.wellWaterAmount = amount;
     }
 
@@ -422,7 +422,6 @@ public class GameManager : Singleton<GameManager>
         // An empty cooldown dictionary is not written, so the old saved value stays.
         if (PlayerData.coolDownDic != null && PlayerData.coolDownDic.Count > 0)
         {
-            int count = PlayerData.coolDownDic.Count;
             foreach (var kvp in PlayerData.coolDownDic)
             {
                 str += string.Format(CultureInfo.InvariantCulture, "{0}:{1},", kvp.Key, System.Math.Round(kvp.Value, 1));
@@ -1221,7 +1220,7 @@ public class GameManager : Singleton<GameManager>
     {
         // Each season lasts 15 days and the offset shifts the start of the cycle. With offset 2,
         // day 1 gives (2 + 0) % 4 = 2 (autumn) and day 30 gives (2 + 2) % 4 = 0 (spring).
-        seasonNumber = (seasonOffset + _day / 15) % 4;
+        seasonNumber = (seasonOffset + _day / UConst.SEASON_CIRCLE) % 4;
         string season = string.Empty;
         switch (seasonNumber)
         {
@@ -1262,13 +1261,13 @@ public class GameManager : Singleton<GameManager>
     {
         // The sizes are worked out from science and building levels, so the Init calls must come
         // after the save data is loaded. AddScience only updates the bag size again.
-        bagSize = 12 + GetScienceLevel("bagSizeBonus");
+        bagSize = UConst.BAG_BASE_SIZE + GetScienceLevel("bagSizeBonus");
         Debug.Log("背包大小初始化完毕 : "+bagSize);
     }
 
     public void InitBigBoxSize()
     {
-        bigBoxSize = 16 + GetBuindingLevel("bigBox") * 4;
+        bigBoxSize = UConst.BIG_BOX_BASE_SIZE + GetBuindingLevel("bigBox") * 4;
         Debug.Log("大箱子容量初始化完毕 ："+bigBoxSize);
     }
 
@@ -1585,7 +1584,7 @@ public class GameManager : Singleton<GameManager>
 
         // The tank holds at most 5 kinds of item. More of a kind it already has are always
         // accepted.
-        if (length < 5)
+        if (length < UConst.Toilet_MarshGasThingsCount)
         {
             playerData.marshGasTank.thingsList.Add(new HKeyValue<string, int>(id, amount));
             return true;
@@ -1917,7 +1916,7 @@ public class GameManager : Singleton<GameManager>
         // Body temperature moves toward the target t by 2 degrees per hour. Equipment multipliers
         // then speed up or slow down only the direction that applies.
         float change = t - curTemp > 0 ? timeNeed : -timeNeed;
-        change *= 2;
+        change *= UConst.Temp_Mul;
 
         if (change < 0)
         {
@@ -1968,11 +1967,11 @@ public class GameManager : Singleton<GameManager>
             PlayerStateChange("moist", timeNeed * (GetPlayerStateAmount("temp") - 20) / 10, true);
         }
 
-        PlayerStateChange("full", 1 * timeNeed, true);
-        PlayerStateChange("moist", 1 * timeNeed, true);
+        PlayerStateChange("full", UConst.FULL_DESC_PER_HOUR * timeNeed, true);
+        PlayerStateChange("moist", UConst.MOIST_DESC_PER_HOUR * timeNeed, true);
         if (!curPlaceId.Equals("home"))
         {
-            PlayerStateChange("san", 3 * inNight, true);
+            PlayerStateChange("san", UConst.SAN_DESC_PER_HOUR * inNight, true);
         }
 
         float totalValueTemp = 0;
@@ -2147,12 +2146,12 @@ public class GameManager : Singleton<GameManager>
  //更新陷阱信息（猎人）
         if (playerData.buildingUpdateDic.ContainsKey("trap"))
         {
-            mgLength = playerData.trapDataList.Count;
-            for (int i = 0; i < mgLength; i++)
+            length = playerData.trapDataList.Count;
+            for (int i = 0; i < length; i++)
             {
                 // Only traps in state 2 can catch. A catch resets to 0, or for two-item traps to 0
                 // or 1 at random.
-                if (!playerData.trapDataList[i].hValue.Equals(2))
+                if (!playerData.trapDataList[i].hValue.Equals(UConst.Trap_Unfinished))
                 {
                     continue;
                 }
@@ -2168,17 +2167,17 @@ public class GameManager : Singleton<GameManager>
                     int itemCount = itemData.Count;
                     if (itemCount == 1)
                     {
-                        playerData.trapDataList[i].hValue = 0;
+                        playerData.trapDataList[i].hValue = UConst.Trap_CompleteIndex0;
                     }
                     else if (itemCount == 2)
                     {
                         if (UnityEngine.Random.value > 0.5f)
                         {
-                            playerData.trapDataList[i].hValue = 0;
+                            playerData.trapDataList[i].hValue = UConst.Trap_CompleteIndex0;
                         }
                         else
                         {
-                            playerData.trapDataList[i].hValue = 1;
+                            playerData.trapDataList[i].hValue = UConst.Trap_CompleteIndex1;
                         }
                     }
                 }
@@ -2233,7 +2232,7 @@ public class GameManager : Singleton<GameManager>
         // Each securityBox level cuts the theft strength by 10%: 0.3, then 0.27, then 0.243.
         float stealStrength = 0.3f * Mathf.Pow(0.9f, securityBoxLevel);
         // Days between thefts are 10 plus the lock level, randomly moved by up to ±3.
-        float deltaDay = (10 + lockLevel) + Random.value * 3 - Random.value * 3;
+        float deltaDay = (UConst.Pobber_Day + lockLevel) + Random.value * 3 - Random.value * 3;
         // A theft only happens while the player is away from home. The day is recorded either way,
         // so a turn at home is used up.
         if (day - playerData.robberData.lastData > deltaDay)
@@ -2244,10 +2243,10 @@ public class GameManager : Singleton<GameManager>
             // and is reset to 0. Every such trap is used, not only the first.
             if (!curPlaceId.Equals("home"))
             {
-                mgLength = playerData.trapDataList.Count;
-                for (int i = 0; i < mgLength; i++)
+                length = playerData.trapDataList.Count;
+                for (int i = 0; i < length; i++)
                 {
-                    if (!playerData.trapDataList[i].hValue.Equals(2))
+                    if (!playerData.trapDataList[i].hValue.Equals(UConst.Trap_Unfinished))
                     {
                         continue;
                     }
@@ -2256,7 +2255,7 @@ public class GameManager : Singleton<GameManager>
                     {
                         continue;
                     }
-                    playerData.trapDataList[i].hValue = 0;
+                    playerData.trapDataList[i].hValue = UConst.Trap_CompleteIndex0;
                     safe = true;
                     UICtrl.Instance.building.ShowRedPoint("trap",true);
                 }
@@ -2264,16 +2263,15 @@ public class GameManager : Singleton<GameManager>
                 {
                     // The count is taken before the loop, but UseItem can remove a drained entry
                     // and shift the list while the loop runs.
-                    mgLength = playerData.bigBoxItemCountList.Count;
-                    for (int i = 0; i < mgLength; i++)
+                    length = playerData.bigBoxItemCountList.Count;
+                    for (int i = 0; i < length; i++)
                     {
                         var dataItem = Singleton<DBManager>.Instance.GetItemData(playerData.bigBoxItemCountList[i].hKey);
                         if (dataItem.Type.Equals("food") || dataItem.Type.Equals("cooked") || dataItem.Type.Equals("met"))
                         {
-                            int v = playerData.bigBoxItemCountList[i].hValue;
                             // Theft grows with the square root of the stack size. 100 food at the
                             // base strength gives 0.3 * 10 * (0.5 to 1.5), which is 2 to 5 items.
-                            int steal = Mathf.RoundToInt(stealStrength * Mathf.Sqrt(v) * (0.5f + Random.value));
+                            int steal = Mathf.RoundToInt(stealStrength * Mathf.Sqrt(playerData.bigBoxItemCountList[i].hValue) * (0.5f + Random.value));
                             if (steal > 0)
                             {
                                 // 记录丢失信息放到存档里
@@ -2299,7 +2297,7 @@ public class GameManager : Singleton<GameManager>
     {
         // Night runs from after 22:00 to before 02:00, and the caller passes in an hour already
         // taken modulo 24.
-        return time < 2 || time > 22;
+        return time < UConst.NIGHT_END || time > UConst.NIGHT_BEGIN;
     }
 
     /// <summary>
@@ -2427,7 +2425,7 @@ public class GameManager : Singleton<GameManager>
                 for (int i = 0; i < length; i++)
                 {
                     // The trap red point shows whenever any trap is not in state 2.
-                    if (!playerData.trapDataList[i].hValue.Equals(2))
+                    if (!playerData.trapDataList[i].hValue.Equals(UConst.Trap_Unfinished))
                     {
                         show = true;
                         break;
@@ -2557,7 +2555,7 @@ public class GameManager : Singleton<GameManager>
                 break;
         }
         
-        ret = 100;
+        ret = UConst.MAX_STATE;
         // Each skill level adds 100% to the max. physique 1 gives 200 hp, full and moist.
         ret = Mathf.RoundToInt(ret * (1 + bns));
         Debug.Log(string.Format("状态{0}最大值:{1}", id, ret));
@@ -2635,7 +2633,7 @@ public class GameManager : Singleton<GameManager>
         // The temperature curve follows sin(pi * (day + dayAdd) / 30), which repeats every 60
         // days, the length of the four seasons; the season offset shifts it as it shifts the
         // seasons, so summer is warmest and winter coldest.
-        float dayAdd = seasonOffset * 15 - 7.5f;
+        float dayAdd = seasonOffset * UConst.SEASON_CIRCLE - 7.5f;
         temp = Mathf.Sin(Mathf.PI * (day + dayAdd) / 30);
         // Raising to the fourth power drops the sign, so it is put back by hand. This flattens the
         // middle of the curve and keeps the peaks at ±50. A sine of 0.5 gives 50 * 0.0625 = 3.
