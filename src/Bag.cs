@@ -42,11 +42,11 @@ public class Bag : MonoBehaviour
 	public void UpdateBag()
 	{
 		var bagSize = GameManager.Instance.bagSize;
-		var num = bagSize - itemList.Count;
-		for(int i = 0;i < num;i++)
+		var addCount = bagSize - itemList.Count;
+		for(int i = 0;i < addCount;i++)
 			itemList.Add(UICtrl.Instance.GetUIItem());
 
-		var count2 = GameManager.Instance.PlayerData.bagItemCountList.Count;
+		var itemCount = GameManager.Instance.PlayerData.bagItemCountList.Count;
 		// Cells past the saved item count are shown empty, e.g. bagSize 20 with 3 items gives 3
 		// filled cells and 17 empty ones.
 		for(int i = 0;i < bagSize;i++)
@@ -55,7 +55,7 @@ public class Bag : MonoBehaviour
 			// and the scale reset undoes any scaling from the previous parent.
 			itemList[i].transform.SetParent(gridTsf);
 			itemList[i].transform.localScale = Vector3.one;
-			if(i < count2)
+			if(i < itemCount)
 			{
 				itemList[i].Init(GameManager.Instance.PlayerData.bagItemCountList[i].hKey,GameManager.Instance.PlayerData.bagItemCountList[i].hValue,ItemBelong.Bag,false);
 			}

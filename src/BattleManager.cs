@@ -115,9 +115,9 @@ public class BattleManager : Singleton<BattleManager>
     /// </summary>
     public float GetRunChance()
     {
-        float mstRunChance = monsterData.chasechance;
+        float chaseChance = monsterData.chasechance;
 
-        if (mstRunChance == 0) {
+        if (chaseChance == 0) {
             return 1;
         }
 
@@ -131,15 +131,15 @@ public class BattleManager : Singleton<BattleManager>
             }
         }
 
-        float care = 1 - mstRunChance * dec;
+        float runChance = 1 - chaseChance * dec;
 
-        if (care < 0) {
-            care = 0;
+        if (runChance < 0) {
+            runChance = 0;
         }
 
         
 
-        return care;
+        return runChance;
     }
 
     public string GetDamageBuffType(string weaponId)
@@ -248,7 +248,7 @@ public class BattleManager : Singleton<BattleManager>
 
         // Bonuses add within each factor and the factors multiply. A positive hpmul divides the
         // result; 0 or less leaves it unchanged.
-        dmg *= (1+skillBuff)*(1+fromMul)*(1+mstPrefixBuff)*(monsterData.hpmul>0?1f/((float)monsterData.hpmul):1);
+        dmg *= (1+skillBuff)*(1+fromMul)*(1+mstPrefixBuff)*(monsterData.hpmul>0?1f/monsterData.hpmul:1);
 
         /* ------------------------- State buff ------------------------- */
 
@@ -279,7 +279,7 @@ public class BattleManager : Singleton<BattleManager>
         float dmg = monsterData.damage;
         int skillDefenseLevel = GameManager.Instance.GetSkillLevel("def");
         
-        float mstprefixBuff = 1;
+        float equipBuff = 1;
         
         List<ItemData> equipList = GameManager.Instance.PlayerData.GetEquipList();
         
@@ -291,21 +291,21 @@ public class BattleManager : Singleton<BattleManager>
             // Gear factors multiply. Dmgmul only counts when positive, and Reitodef shrinks the
             // damage by (1 - Reitodef) for each generation.
             if (equipData.Dmgmul > 0) {
-                mstprefixBuff *= equipData.Dmgmul;
+                equipBuff *= equipData.Dmgmul;
             }
 
             if (equipData.Pstodef > 0) {
                 int powerState = GameManager.Instance.GetPlayerStateAmount("ps");
-                mstprefixBuff *= 1f-powerState*equipData.Pstodef;
+                equipBuff *= 1f-powerState*equipData.Pstodef;
             }
 
             if (equipData.Reitodef > 0) {
-                mstprefixBuff *= Mathf.Pow(1f-equipData.Reitodef, GameManager.Instance.PlayerData.generation);
+                equipBuff *= Mathf.Pow(1f-equipData.Reitodef, GameManager.Instance.PlayerData.generation);
             }
         }
         
 
-        float plrPrefixBuff = 0;
+        float mstPrefixBuff = 0;
 
         len = monsterData.prefixList.Count;
         if (len > 0) {
@@ -314,7 +314,7 @@ public class BattleManager : Singleton<BattleManager>
                 // applies.
                 if (monsterData.prefixList[i].Equals("atk")) {
                     PrefixData prefix = DBManager.Instance.GetPrefixData(monsterData.prefixList[i]);
-                    plrPrefixBuff = prefix.Buff;
+                    mstPrefixBuff = prefix.Buff;
                 }
             }
         }
@@ -327,7 +327,7 @@ public class BattleManager : Singleton<BattleManager>
         // 0.811.
         float skillDefBuff = Mathf.Pow(skillData.Buff, level)*0.95f + 0.05f*(10f/(10+level)*1f);
         
-        dmg = dmg*skillDefBuff*mstprefixBuff*(1+plrPrefixBuff);
+        dmg = dmg*skillDefBuff*equipBuff*(1+mstPrefixBuff);
         
         return Mathf.Ceil(dmg);
     }
@@ -510,9 +510,9 @@ public class BattleManager : Singleton<BattleManager>
             int skillLevelAbsorb = GameManager.Instance.GetSkillLevel("absorb");
 
             if (skillLevelAbsorb > 0) {
-                SkillData skillData2 = DBManager.Instance.GetSkillData("absorb");
+                SkillData skillData = DBManager.Instance.GetSkillData("absorb");
 
-                GameManager.Instance.PlayerStateChange("san", Mathf.FloorToInt(skillData2.Buff*GameManager.Instance.GetMaxState("san")), false);
+                GameManager.Instance.PlayerStateChange("san", Mathf.FloorToInt(skillData.Buff*GameManager.Instance.GetMaxState("san")), false);
             }
 
             // The battle ends before quest handling, and loot is granted only on the paths below.
@@ -548,13 +548,13 @@ public class BattleManager : Singleton<BattleManager>
         int count = split.Count;
 
         for (int i = 0;i<count;i++) {
-            float num = split[i].hValue;
+            float ratio = split[i].hValue;
             
             if (stateDic.ContainsKey(split[i].hKey) == true) {
-                stateDic[split[i].hKey] += num;
+                stateDic[split[i].hKey] += ratio;
             }
             else {
-                stateDic.Add(split[i].hKey, num);
+                stateDic.Add(split[i].hKey, ratio);
             }
         }
         

@@ -36,8 +36,8 @@ public class GlobalFunction : Singleton<GlobalFunction>
     #region 地牢相关
 
     /// <summary>
-    /// Unlisted dungeon types return 1 layer. GetDungeonName keeps its own copy of these depths, so
-    /// the two methods must be changed together.
+    /// Unlisted dungeon types return 1 layer. The depths are UConst's Dungeon_Layer values, which
+    /// GetDungeonName shows too.
     /// </summary>
     public int GetDungeonLayer(DungeonType dType)
     {
@@ -45,22 +45,22 @@ public class GlobalFunction : Singleton<GlobalFunction>
         switch (dType)
         {
             case DungeonType.Dark:
-                result = 99;
+                result = UConst.Dungeon_Layer_Dark;
                 break;
             case DungeonType.Deep:
-                result = 40;
+                result = UConst.Dungeon_Layer_Deep;
                 break;
             case DungeonType.Fire:
-                result = 60;
+                result = UConst.Dungeon_Layer_Fire;
                 break;
             case DungeonType.Sky:
-                result = 50;
+                result = UConst.Dungeon_Layer_Sky;
                 break;
             case DungeonType.Soul:
-                result = 50;
+                result = UConst.Dungeon_Layer_Soul;
                 break;
             case DungeonType.Water:
-                result = 60;
+                result = UConst.Dungeon_Layer_Water;
                 break;
             default:
                 break;
@@ -79,27 +79,27 @@ public class GlobalFunction : Singleton<GlobalFunction>
         {
             case DungeonType.Dark:
                 name = Singleton<Localization>.Instance.GetString("dungeon_dark");
-                layer = 99;
+                layer = UConst.Dungeon_Layer_Dark;
                 break;
             case DungeonType.Deep:
                 name = Singleton<Localization>.Instance.GetString("dungeon_deep");
-                layer = 40;
+                layer = UConst.Dungeon_Layer_Deep;
                 break;
             case DungeonType.Fire:
                 name = Singleton<Localization>.Instance.GetString("dungeon_fire");
-                layer = 60;
+                layer = UConst.Dungeon_Layer_Fire;
                 break;
             case DungeonType.Sky:
                 name = Singleton<Localization>.Instance.GetString("dungeon_sky");
-                layer = 50;
+                layer = UConst.Dungeon_Layer_Sky;
                 break;
             case DungeonType.Soul:
                 name = Singleton<Localization>.Instance.GetString("dungeon_soul");
-                layer = 50;
+                layer = UConst.Dungeon_Layer_Soul;
                 break;
             case DungeonType.Water:
                 name = Singleton<Localization>.Instance.GetString("dungeon_water");
-                layer = 60;
+                layer = UConst.Dungeon_Layer_Water;
                 break;
             default:
                 break;
@@ -359,10 +359,10 @@ public class GlobalFunction : Singleton<GlobalFunction>
     /// give the same colour. Within 2 hours of noon the result is white, and from 8 hours away it
     /// is black.
     /// </summary>
-    public Color GetTimeColor(float num)
+    public Color GetTimeColor(float hour)
     {
         Color result;
-        float value = Mathf.Abs(12 - num);
+        float value = Mathf.Abs(12 - hour);
         float r = 0;
         float g = 0;
         float b = 0;
@@ -708,7 +708,7 @@ public class GlobalFunction : Singleton<GlobalFunction>
             ItemData item = Singleton<DBManager>.Instance.GetItemData(kvList[i].hKey);
             if (item != null)
             {
-                if (Singleton<GameManager>.Instance.CheckItem(kvList[i].hKey, (int)kvList[i].hValue, bagOnly))
+                if (Singleton<GameManager>.Instance.CheckItem(kvList[i].hKey, kvList[i].hValue, bagOnly))
                 {
                     result += (splitStr + string.Format("{0}<color=#00FF00>{1}</color>", item.Name, kvList[i].hValue));
                 }

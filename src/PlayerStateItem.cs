@@ -51,26 +51,26 @@ public class PlayerStateItem : MonoBehaviour
 
 	}
 
-	private Color GetStateColor(int num)
+	private Color GetStateColor(int amount)
 	{
 		Color color;
 		if(stateType.Equals("temp"))
 		{
 			// Temperature is shifted by 50 and clamped to 0..100, e.g. -20 becomes 30 and -70
 			// becomes 0.
-			int invertTemp = num + 50;
-			invertTemp = invertTemp < 0 ? 0 : invertTemp;
-			invertTemp = invertTemp > 100 ? 100 : invertTemp;
+			int shiftedTemp = amount + 50;
+			shiftedTemp = shiftedTemp < 0 ? 0 : shiftedTemp;
+			shiftedTemp = shiftedTemp > 100 ? 100 : shiftedTemp;
 
 			// The integer product is divided by stateMax as integers before Floor, so a stateMax
 			// of 0 throws DivideByZeroException.
-			color = new Color((Mathf.Floor((float)(Mathf.Abs(invertTemp) * 155 /stateMax ))+100)/255f , (177f)/255f , (Mathf.Floor((float)(Mathf.Abs(invertTemp) * 155 /stateMax ))+255)/255f , 1f);
+			color = new Color((Mathf.Floor(Mathf.Abs(shiftedTemp) * 155 /stateMax )+100)/255f , (177f)/255f , (Mathf.Floor(Mathf.Abs(shiftedTemp) * 155 /stateMax )+255)/255f , 1f);
 		}
 		else
 		{
 			// Colour scales with the ratio to the maximum, e.g. at full value red is (119+43)/255
 			// and at zero it is 43/255.
-			color = new Color((Mathf.Floor((float)(Mathf.Abs(num) * 119 /stateMax ))+43)/255f , (Mathf.Floor((float)(Mathf.Abs(num) * 170 /stateMax ))+14)/255f ,(Mathf.Floor((float)(Mathf.Abs(num) * 157 /stateMax ))+11)/255f , 1f);
+			color = new Color((Mathf.Floor(Mathf.Abs(amount) * 119 /stateMax )+43)/255f , (Mathf.Floor(Mathf.Abs(amount) * 170 /stateMax )+14)/255f ,(Mathf.Floor(Mathf.Abs(amount) * 157 /stateMax )+11)/255f , 1f);
 		}
 
 		return color;
