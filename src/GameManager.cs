@@ -1278,12 +1278,12 @@ public class GameManager : Singleton<GameManager>
 
     private void InitCropSize()
     {
-        cropSize = 2 + GetScienceLevel("farmSizeBonus");
+        cropSize = UConst.WAIT_MAKE_BASE_SIZE + GetScienceLevel("farmSizeBonus");
     }
 
     private void InitAlcoSize()
     {
-        alcoSize = 2+GetScienceLevel("alcoSizeBonus");
+        alcoSize = UConst.WAIT_MAKE_BASE_SIZE + GetScienceLevel("alcoSizeBonus");
     }
 
     public void UseItem(string id,int count,ItemUseSource itemUseSource = ItemUseSource.BagAndBox)

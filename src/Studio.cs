@@ -130,22 +130,22 @@ public class Studio : MonoBehaviour
 	public void UpdateUI()
 	{
 		// Tool, weapon and equip tabs exist only for crafting.
-		toggleRoot.SetActive(studioType.Equals(1));
+		toggleRoot.SetActive(studioType.Equals(UConst.StudioType_Make));
 		switch(studioType)
 		{
-			case 3:
+			case UConst.StudioType_Alchemy:
 			ShowAlchemy();
 			break;
 
-			case 2:
+			case UConst.StudioType_Magic:
 			ShowMagic();
 			break;
 
-			case 1:
+			case UConst.StudioType_Make:
 			ShowMake();
 			break;
 
-			case 4:
+			case UConst.StudioType_Science:
 			ShowScience();
 			break;
 
@@ -158,7 +158,7 @@ public class Studio : MonoBehaviour
 	{
 		// The toggle handlers can fire when this bench is not type 1; without this guard they
 		// would fill other benches with crafting recipes.
-		if(studioType != 1)
+		if(studioType != UConst.StudioType_Make)
 			return;
 
 		// Pooled items are hidden first; only the matching ones are turned back on, so leftovers
@@ -278,11 +278,10 @@ public class Studio : MonoBehaviour
 
 			var isBuilding = tableDataArray[i].Building.Equals("0") || (!tableDataArray[i].Building.Equals("0") && GameManager.Instance.PlayerData.buildingUpdateDic.ContainsKey(tableDataArray[i].Building));
 
-			// Despite its name this is true when the science is not yet learned, so learned
-			// science drops out of the list.
-			var alreadyHadScience = !GameManager.Instance.PlayerData.scienceList.Contains(tableDataArray[i].Id);
+			// True when the science is not yet learned, so learned science drops out of the list.
+			var scienceNotLearned = !GameManager.Instance.PlayerData.scienceList.Contains(tableDataArray[i].Id);
 
-			if(isScience && isEvent && isBuilding && alreadyHadScience)
+			if(isScience && isEvent && isBuilding && scienceNotLearned)
 			{
 				StudioItem item;
 				if(count < itemList.Count)

@@ -94,9 +94,9 @@ public class StudioHandle : MonoBehaviour
         // unrounded value.
         timeText.text = Mathf.RoundToInt(GetTimeNeed(needTime) * count).ToString();
         int i;
-        int count2 = requireKVList.Count;
+        int requireCount = requireKVList.Count;
         finalRequireKVList.Clear();
-        for (i = 0; i < count2; i++)
+        for (i = 0; i < requireCount; i++)
         {
             finalRequireKVList.Add(new HKeyValue<string, int>(requireKVList[i].Key, requireKVList[i].Value * count));
         }
@@ -246,6 +246,6 @@ public class StudioHandle : MonoBehaviour
         }
         int lv = Singleton<GameManager>.Instance.GetScienceLevel("makeSpeed");
         // Each makeSpeed level cuts time by 20%: level 2 turns 10 into 0.8^2 * 10 = 6.4.
-        return (Mathf.Pow(0.8f, lv) * timeNeed);
+        return (Mathf.Pow(UConst.MAKE_SPEED_MUL, lv) * timeNeed);
     }
 }

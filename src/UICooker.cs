@@ -203,13 +203,13 @@ public class UICooker : MonoBehaviour
     {
         if (curCookData != null)
         {
-            int temp1=Singleton<GameManager>.Instance.PlayerData.cookerData.material1KV.hValue;
-            int temp2 = Singleton<GameManager>.Instance.PlayerData.cookerData.material2KV.hValue;
+            int material1Count=Singleton<GameManager>.Instance.PlayerData.cookerData.material1KV.hValue;
+            int material2Count = Singleton<GameManager>.Instance.PlayerData.cookerData.material2KV.hValue;
             //取较小值
-            if (temp1 > temp2)
-                maxCookerCount=temp2;
+            if (material1Count > material2Count)
+                maxCookerCount=material2Count;
             else
-                maxCookerCount=temp1;
+                maxCookerCount=material1Count;
 
             //检查cooker的数量
             if (cookerCount > maxCookerCount)
@@ -226,7 +226,7 @@ public class UICooker : MonoBehaviour
             descText.text = itemData.Desc;
             countText.text = cookerCount.ToString();
             //制作时间
-            timeText.text = string.Format("{0}:{1:0.#}", Singleton<Localization>.Instance.GetString("requiretime"), cookerCount * 0.5F *Mathf.Pow(0.8f,cookerLevel));
+            timeText.text = string.Format("{0}:{1:0.#}", Singleton<Localization>.Instance.GetString("requiretime"), cookerCount * UConst.Cooker_Time_Need *Mathf.Pow(UConst.COOK_SPEED_MUL,cookerLevel));
         }
     }
 
@@ -288,7 +288,7 @@ public class UICooker : MonoBehaviour
                 Singleton<GameManager>.Instance.PlayerData.cookerData.material2KV.hKey = "0";
             }
             ///消耗时间
-            Singleton<GameManager>.Instance.UseTime((float)(cookerCount * 0.5F * Mathf.Pow(0.8f, cookerLevel)), null, Singleton<Localization>.Instance.GetString("cooker_btn"));
+            Singleton<GameManager>.Instance.UseTime(cookerCount * UConst.Cooker_Time_Need * Mathf.Pow(UConst.COOK_SPEED_MUL, cookerLevel), null, Singleton<Localization>.Instance.GetString("cooker_btn"));
             UpdateUI();
         }
     }

@@ -212,16 +212,16 @@ private void InitUI()
                 break;
             // The number passed to studio.Show picks which table the studio panel acts as.
             case "alchemyTable":
-                studio.Show(3);
+                studio.Show(UConst.StudioType_Alchemy);
                 break;
             case "magicTable":
-                studio.Show(2);
+                studio.Show(UConst.StudioType_Magic);
                 break;
             case "makeTable":
-                studio.Show(1);
+                studio.Show(UConst.StudioType_Make);
                 break;
             case "scienceTable":
-                studio.Show(4);
+                studio.Show(UConst.StudioType_Science);
                 break;
             // 生活
             case "bigBox":

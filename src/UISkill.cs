@@ -54,10 +54,10 @@ public class UISkill : MonoBehaviour
         // Rows beyond the current skill count stay hidden; rows are pooled and never destroyed.
         HideAllItem();
         int index = 0;
-        int num = Singleton<GameManager>.Instance.PlayerData.skillDic.Count;
+        int skillCount = Singleton<GameManager>.Instance.PlayerData.skillDic.Count;
 
         // The empty-list tip shows only when the dictionary has no entries.
-        this.noSkillTipText.gameObject.SetActive(num < 1);
+        this.noSkillTipText.gameObject.SetActive(skillCount < 1);
         foreach (KeyValuePair<string, int> kv in Singleton<GameManager>.Instance.PlayerData.skillDic)
         {
             UISkillItem item;
@@ -82,9 +82,9 @@ public class UISkill : MonoBehaviour
 
     void HideAllItem()
     {
-        int num = itemList.Count;
+        int count = itemList.Count;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             itemList[i].gameObject.SetActive(false);
         }

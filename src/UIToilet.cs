@@ -263,9 +263,9 @@ public class UIToilet : MonoBehaviour
 
             // The five slots are created only while the list holds fewer than five, so normal
             // refreshes never grow it.
-            if (marshGasThingsItemList.Count < 5)
+            if (marshGasThingsItemList.Count < UConst.Toilet_MarshGasThingsCount)
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < UConst.Toilet_MarshGasThingsCount; i++)
                 {
                     UIItem item = Singleton<UICtrl>.Instance.GetUIItem();
                     item.transform.parent = marshGasGridTsf;

@@ -109,7 +109,7 @@ public class UITrapItem : MonoBehaviour
            
         // The new trap is stored by id with a starting value of 2, and the screen then rebuilds so
         // the top row and empty count update.
-        Singleton<GameManager>.Instance.PlayerData.trapDataList.Add(new HKeyValue<string, int>(trapData.Id.ToString(), 2));
+        Singleton<GameManager>.Instance.PlayerData.trapDataList.Add(new HKeyValue<string, int>(trapData.Id.ToString(), UConst.Trap_Unfinished));
         Singleton<UICtrl>.Instance.trap.UpdateUI();
     }
 

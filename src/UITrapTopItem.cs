@@ -38,7 +38,7 @@ public class UITrapTopItem : MonoBehaviour {
 
         // State 2 means the trap is baited and still waiting; any other state is used as an index
         // into the trap's Itemget list.
-        if (state == 2) {
+        if (state == UConst.Trap_Unfinished) {
             desc1Text.text = Singleton<Localization>.Instance.GetString("trap_bait");
             desc2Text.text = trapData.Desc;
             canGet = false;

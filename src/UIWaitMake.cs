@@ -153,10 +153,10 @@ public class UIWaitMake : MonoBehaviour {
     int GetSize() {
         int total = 0;
         if (buildingType.Equals("alco")) {
-            total = 2 + Singleton<GameManager>.Instance.GetScienceLevel("alcoSizeBonus");
+            total = UConst.WAIT_MAKE_BASE_SIZE + Singleton<GameManager>.Instance.GetScienceLevel("alcoSizeBonus");
         }
         else if (buildingType.Equals("farm")) {
-            total = 2 + Singleton<GameManager>.Instance.GetScienceLevel("farmSizeBonus");
+            total = UConst.WAIT_MAKE_BASE_SIZE + Singleton<GameManager>.Instance.GetScienceLevel("farmSizeBonus");
         }
         return total;
     }

@@ -64,16 +64,15 @@ public class UIWaitMakeItem : MonoBehaviour {
     void SetCropItem() {
         int level = Singleton<GameManager>.Instance.GetSkillLevel("farm");
         SkillData skill = Singleton<DBManager>.Instance.GetSkillData("farm");
-        // The variable name is shared with the alco path but holds a crop row.
-        CropData alco = Singleton<DBManager>.Instance.GetCropData(id.ToString());
-        nameText.text = alco.Desc;
-        requireText.text = Singleton<GlobalFunction>.Instance.GetRequireItemDesc(alco.Require, false, false, out conform, out noConformStr, false);
-        timeText.text = alco.Timemax.ToString();
+        CropData crop = Singleton<DBManager>.Instance.GetCropData(id.ToString());
+        nameText.text = crop.Desc;
+        requireText.text = Singleton<GlobalFunction>.Instance.GetRequireItemDesc(crop.Require, false, false, out conform, out noConformStr, false);
+        timeText.text = crop.Timemax.ToString();
 
-        ItemData item = Singleton<DBManager>.Instance.GetItemData(alco.Itemget);
-        getText.text = string.Format("{0}:{1}", item.Name, Mathf.CeilToInt(alco.Itemamount * (level * skill.Buff + 1)));
-        require = alco.Require;
-        timeNeed = alco.Timeneed;
+        ItemData item = Singleton<DBManager>.Instance.GetItemData(crop.Itemget);
+        getText.text = string.Format("{0}:{1}", item.Name, Mathf.CeilToInt(crop.Itemamount * (level * skill.Buff + 1)));
+        require = crop.Require;
+        timeNeed = crop.Timeneed;
     }
 
     void SetItem() {

@@ -46,14 +46,14 @@ public class UIWaitMakeTopItem : MonoBehaviour {
 
     void SetMakeItem() {
         string name = string.Empty;
-        int time2 = 0;
+        int timeMax = 0;
         if (buildingType.Equals("alco")) {
 
             int level = Singleton<GameManager>.Instance.GetSkillLevel("alco");
             SkillData skill = Singleton<DBManager>.Instance.GetSkillData("alco");
             AlcoData alco = Singleton<DBManager>.Instance.GetAlcoData(id);
             name = alco.Desc;
-            time2 = alco.Timemax;
+            timeMax = alco.Timemax;
             getItemId = alco.Itemget;
             // This uses the same ceil formula as UIWaitMakeItem so the preview and the actual
             // harvest amount agree.
@@ -65,14 +65,14 @@ public class UIWaitMakeTopItem : MonoBehaviour {
 
             CropData crop = Singleton<DBManager>.Instance.GetCropData(id);
             name = crop.Desc;
-            time2 = crop.Timemax;
+            timeMax = crop.Timemax;
             getItemId = crop.Itemget;
             getItemCount = Mathf.CeilToInt(crop.Itemamount * (level * skill.Buff + 1));
         }
         nameText.text = name;
 
         // Ready once progress reaches Timemax; for example, progress 3 of 4 fills the bar to 0.75.
-        if (time >= time2) {
+        if (time >= timeMax) {
             barObj.SetActive(false);
             getText.text = Singleton<Localization>.Instance.GetString("harvest");
             canGet = true;
@@ -82,7 +82,7 @@ public class UIWaitMakeTopItem : MonoBehaviour {
             barObj.SetActive(true);
             getText.text = string.Empty;
             // Multiplying by 1f forces float division, so the fill amount is not truncated to 0.
-            barImage.fillAmount = time / (time2 * 1f);
+            barImage.fillAmount = time / (timeMax * 1f);
         }
 
     }
