@@ -63,8 +63,8 @@ public class AdsPanel : BasePanelUI
         if (index < data.Length && data[index] != null)
         {
             // A missing resource gives null, which is passed straight to SetImageSize.
-            Sprite texture = Resources.Load<Sprite>(data[index].imagePath);
-            background.SetImageSize(texture);
+            Sprite sprite = Resources.Load<Sprite>(data[index].imagePath);
+            background.SetImageSize(sprite);
             curIndex = index;
             UpdateFreeButton(index);
         }

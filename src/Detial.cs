@@ -118,8 +118,8 @@ public class Detial : MonoBehaviour
 		}
 
 		line1.text = text;
-		string text2 = string.Empty;
-		text2 += (itemData.Desc + '\n');
+		string desc = string.Empty;
+		desc += (itemData.Desc + '\n');
 		// "0" in Effect means the item has no stat effects.
 		if(!itemData.Effect.Equals("0"))
 		{
@@ -130,12 +130,12 @@ public class Detial : MonoBehaviour
 				// Only positive values get an explicit "+"; negatives already carry their minus
 				// sign.
 				if(stateList[i].Value > 0)
-					text2 += string.Format("{0}+{1}" , GlobalFunction.Instance.GetPlayerStateName(stateList[i].Key) , stateList[i].Value);
+					desc += string.Format("{0}+{1}" , GlobalFunction.Instance.GetPlayerStateName(stateList[i].Key) , stateList[i].Value);
 				else
-					text2 += string.Format("{0}{1}" , GlobalFunction.Instance.GetPlayerStateName(stateList[i].Key) , stateList[i].Value);
+					desc += string.Format("{0}{1}" , GlobalFunction.Instance.GetPlayerStateName(stateList[i].Key) , stateList[i].Value);
 			}
 		}
-		line2.text = text2;
+		line2.text = desc;
 	}
 
 	private void ShowState(string stateId)

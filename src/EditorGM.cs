@@ -32,32 +32,32 @@ public class EditorGM : MonoBehaviour
 	private void DebugCooker()
 	{
 		string text = string.Empty;
-		foreach (KeyValuePair<int, List<string>> cookDataDic in Singleton<DBManager>.Instance.CookDataDic)
+		foreach (KeyValuePair<int, List<string>> recipe in Singleton<DBManager>.Instance.CookDataDic)
 		{
-			CookData cookData = Singleton<DBManager>.Instance.GetCookData(cookDataDic.Key);
+			CookData cookData = Singleton<DBManager>.Instance.GetCookData(recipe.Key);
 			ItemData itemData = Singleton<DBManager>.Instance.GetItemData(cookData.Itemid);
 			// Recipes whose result id is missing are reported and skipped entirely.
 			if (itemData == null)
 			{
-				Debug.LogError("食谱结果 id 不存在  " + cookDataDic.Key);
+				Debug.LogError("食谱结果 id 不存在  " + recipe.Key);
 				continue;
 			}
 			string name = itemData.Name;
-			string text2 = string.Empty;
-			for (int i = 0; i < cookDataDic.Value.Count; i++)
+			string ingredientNames = string.Empty;
+			for (int i = 0; i < recipe.Value.Count; i++)
 			{
-				ItemData itemData2 = Singleton<DBManager>.Instance.GetItemData(cookDataDic.Value[i]);
+				ItemData ingredientData = Singleton<DBManager>.Instance.GetItemData(recipe.Value[i]);
 				// A missing ingredient is reported but the recipe is still listed without it.
-				if (itemData2 == null)
+				if (ingredientData == null)
 				{
-					Debug.LogError("食谱需要 id 不存在" + cookDataDic.Value[i]);
+					Debug.LogError("食谱需要 id 不存在" + recipe.Value[i]);
 				}
 				else
 				{
-					text2 = text2 + "  " + itemData2.Name;
+					ingredientNames = ingredientNames + "  " + ingredientData.Name;
 				}
 			}
-			text += string.Format("{0} = {1} \n", text2, name);
+			text += string.Format("{0} = {1} \n", ingredientNames, name);
 		}
 		Debug.Log(text);
 	}

@@ -161,8 +161,7 @@ public class ScreenAdapterManager : MonoBehaviour {
         {
             return Vector2.zero;
         }
-        RectTransform canvas = uiCanvas;
-        if (null == canvas)
+        if (null == uiCanvas)
         {
             return Vector2.zero;
         }
@@ -199,8 +198,7 @@ public class ScreenAdapterManager : MonoBehaviour {
     /// <returns></returns>
     public EScreenType GetResolutionType()
     {
-        RectTransform canvas = uiCanvas;
-        if (null == canvas)
+        if (null == uiCanvas)
         {
             return EScreenType.Normal;
         }

@@ -42,13 +42,13 @@ public class TestAri : MonoBehaviour {
         for (int i = 0; i < length; i++) {
             if (!psArray[i].Mst.Equals("0")) {
                 str = str + psArray[i].Name + "\n";
-                List<KeyValuePair<string, int>> place = Singleton<GlobalFunction>.Instance.SplitStringKeyValue(psArray[i].Mst);
-                int placeLength = place.Count;
-                for (int j = 0; j < placeLength; j++) {
+                List<KeyValuePair<string, int>> mstList = Singleton<GlobalFunction>.Instance.SplitStringKeyValue(psArray[i].Mst);
+                int mstCount = mstList.Count;
+                for (int j = 0; j < mstCount; j++) {
                     // Has no null check, unlike MstDebug; an id missing from the table throws
                     // here.
-                    MstData mdData = Singleton<DBManager>.Instance.GetMstData(place[j].Key);
-                    str = str + mdData.Name + ":" + place[j].Value + ", ";
+                    MstData mdData = Singleton<DBManager>.Instance.GetMstData(mstList[j].Key);
+                    str = str + mdData.Name + ":" + mstList[j].Value + ", ";
                 }
 
                 str += "\n";
@@ -66,10 +66,10 @@ public class TestAri : MonoBehaviour {
 
         string str = string.Empty;
         // Null entries in the monster array are skipped.
-        MstData[] msms = Singleton<DBManager>.Instance.mst.dataArray;
-        int mm = msms.Length;
-        for (int i = 0; i < mm; i++) {
-            MstData md = msms[i];
+        MstData[] mstArray = Singleton<DBManager>.Instance.mst.dataArray;
+        int length = mstArray.Length;
+        for (int i = 0; i < length; i++) {
+            MstData md = mstArray[i];
             if (md != null) {
                 str += MstDebug(md);
             }
@@ -289,7 +289,7 @@ public class TestAri : MonoBehaviour {
     /// </summary>
     float TestLifeCircle(float amount, float balancedAmount, float speed) {
         float circle = 0;
-        float bui = 0.1f;
+        float baseCircle = 0.1f;
         if (amount > balancedAmount) {
             circle = 0;
         } else if (amount > (balancedAmount * 0.5f)) {
@@ -297,7 +297,7 @@ public class TestAri : MonoBehaviour {
 
 
         } else {
-            circle = bui + (speed * amount / balancedAmount);
+            circle = baseCircle + (speed * amount / balancedAmount);
         }
 
         Debug.LogError( string.Format("Amount: {0} balancedAmount : {1} speed ： {2}  circle = {3} ",amount,balancedAmount,speed,circle));

@@ -79,7 +79,7 @@ public class UIBigBox : MonoBehaviour
     /// </summary>
     public void UpdateBigBox()
     {
-        int bigBoxSize = (int)GameManager.Instance.bigBoxSize;
+        int bigBoxSize = GameManager.Instance.bigBoxSize;
         if (itemList.Count < bigBoxSize)
         {
             for (int i = itemList.Count; i < bigBoxSize; i++)

@@ -238,7 +238,7 @@ public class UIPlaceItem : MonoBehaviour
         {
             // Picking takes 3 time units; items are drawn and the "ps:3" cost is paid only when
             // the wait completes.
-            Singleton<GameManager>.Instance.UseTime(3, delegate ()
+            Singleton<GameManager>.Instance.UseTime(UConst.Pick_Time, delegate ()
             {
                 Singleton<UICtrl>.Instance.placeResource.ShowThings(GetRandomThings());
                 List<HKeyValue<string, int>> placeCostList = Singleton<GlobalFunction>.Instance.SplitStringHKeyValue("ps:3");
@@ -274,12 +274,12 @@ public class UIPlaceItem : MonoBehaviour
     MstData GetRandomMst()
     {
         string mstId = Singleton<GlobalFunction>.Instance.GetRandomThing(Singleton<GameManager>.Instance.PlayerData.placeDataDic[placeId].mstList);
-        MstData Mmd = Singleton<DBManager>.Instance.GetMstData(mstId);
-        if (Mmd == null)
+        MstData md = Singleton<DBManager>.Instance.GetMstData(mstId);
+        if (md == null)
         {
             Debug.LogError("怪物信息为空 id：" + mstId);
         }
-        return Mmd;
+        return md;
     }
     /// <summary>
     /// Lowers the first matching monster's count by one and drops the entry when it reaches 0.
