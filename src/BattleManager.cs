@@ -277,7 +277,6 @@ public class BattleManager : Singleton<BattleManager>
     public float GetMstDamage()
     {
         float dmg = monsterData.damage;
-        int skillDefenseLevel = GameManager.Instance.GetSkillLevel("def");
         
         float equipBuff = 1;
         

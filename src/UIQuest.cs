@@ -617,21 +617,21 @@ public class UIQuest:MonoBehaviour
     private void GetAll()
     {
         Singleton<SoundManager>.Instance.PlayAudio("pickall");
-        var key = new List<string>();
+        var keys = new List<string>();
         // Keys are gathered first and removed afterward, because a Dictionary cannot be changed
         // while it is being enumerated.
         foreach (var data in itemDic)
         {
             if (Singleton<GameManager>.Instance.AddItem(data.Key, data.Value))
             {
-                key.Add(data.Key);
+                keys.Add(data.Key);
             }
         }
         
-        var count = key.Count;
+        var count = keys.Count;
         for (int i = 0; i < count; i++)
         {
-            itemDic.Remove(key[i]);
+            itemDic.Remove(keys[i]);
         }
         UpdateUI();
     }

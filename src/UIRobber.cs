@@ -76,21 +76,21 @@ public class UIRobber:MonoBehaviour
     private void GetAll()
     {
         Singleton<SoundManager>.Instance.PlayAudio("pickall");
-        var key = new List<string>();
+        var keys = new List<string>();
         // Keys are collected first and removed afterward, because the dictionary cannot be changed
         // while it is being enumerated; items that AddItem refused stay in the grid.
         foreach (var data in itemDic)
         {
             if (Singleton<GameManager>.Instance.AddItem(data.Key, data.Value))
             {
-                key.Add(data.Key);
+                keys.Add(data.Key);
             }
         }
         
-        var count = key.Count;
+        var count = keys.Count;
         for (int i = 0; i < count; i++)
         {
-            itemDic.Remove(key[i]);
+            itemDic.Remove(keys[i]);
         }
         UpdateItem();
     }
